@@ -160,6 +160,13 @@ namespace Tools
         }
 
         /// <summary>
+        /// Table of the cases and its fields (case name, path of the footprint)
+        /// </summary>
+        public const string DVPCase = "Case";
+        public const string DVPCaseFieldCase = "Case";
+        public const string DVPCaseFieldPath = "Path";
+
+        /// <summary>
         /// Global counter of opened MessageDetails
         /// </summary>
         public static int MessageDetailsOpened { get; private set; } = 0;

@@ -65,10 +65,13 @@ namespace Tools
             if (m_WorkBook != null)
                 ((_Workbook)m_WorkBook).Close();
             m_Application.Quit();
-            //Release object excel
-            Marshal.ReleaseComObject(m_WorkSheet);
-            Marshal.ReleaseComObject(m_WorkBook);
-            Marshal.ReleaseComObject(m_Application);
+            //Release object excel (COM objects only: the replacement of Excel holds managed objects)
+            if (Marshal.IsComObject(m_Application))
+            {
+                Marshal.ReleaseComObject(m_WorkSheet);
+                Marshal.ReleaseComObject(m_WorkBook);
+                Marshal.ReleaseComObject(m_Application);
+            }
         }
 
         /// <summary>

@@ -9,6 +9,7 @@ namespace Tools
         static ManageDataBase m_ConnectedDataBase = null;
         static RequestSimplifier m_RequestSimplifier = null;
         public enum Type { PN, MPN, Case, PNAssembly };
+        public enum CaseStep { UPDATED = 1, WAITING_CHECK = 4, DELETED = 5 };   // WorkflowStatus ID
 
         public static void Init(ManageDataBase x_DataBase)
         {

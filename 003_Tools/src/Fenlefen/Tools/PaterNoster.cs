@@ -9,7 +9,6 @@ using Tools;
 using Tools.CustomMessage;
 using System.IO.Ports;
 using System.Threading;
-using Tools.CustomControls;
 
 namespace Tools
 {

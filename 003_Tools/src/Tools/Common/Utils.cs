@@ -25,6 +25,10 @@ namespace Tools
         private const string NULL_ST = "NULL";
         private const string CUSTOM_PARAM = "$Custom DataTable";
         private const int MAX_TIMEOUT = 10;
+        public const string DEF_STR_DB_COL_CASE = "Case";       // Columns of the table Case
+        public const string DEF_STR_DB_COL_COMMENT = "Comment";
+        public const string DEF_STR_DB_COL_IMAGE = "Image";
+        public const string DEF_STR_DB_COL_PATH = "Path";
 
         /// <summary>
         /// send back the string with two '\'
@@ -1134,7 +1138,7 @@ namespace Tools
                 l_Params[i] = new ParamsTextBox();
                 l_Params[i].TableName = x_strTable;
                 l_Params[i].Field = l_DT.Rows[i][0].ToString(); //get field
-                l_Params[i].Type = (x_ConnectedDataBase.TypeField(l_Params[i].TableName, l_Params[i].Field) == "tinyint(1)") ? ParamsTextBox.InputType.CheckBox : ParamsTextBox.InputType.TextBox; //if checkbox renvoie tinyint(1) use checkbox
+                l_Params[i].Type = (x_ConnectedDataBase.TypeField(l_Params[i].TableName, l_Params[i].Field) == "tinyint(1)") ? ParamsTextBox.InputType.SmartCheckBox : ParamsTextBox.InputType.SmartTextBox; //if checkbox renvoie tinyint(1) use checkbox
                 l_Params[i].Description = "";//field desc
                 l_Params[i].Enabled = new bool[] { true };
                 l_Params[i].SpaceLbTb = 0;//space between label and tb

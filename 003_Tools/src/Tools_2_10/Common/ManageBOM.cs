@@ -331,11 +331,11 @@ namespace Tools
                                                                                                                  MySQLRequestCreator.CreateCondition(new Condition[] { new Condition() { Table = "PartNumber", Restriction = "Part Number=" + strPn } }, true)),
                                                                                             ManageDataBase.Access.Read);
                                 string strValue = (strNC == "NC" ? "NC" : dtdata.Rows[0]["Value"].ToString());
-                                m_ConnectedDataBase.SendRequest(MySQLRequestCreator.InsertInTable("BOM", ("PCB=" + x_strPCB), "Item Number=0", String.Format("Quantity={0}", 1),
+                                m_ConnectedDataBase.SendRequest(MySQLRequestCreator.InsertInTable("BOM", new string[] { ("PCB=" + x_strPCB), "Item Number=0", String.Format("Quantity={0}", 1),
                                                                                      ("Value=" + strValue), String.Format("Short Description={0}", dtdata.Rows[0]["Short Description"]), ("Part Number=" + strPn),
                                                                                      ("Part Reference=" + strRef), "BOM ID=NULL", String.Format("PCB Footprint={0}", dtdata.Rows[0]["PCB_Footprint"]),
                                                                                      String.Format("ALT_SYMBOLS={0}", dtdata.Rows[0]["ALT_SYMBOLS"]),
-                                                                                     "Comment=NULL", "NoExport=0", "Modified=0", "Added=0", "SC_PN=NULL"), 
+                                                                                     "Comment=NULL", "NoExport=0", "Modified=0", "Added=0", "SC_PN=NULL" }), 
                                                                                      ManageDataBase.Access.Write);
                                 count++;
                             }
@@ -603,7 +603,7 @@ namespace Tools
 
                     if (nbErrors == 0)
                     {
-                        ManageLog.SetLog("Import BOM references", "PCBA:" + x_strPCB, "File:" + strFilename, string.Format("XLS Records read:{0}", dt.Rows.Count));
+                        ManageLog.SetLog("Import BOM references", new string[] { "PCBA:" + x_strPCB, "File:" + strFilename, string.Format("XLS Records read:{0}", dt.Rows.Count) });
 
                         m_ConnectedDataBase.SendRequest(MySQLRequestCreator.InsertInTable("BOM", dt), ManageDataBase.Access.Read);
 

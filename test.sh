@@ -1,0 +1,12 @@
+#!/bin/bash
+# Builds EPDB and runs its tests against the private MariaDB (reset to the schema and seed first),
+# on the current X display or under Xvfb when there is none.
+set -e
+cd "$(dirname "$0")"
+bash 002_EPDBGalbelorPartDataBase/database/db.sh reset
+dotnet build EPDB.slnx -v q -nologo
+if [ -n "$DISPLAY" ]; then
+    dotnet test EPDB.slnx --no-build -v q -nologo "$@"
+else
+    xvfb-run -a -s "-screen 0 1600x1200x24" dotnet test EPDB.slnx --no-build -v q -nologo "$@"
+fi
