@@ -114,7 +114,7 @@ namespace EPDB_GalbelorPartDataBase
             //Continue while register failed
             while (StatusRegister == Register.RegisterState.Failed)
             {
-                StatusRegister = Register.Show(m_Main.SELRINOR);
+                StatusRegister = Register.Show(m_Main.DVPELEC);
             }
 
             switch(StatusRegister)
@@ -143,7 +143,7 @@ namespace EPDB_GalbelorPartDataBase
             switch(strStatus)
             {
                 case DialogResult.OK:
-                    m_Main.SELRINOR.SendRequest(MySQLRequestCreator.DeleteTableRowFromFieldValue("Users", "Username=" + x_strUserToDelete), ManageDataBase.Access.WRITE);
+                    m_Main.DVPELEC.SendRequest(MySQLRequestCreator.DeleteTableRowFromFieldValue("Users", "Username=" + x_strUserToDelete), ManageDataBase.Access.Write);
                     m_Main.m_TBUsernameGBUser.Text = "Username";
                     break;
                 default:
@@ -156,7 +156,7 @@ namespace EPDB_GalbelorPartDataBase
         {
             if (m_Main.RequestSimplifier.FieldValueExists("Users", "Username", x_strUserToModify))
             {
-                m_Main.FormAdd = new AddInDataBase(m_Main.SELRINOR, "Users", null);
+                m_Main.FormAdd = new AddInDataBase(m_Main.DVPELEC, "Users", null);
                 m_Main.FormAdd.SetReadOnly(0);
                 m_Main.FormAdd.ChangeMode(x_strUserToModify);
             }
@@ -169,12 +169,12 @@ namespace EPDB_GalbelorPartDataBase
         //Modify the user permission
         private void ModifyUserPermission(string x_strUserToModify)
         {
-            DataTable dataTableUser = m_Main.SELRINOR.SendRequest(MySQLRequestCreator.SelectAllInTable("Users", MySQLRequestCreator.CreateCondition("Users", "Username", x_strUserToModify)), ManageDataBase.Access.READ);
+            DataTable dataTableUser = m_Main.DVPELEC.SendRequest(MySQLRequestCreator.SelectAllInTable("Users", MySQLRequestCreator.CreateCondition("Users", "Username", x_strUserToModify)), ManageDataBase.Access.Read);
             if (dataTableUser.Rows.Count == 1)
             {
                 Dictionary<string, bool> dictPermission = new Dictionary<string, bool>();
 
-                DataTable dataTableColumnUser = m_Main.SELRINOR.SendRequest(MySQLRequestCreator.GetColumn("Users"), ManageDataBase.Access.READ);
+                DataTable dataTableColumnUser = m_Main.DVPELEC.SendRequest(MySQLRequestCreator.GetColumn("Users"), ManageDataBase.Access.Read);
                 for (int iIndexData = 0; iIndexData < dataTableColumnUser.Rows.Count; ++iIndexData)
                 {
                     if (dataTableColumnUser.Rows[iIndexData]["Type"].ToString().ToUpper() == "tinyint(1)".ToUpper()) //-------------Only Bool type--------------
@@ -198,7 +198,7 @@ namespace EPDB_GalbelorPartDataBase
                     {
                         strCheckedItems[iIndexKeys] = strKeys[iIndexKeys] + "=" + (dictPermission[strKeys[iIndexKeys]] == true? "1" : "0");           //convert booleean to 1 and 0
                     }
-                    m_Main.SELRINOR.SendRequest(MySQLRequestCreator.UpdateTable("Users", strCheckedItems, MySQLRequestCreator.CreateCondition("Users", "Username", x_strUserToModify)), ManageDataBase.Access.WRITE);
+                    m_Main.DVPELEC.SendRequest(MySQLRequestCreator.UpdateTable("Users", strCheckedItems, MySQLRequestCreator.CreateCondition("Users", "Username", x_strUserToModify)), ManageDataBase.Access.Write);
                     MessageBox.Show(x_strUserToModify + "'s rights has been successfully updated", "User permission", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
 
@@ -293,7 +293,7 @@ namespace EPDB_GalbelorPartDataBase
         {
             if (Utils.CheckTable(x_strTable))
             {
-                m_Main.FormTableViewer = new TableViewer(m_Main.SELRINOR, x_strTable, x_ActionOnList);
+                m_Main.FormTableViewer = new TableViewer(m_Main.DVPELEC, x_strTable, x_ActionOnList);
             }
         }
 
@@ -302,7 +302,7 @@ namespace EPDB_GalbelorPartDataBase
         {
             if (Utils.CheckTable(x_strTable))
             {
-                m_Main.FormTableViewer = new TableViewer(m_Main.SELRINOR.SendRequest(MySQLRequestCreator.GetColumn(x_strTable),ManageDataBase.Access.READ), new ActionSQlList() {
+                m_Main.FormTableViewer = new TableViewer(m_Main.DVPELEC.SendRequest(MySQLRequestCreator.GetColumn(x_strTable),ManageDataBase.Access.Read), new ActionSQlList() {
                     m_ActDClickSqlList = () =>
                     {
                         if(DeleteField(x_strTable, m_Main.FormTableViewer.GetData("Field")))
@@ -321,7 +321,7 @@ namespace EPDB_GalbelorPartDataBase
         {
             if (Utils.CheckTable(x_strTable))
             {
-                m_Main.FormTableViewer = new TableViewer(m_Main.SELRINOR.SendRequest(MySQLRequestCreator.GetInfoRelation(x_strTable), ManageDataBase.Access.READ), new ActionSQlList() {
+                m_Main.FormTableViewer = new TableViewer(m_Main.DVPELEC.SendRequest(MySQLRequestCreator.GetInfoRelation(x_strTable), ManageDataBase.Access.Read), new ActionSQlList() {
                     m_ActDClickSqlList = () =>
                     {
                         ShowRelationInfos(m_Main.FormTableViewer.GetData("Key_name"));
@@ -342,7 +342,7 @@ namespace EPDB_GalbelorPartDataBase
         //Get more details on the relations
         private void ShowRelationInfos(string x_strRelationName)
         {
-            DataTable dataTableRelation = m_Main.SELRINOR.SendRequest(MySQLRequestCreator.GetDetailsFK(x_strRelationName), ManageDataBase.Access.READ);
+            DataTable dataTableRelation = m_Main.DVPELEC.SendRequest(MySQLRequestCreator.GetDetailsFK(x_strRelationName), ManageDataBase.Access.Read);
             if(dataTableRelation.Rows.Count > 0)
             {
                 m_Main.FormTableViewer = new TableViewer(dataTableRelation, new ActionSQlList());
@@ -450,16 +450,16 @@ namespace EPDB_GalbelorPartDataBase
             {
                 if (x_bCreateDataTable)
                 {
-                    m_Main.SELRINOR.SendRequest(MySQLRequestCreator.NewTable(x_strTable, strFieldName, strTypes[iTmpIndex], bNull, strDefaultValue == "NULL" ? "VOID" : strDefaultValue), ManageDataBase.Access.WRITE);
+                    m_Main.DVPELEC.SendRequest(MySQLRequestCreator.NewTable(x_strTable, strFieldName, strTypes[iTmpIndex], bNull, strDefaultValue == "NULL" ? "VOID" : strDefaultValue), ManageDataBase.Access.Write);
                     m_Main.m_TBTableGBTable.Text = x_strTable;
                     MessageBox.Show("Table '" + x_strTable + "' successfully added", "Add table", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
                 else
                 {
-                    m_Main.SELRINOR.SendRequest(MySQLRequestCreator.NewField(x_strTable, strFieldName, strTypes[iTmpIndex], bNull, strDefaultValue == "NULL" ? "VOID" : strDefaultValue), ManageDataBase.Access.WRITE);
+                    m_Main.DVPELEC.SendRequest(MySQLRequestCreator.NewField(x_strTable, strFieldName, strTypes[iTmpIndex], bNull, strDefaultValue == "NULL" ? "VOID" : strDefaultValue), ManageDataBase.Access.Write);
                     MessageBox.Show("Field '" + strFieldName + "' successfully added to the table '" + x_strTable + "'", "Add field", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
-                Global.InitGlobalObject(m_Main.SELRINOR, false);      //Refresh the fields list in the parameters
+                Global.InitGlobalObject(m_Main.DVPELEC, false);      //Refresh the fields list in the parameters
             }
 
             return !bFail;
@@ -476,9 +476,9 @@ namespace EPDB_GalbelorPartDataBase
                 switch(StatusMessage)
                 {
                     case DialogResult.Yes:
-                        m_Main.SELRINOR.SendRequest(MySQLRequestCreator.DeleteField(x_strTable, x_strField), ManageDataBase.Access.WRITE);
+                        m_Main.DVPELEC.SendRequest(MySQLRequestCreator.DeleteField(x_strTable, x_strField), ManageDataBase.Access.Write);
                         bDeleted = true;
-                        Global.InitGlobalObject(m_Main.SELRINOR, false);      //Refresh the fields list in the parameters
+                        Global.InitGlobalObject(m_Main.DVPELEC, false);      //Refresh the fields list in the parameters
                         MessageBox.Show("Field " + x_strField + " has been deleted from " + x_strTable, "Remove field", MessageBoxButtons.OK, MessageBoxIcon.Information);
                         break;
                     default:
@@ -492,7 +492,7 @@ namespace EPDB_GalbelorPartDataBase
         //Show all tables in data base in a list
         private string GetTable(string x_strDefaultTable)
         {
-            DataTable dataTableTables = m_Main.SELRINOR.SendRequest(MySQLRequestCreator.GetTable(), ManageDataBase.Access.READ);
+            DataTable dataTableTables = m_Main.DVPELEC.SendRequest(MySQLRequestCreator.GetTable(), ManageDataBase.Access.Read);
             string[] strTables = new string[dataTableTables.Rows.Count];
             int iIndexTable = -1;
             for(int iIndex = 0; iIndex < strTables.Length; ++iIndex)
@@ -512,13 +512,13 @@ namespace EPDB_GalbelorPartDataBase
 
             if (Utils.CheckTable(associationToCreate.TableName1))
             {
-                associationToCreate.Field1              = Utils.GetField(associationToCreate.TableName1, m_Main.SELRINOR);      //Get field in first table
+                associationToCreate.Field1              = Utils.GetField(associationToCreate.TableName1, m_Main.DVPELEC);      //Get field in first table
                 if (associationToCreate.Field1 != null)
                 {
                     associationToCreate.TableName2      = GetTable(null);                                                       //Get the second table name
                     if (associationToCreate.TableName2 != null)
                     {
-                        associationToCreate.Field2      = Utils.GetField(associationToCreate.TableName2, m_Main.SELRINOR);   //Get field in second table
+                        associationToCreate.Field2      = Utils.GetField(associationToCreate.TableName2, m_Main.DVPELEC);   //Get field in second table
                         if (associationToCreate.Field2 != null)
                         {
                             DialogResult StatusMessage  = MessageBox.Show("Do you want to create the relation between\n'" +
@@ -528,7 +528,7 @@ namespace EPDB_GalbelorPartDataBase
                             switch (StatusMessage)
                             {
                                 case DialogResult.Yes:
-                                    m_Main.SELRINOR.SendRequest(MySQLRequestCreator.AddForeignKey(associationToCreate), ManageDataBase.Access.WRITE);
+                                    m_Main.DVPELEC.SendRequest(MySQLRequestCreator.AddForeignKey(associationToCreate), ManageDataBase.Access.Write);
                                     MessageBox.Show("New relation has been created", "New relation", MessageBoxButtons.OK, MessageBoxIcon.Information);
                                     break;
                                 default:
@@ -549,7 +549,7 @@ namespace EPDB_GalbelorPartDataBase
             switch (StatusMessage)
             {
                 case DialogResult.Yes:
-                    m_Main.SELRINOR.SendRequest(MySQLRequestCreator.DeleteForeignKey(x_strTable, x_strRelation), ManageDataBase.Access.WRITE);
+                    m_Main.DVPELEC.SendRequest(MySQLRequestCreator.DeleteForeignKey(x_strTable, x_strRelation), ManageDataBase.Access.Write);
                     bDeleted = true;
                     break;
                 default:
@@ -585,13 +585,13 @@ namespace EPDB_GalbelorPartDataBase
                 switch(StatusMessage)
                 {
                     case DialogResult.Yes:
-                        m_Main.SELRINOR.SendRequest(MySQLRequestCreator.DeleteTable(x_strTable), ManageDataBase.Access.WRITE);
-                        Global.InitGlobalObject(m_Main.SELRINOR, false);      //Refresh the tables in the parameters
+                        m_Main.DVPELEC.SendRequest(MySQLRequestCreator.DeleteTable(x_strTable), ManageDataBase.Access.Write);
+                        Global.InitGlobalObject(m_Main.DVPELEC, false);      //Refresh the tables in the parameters
                         m_Main.m_TBTableGBTable.Text = "Table";
                         MessageBox.Show("Table '" + x_strTable + "' deleted", "Delete Table", MessageBoxButtons.OK, MessageBoxIcon.Information);
                         break;
                     case DialogResult.No:
-                        m_Main.SELRINOR.SendRequest(MySQLRequestCreator.ClearTable(x_strTable), ManageDataBase.Access.WRITE);
+                        m_Main.DVPELEC.SendRequest(MySQLRequestCreator.ClearTable(x_strTable), ManageDataBase.Access.Write);
                         MessageBox.Show("Table '" + x_strTable + "' cleaned", "Clean Table", MessageBoxButtons.OK, MessageBoxIcon.Information);
                         break;
                     default:
@@ -605,14 +605,14 @@ namespace EPDB_GalbelorPartDataBase
         {
             if(Utils.CheckTable(x_strTable))
             {
-                string strField             = Utils.GetField(x_strTable, m_Main.SELRINOR);
+                string strField             = Utils.GetField(x_strTable, m_Main.DVPELEC);
                 if(strField != "")
                 {
                     DialogResult StatusMessage = MessageBox.Show("Do you want to set the field '" + strField + "' in the table " + x_strTable + " as AUTO INCREMENT ?", "AI Field", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                     switch (StatusMessage)
                     {
                         case DialogResult.Yes:
-                            m_Main.SELRINOR.SendRequest(MySQLRequestCreator.SetAutoIncrement(x_strTable, strField), ManageDataBase.Access.WRITE);
+                            m_Main.DVPELEC.SendRequest(MySQLRequestCreator.SetAutoIncrement(x_strTable, strField), ManageDataBase.Access.Write);
                             break;
                         default:
                             break;
@@ -659,7 +659,7 @@ namespace EPDB_GalbelorPartDataBase
             if (bStart)
             {
                 //Get the file created
-                m_Main.SELRINOR.ExportFile(strDestinationFolder, x_strTableToExport);
+                m_Main.DVPELEC.ExportFile(strDestinationFolder, x_strTableToExport);
             }
         }
 
@@ -684,9 +684,9 @@ namespace EPDB_GalbelorPartDataBase
                     case DialogResult.Yes:
                         if (File.Exists(strPath))                                                               //Check if file exist
                         {
-                            if (m_Main.SELRINOR.ImportFile(strPath))                                             //Import
+                            if (m_Main.DVPELEC.ImportFile(strPath))                                             //Import
                             {
-                                Global.InitGlobalObject(m_Main.SELRINOR, false);                                 //Refresh the tables in the parameters
+                                Global.InitGlobalObject(m_Main.DVPELEC, false);                                 //Refresh the tables in the parameters
                             }
                         }
                         else
@@ -705,7 +705,7 @@ namespace EPDB_GalbelorPartDataBase
         //Select multiple table in the data base
         private List<string> SelectTable()
         {
-            DataTable dataTableTables   = m_Main.SELRINOR.SendRequest(MySQLRequestCreator.GetTable(), ManageDataBase.Access.READ);
+            DataTable dataTableTables   = m_Main.DVPELEC.SendRequest(MySQLRequestCreator.GetTable(), ManageDataBase.Access.Read);
             string[] strTables          = new string[dataTableTables.Rows.Count];
             string[] strTablesSelected;
             for (int iIndex = 0; iIndex < strTables.Length; ++iIndex)
@@ -740,7 +740,7 @@ namespace EPDB_GalbelorPartDataBase
                 {
                     if (Utils.CheckTable(m_Main.m_TBTableGBTable.Text))
                     {
-                        m_Main.FormAdd = new AddInDataBase(m_Main.SELRINOR, m_Main.m_TBTableGBTable.Text, null);
+                        m_Main.FormAdd = new AddInDataBase(m_Main.DVPELEC, m_Main.m_TBTableGBTable.Text, null);
                     }
                 },
                 m_bEnable = true,
@@ -970,7 +970,7 @@ namespace EPDB_GalbelorPartDataBase
                     {
                         //Update all path in the case data table
                         DataTable dataTableCase                                                                                                                                                         =
-                            m_Main.SELRINOR.SendRequest(MySQLRequestCreator.SelectInTable(Global.DVPCase, new string[] { Global.DVPCaseFieldCase, Global.DVPCaseFieldPath }), ManageDataBase.Access.READ);
+                            m_Main.DVPELEC.SendRequest(MySQLRequestCreator.SelectInTable(Global.DVPCase, new string[] { Global.DVPCaseFieldCase, Global.DVPCaseFieldPath }), ManageDataBase.Access.Read);
                         int iNbUpdated                                                                                                                                                  = 0;    //Count how many case are updated
                         for (int iIndexRow = 0; iIndexRow < dataTableCase.Rows.Count; ++iIndexRow)                                                                                                      //Foreach case
                         {
@@ -991,9 +991,9 @@ namespace EPDB_GalbelorPartDataBase
                             {
                                 if(File.Exists(strNewPathToUpdate))                                                                     //The new file exist ?
                                 {
-                                    m_Main.SELRINOR.SendRequest(MySQLRequestCreator.UpdateTable(Global.DVPCase, new string[] { Global.DVPCaseFieldPath + "=" + strNewPathToUpdate },
+                                    m_Main.DVPELEC.SendRequest(MySQLRequestCreator.UpdateTable(Global.DVPCase, new string[] { Global.DVPCaseFieldPath + "=" + strNewPathToUpdate },
                                         MySQLRequestCreator.CreateCondition(Global.DVPCase, Global.DVPCaseFieldCase, dataTableCase.Rows[iIndexRow][Global.DVPCaseFieldCase].ToString()))
-                                        , ManageDataBase.Access.WRITE);                                                                                                                                                               //Update case with the new path
+                                        , ManageDataBase.Access.Write);                                                                                                                                                               //Update case with the new path
                                     ++iNbUpdated;
                                 }
 
@@ -1039,7 +1039,7 @@ namespace EPDB_GalbelorPartDataBase
             {
                 m_ActButton = () =>
                 {
-                    MainActionTabPN.ECADStatusAllUpdate(m_Main.SELRINOR);
+                    MainActionTabPN.ECADStatusAllUpdate(m_Main.DVPELEC);
                     MainActionTabPN.refreshAllOpenedPNLists(m_Main);
                     MessageBox.Show("Done", "Admin", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 },
@@ -1121,7 +1121,7 @@ namespace EPDB_GalbelorPartDataBase
             {
                 m_ActButton = () =>
                 {
-                    m_Main.GetParams(); Global.InitGlobalObject(m_Main.SELRINOR, false);
+                    m_Main.GetParams(); Global.InitGlobalObject(m_Main.DVPELEC, false);
                 },
                 m_bEnable = true,
                 m_iIndex = 9,
@@ -1132,8 +1132,8 @@ namespace EPDB_GalbelorPartDataBase
             {
                 m_ActButton = () => {
                     string strVersionFromAssembly = m_Main.GetVersion();
-                    m_Main.SELRINOR.SendRequest(MySQLRequestCreator.UpdateTable("DBProperties", 
-                        new string[] { "LatestVersion=" + strVersionFromAssembly }, "`ID` = 0"), ManageDataBase.Access.READ);
+                    m_Main.DVPELEC.SendRequest(MySQLRequestCreator.UpdateTable("DBProperties", 
+                        new string[] { "LatestVersion=" + strVersionFromAssembly }, "`ID` = 0"), ManageDataBase.Access.Write);
                     MessageBox.Show("Latest Version updated to '" + strVersionFromAssembly + "'", "Update");
                 },
                 m_bEnable = true,
@@ -1145,7 +1145,7 @@ namespace EPDB_GalbelorPartDataBase
             {
                 m_ActButton = () =>
                 {
-                    PaterNoster.CheckPTStockDoublon(m_Main.SELRINOR);
+                    PaterNoster.CheckPTStockDoublon(m_Main.DVPELEC);
                 },
                 m_bEnable = true,
                 m_iIndex = 11,

@@ -296,7 +296,7 @@ namespace EPDB_GalbelorPartDataBase
                            "Modified=1",
                            "Added=1",
                            "SC_PN=NULL"
-                    }), ManageDataBase.Access.WriteOnly);
+                    }), ManageDataBase.Access.Write);
                     iNumberOfModification++;
                 }
 

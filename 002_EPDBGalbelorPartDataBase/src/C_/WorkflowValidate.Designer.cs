@@ -517,7 +517,7 @@ namespace EPDB_GalbelorPartDataBase
                 TableName = "PartType",
                 Field = "Part Type",
                 Description = "",
-                Type = ParamsTextBox.InputType.DataBaseComboBox,
+                Type = ParamsTextBox.InputType.SmartList,
                 Enabled = new bool[] { true }
             });
             m_filterPN.TextBoxAssociation.Add(new ParamsTextBox
@@ -533,7 +533,7 @@ namespace EPDB_GalbelorPartDataBase
                 TableName = "WorkflowStatus",
                 Field = "Workflow Status",
                 Description = "",
-                Type = ParamsTextBox.InputType.DataBaseComboBox,
+                Type = ParamsTextBox.InputType.SmartList,
                 Enabled = new bool[] { true }
             });
             m_filterPN.TextBoxAssociation.Add(new ParamsTextBox
@@ -572,7 +572,7 @@ namespace EPDB_GalbelorPartDataBase
                 TableName = "MfrName",
                 Field = "Manufacturer Name",
                 Description = "",
-                Type = ParamsTextBox.InputType.DataBaseComboBox,
+                Type = ParamsTextBox.InputType.SmartList,
                 Enabled = new bool[] { true }
             });
             m_filterMPN.TextBoxAssociation.Add(new ParamsTextBox
@@ -580,7 +580,7 @@ namespace EPDB_GalbelorPartDataBase
                 TableName = "WorkflowStatus",
                 Field = "Workflow Status",
                 Description = "",
-                Type = ParamsTextBox.InputType.DataBaseComboBox,
+                Type = ParamsTextBox.InputType.SmartList,
                 Enabled = new bool[] { true }
             });
             m_filterMPN.TextBoxAssociation.Add(new ParamsTextBox
@@ -635,7 +635,7 @@ namespace EPDB_GalbelorPartDataBase
                 TableName = "WorkflowStatus",
                 Field = "Workflow Status",
                 Description = "",
-                Type = ParamsTextBox.InputType.DataBaseComboBox,
+                Type = ParamsTextBox.InputType.SmartList,
                 Enabled = new bool[] { true }
             });
             m_filterCase.TextBoxAssociation.Add(new ParamsTextBox

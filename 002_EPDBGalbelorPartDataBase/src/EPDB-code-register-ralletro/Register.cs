@@ -76,7 +76,7 @@ namespace EPDB_GalbelorPartDataBase
         // methods
         private bool CheckUser()
         {
-            bool bUserAlreadyExist = Utils.StringToInt(m_ConnectedDatabase.SendRequest(MySQLRequestCreator.GetRows("Users", MySQLRequestCreator.CreateCondition(new Condition[] { new Condition() { Table = "Users", Restriction = "Username=" + m_strUserName } }, true)), ManageDataBase.Access.ReadWrite).Rows[0][0].ToString()) == 1;
+            bool bUserAlreadyExist = Utils.StringToInt(m_ConnectedDatabase.SendRequest(MySQLRequestCreator.GetRows("Users", MySQLRequestCreator.CreateCondition(new Condition[] { new Condition() { Table = "Users", Restriction = "Username=" + m_strUserName } }, true)), ManageDataBase.Access.Read).Rows[0][0].ToString()) == 1;
 
             if (bUserAlreadyExist)
                 m_lbInfo.Text = "This username already exists";

@@ -250,7 +250,7 @@ namespace EPDB_GalbelorPartDataBase
             l_params.HorizontalSpace       = 10;
             l_params.WidthColumn           = new int[] {Size.Width / 2 - 10, Size.Width / 2 - 10};
             
-            l_params.NbTextBox             = m_ConnectedDataBase.SendRequest(MySQLRequestCreator.GetColumn(m_strTable), ManageDataBase.Access.Select).Rows.Count;
+            l_params.NbTextBox             = m_ConnectedDataBase.SendRequest(MySQLRequestCreator.GetColumn(m_strTable), ManageDataBase.Access.Read).Rows.Count;
             m_Params.Filter = l_params;
         }
 
@@ -303,7 +303,7 @@ namespace EPDB_GalbelorPartDataBase
                         {
                             case DBAccessMode.Insert:
                             HasBeenSentToDB = true;
-                            long ll = m_ConnectedDataBase.SendInsertRequest(MySQLRequestCreator.InsertInTable(m_strTable, __valueInsert), ManageDataBase.Access.Insert);
+                            long ll = m_ConnectedDataBase.SendInsertRequest(MySQLRequestCreator.InsertInTable(m_strTable, __valueInsert), ManageDataBase.Access.Write);
                             if(!m_Insert.InputTextBox[0].Enabled)
                             {
                                 LastAutoInsertedId    = ll.ToString();
@@ -314,7 +314,7 @@ namespace EPDB_GalbelorPartDataBase
                             break;
                             case DBAccessMode.Update:
                             HasBeenSentToDB = true;
-                            m_ConnectedDataBase.SendRequest(MySQLRequestCreator.UpdateTable(m_strTable, __valueInsert, __strCondi), ManageDataBase.Access.Insert);
+                            m_ConnectedDataBase.SendRequest(MySQLRequestCreator.UpdateTable(m_strTable, __valueInsert, __strCondi), ManageDataBase.Access.Write);
                             MessageBox.Show(m_strTable + " " + m_lbTitleFirstTB.Text + " has been updated", "Modify", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                             break;
                             case DBAccessMode.View:
@@ -444,7 +444,7 @@ namespace EPDB_GalbelorPartDataBase
 
             string __strCondi = MySQLRequestCreator.CreateCondition(m_Insert.InputTextBox[0].Params.TableName, m_Insert.InputTextBox[0].Params.Field, x_strPrimaryField);
 
-            DataTable __Request = m_ConnectedDataBase.SendRequest(MySQLRequestCreator.SelectAllInTable(m_strTable, __strCondi), ManageDataBase.Access.Select);
+            DataTable __Request = m_ConnectedDataBase.SendRequest(MySQLRequestCreator.SelectAllInTable(m_strTable, __strCondi), ManageDataBase.Access.Read);
 
             if(__Request.Rows.Count > 0)
             {
@@ -498,14 +498,14 @@ namespace EPDB_GalbelorPartDataBase
                 // Focus on the first textBox content
                 switch(m_Insert.TextBoxAssociation[0].Type)
                 {
-                    case ParamsTextBox.InputType.Text:
+                    case ParamsTextBox.InputType.SmartTextBox:
                     m_Insert.InputTextBox[0].SelectAll();
 
                     break;
-                    case ParamsTextBox.InputType.List:
+                    case ParamsTextBox.InputType.SmartList:
                     m_Insert.SmartList[0].SelectAll();
                     break;
-                    case ParamsTextBox.InputType.CheckBox:
+                    case ParamsTextBox.InputType.SmartCheckBox:
                     m_Insert.SmartCheckBox[0].Focus();
                     break;
                     default:
@@ -580,7 +580,7 @@ namespace EPDB_GalbelorPartDataBase
         public void AddPath(string x_strField, bool x_bFolder, string x_defaultPath, bool x_addedASlash = false, bool x_captureSymbol = false)
         {
             int l_iIndexField = m_Insert.GetTextBox(m_strTable, x_strField, false),
-                l_iIndexTB = m_Insert.GetIndexType(l_iIndexField, ParamsTextBox.InputType.Text);
+                l_iIndexTB = m_Insert.GetIndexType(l_iIndexField, ParamsTextBox.InputType.SmartTextBox);
 
             m_Insert.InputTextBox[l_iIndexTB].ActDClickOnTB = () => Utils.OpenFile(m_Insert.InputTextBox[l_iIndexTB].InputTextBox);
 
@@ -930,7 +930,7 @@ namespace EPDB_GalbelorPartDataBase
             ParamsTextBox l_temp = new ParamsTextBox();
             l_temp.Enabled       = new bool[]{x_bEnable};
             l_temp.SpaceLbTb     = 0;
-            l_temp.TFonction     = ParamsTextBox.Fonction.Onlyalpha; // Avoid comma and special caracter
+            l_temp.TFonction     = ParamsTextBox.Fonction.Insert; // Avoid comma and special caracter
             l_temp.AutoGetColorEnabled = x_autoGetColorEnable;
 
             // Set param TextBox of new TextBox
@@ -942,10 +942,10 @@ namespace EPDB_GalbelorPartDataBase
                 switch(m_ConnectedDataBase.TypeField(l_temp.TableName,l_temp.Field))
                 {
                     case "tinyint(1)":
-                    l_temp.Type = ParamsTextBox.InputType.CheckBox;
+                    l_temp.Type = ParamsTextBox.InputType.SmartCheckBox;
                     break;
                     default:
-                    l_temp.Type = ParamsTextBox.InputType.Text;
+                    l_temp.Type = ParamsTextBox.InputType.SmartTextBox;
                     break;
                 }
 
@@ -957,7 +957,7 @@ namespace EPDB_GalbelorPartDataBase
                 l_temp.FieldDest      = x_association.Field1;
                 l_temp.TableName      = x_association.TableName2;
                 l_temp.Field          = x_association.Field2;
-                l_temp.Type           = ParamsTextBox.InputType.List;
+                l_temp.Type           = ParamsTextBox.InputType.SmartList;
             }
 
             l_tempListParam.Add(l_temp);

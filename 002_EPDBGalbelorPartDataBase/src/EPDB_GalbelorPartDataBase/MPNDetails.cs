@@ -235,7 +235,7 @@ namespace EPDB_GalbelorPartDataBase
                     new Condition { Table = "MfrPartNumber", Restriction = "ID=" + m_strMPNID }
                 }
 
-            }), ManageDataBase.Access.ProcessRequest);
+            }), ManageDataBase.Access.Read);
 
             if (results.Rows.Count > 0)
             {

@@ -107,7 +107,7 @@ namespace EPDB_GalbelorPartDataBase
         public void ChangeUser()
         {
             var continuer = false;
-            LogIn.ConnectionStatus l_Connection = LogIn.ConnectionStatus.WrongIden;
+            LogIn.ConnectionStatus l_Connection = LogIn.ConnectionStatus.Failed;
 
             var result = MessageBox.Show(Global.UserAccess.Username + ",do you want to log off ?", "Log off", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 
@@ -119,13 +119,13 @@ namespace EPDB_GalbelorPartDataBase
 
             if (continuer)
             {
-                while (l_Connection == LogIn.ConnectionStatus.WrongIden)
+                while (l_Connection == LogIn.ConnectionStatus.Failed)
                 {
                     l_Connection = LogIn.Show(m_Main.DVPELEC);
                 
                     switch (l_Connection)
                     {
-                        case LogIn.ConnectionStatus.AskExit:
+                        case LogIn.ConnectionStatus.Abort:
                             var result2 = MessageBox.Show("Do you want to exit the application ?", "Exit", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 
                             if (result2 == DialogResult.Yes)
@@ -137,13 +137,13 @@ namespace EPDB_GalbelorPartDataBase
 
                             else
                             {
-                                l_Connection = LogIn.ConnectionStatus.WrongIden;
+                                l_Connection = LogIn.ConnectionStatus.Failed;
                                 break;
                             }
                     }
                 }
 
-                if (l_Connection != LogIn.ConnectionStatus.AskExit)
+                if (l_Connection != LogIn.ConnectionStatus.Abort)
                 {
                     Global.ResetUserAccess(m_Main.DVPELEC);
                 }

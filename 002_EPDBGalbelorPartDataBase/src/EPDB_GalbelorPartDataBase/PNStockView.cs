@@ -239,7 +239,7 @@ namespace EPDB_GalbelorPartDataBase
 
             strGetListSubListRequest        = strGetListSubListRequest.Replace("$CurrentPN", EscapeSqlValue(m_strPartNumberSelected));
 
-            m_SqlList.CurrentDataTable      = m_ConnectedDataBase.SendRequest(strGetListSubListRequest, ManageDataBase.Access.READ);
+            m_SqlList.CurrentDataTable      = m_ConnectedDataBase.SendRequest(strGetListSubListRequest, ManageDataBase.Access.Read);
         }
 
         /// <summary>
@@ -257,7 +257,7 @@ namespace EPDB_GalbelorPartDataBase
             else if (x_reserved == CheckState.Unchecked)
                 strGetListSubListRequest    = strGetListSubListRequest.Remove(strGetListSubListRequest.Length - 1) + " AND " + MySQLRequestCreator.CreateCondition("Stock", "Reserved", "0") + ";";
 
-            m_SqlList.CurrentDataTable      = m_ConnectedDataBase.SendRequest(strGetListSubListRequest, ManageDataBase.Access.READ);
+            m_SqlList.CurrentDataTable      = m_ConnectedDataBase.SendRequest(strGetListSubListRequest, ManageDataBase.Access.Read);
         }
 
         /// <summary>

@@ -85,7 +85,7 @@ namespace EPDB_GalbelorPartDataBase
             bool l_bDeleted = false;
             DataTable l_dtDataTable = m_Main.DVPELEC.SendRequest(MySQLRequestCreator.SelectInTable("PCBAssembly",
                 new string[] { "Archived", "Protected"},
-                MySQLRequestCreator.CreateCondition("PCBAssembly", "PCB", x_strPCB)), ManageDataBase.Access.Default);
+                MySQLRequestCreator.CreateCondition("PCBAssembly", "PCB", x_strPCB)), ManageDataBase.Access.Read);
             if (m_Main.RequestSimplifier.FieldValueExists("PCBAssembly", "PCB", x_strPCB))
             {
                 if (l_dtDataTable.Rows.Count > 0)
@@ -115,7 +115,7 @@ namespace EPDB_GalbelorPartDataBase
                     // Clean up the bom too
                     m_Main.m_ActPCBADetails.DeleteBom(x_strPCB, false);
 
-                    m_Main.DVPELEC.SendRequest(MySQLRequestCreator.DeleteTableRowFromFieldValue("PCBAssembly", "PCB=" + x_strPCB), ManageDataBase.Access.Insert);
+                    m_Main.DVPELEC.SendRequest(MySQLRequestCreator.DeleteTableRowFromFieldValue("PCBAssembly", "PCB=" + x_strPCB), ManageDataBase.Access.Write);
 
                     ActionOnRefreshPCBA();
                 }
@@ -314,7 +314,7 @@ namespace EPDB_GalbelorPartDataBase
                                         PCBRevision.PCBStruct l_sourcePCBStruct = new PCBRevision.PCBStruct(x_sourcePCBToCopy);
                                         DataTable l_dtResult = m_Main.DVPELEC.SendRequest(MySQLRequestCreator.SelectInTable("PCBAssembly",
                                             new string[] { "Path" },
-                                            MySQLRequestCreator.CreateCondition("PCBAssembly", "PCB", x_sourcePCBToCopy)), ManageDataBase.Access.Default);
+                                            MySQLRequestCreator.CreateCondition("PCBAssembly", "PCB", x_sourcePCBToCopy)), ManageDataBase.Access.Read);
                                         if (l_dtResult.Rows.Count > 0)
                                         {
                                             string l_strSourceFolder = l_dtResult.Rows[0]["Path"].ToString();
@@ -366,7 +366,7 @@ namespace EPDB_GalbelorPartDataBase
                                         PCBRevision.PCBStruct l_sourcePCBStruct = new PCBRevision.PCBStruct(x_sourcePCBToCopy);
                                         DataTable l_dtResult = m_Main.DVPELEC.SendRequest(MySQLRequestCreator.SelectInTable("PCBAssembly",
                                             new string[] { "Path" },
-                                            MySQLRequestCreator.CreateCondition("PCBAssembly", "PCB", x_sourcePCBToCopy)), ManageDataBase.Access.Default);
+                                            MySQLRequestCreator.CreateCondition("PCBAssembly", "PCB", x_sourcePCBToCopy)), ManageDataBase.Access.Read);
                                         if (l_dtResult.Rows.Count > 0)
                                         {
                                             string l_strSourceFolder = l_dtResult.Rows[0]["Path"].ToString();
@@ -615,7 +615,7 @@ namespace EPDB_GalbelorPartDataBase
                 }
                 else
                 {
-                    m_Main.DVPELEC.SendRequest(MySQLRequestCreator.InsertInTable("Projects", new string[] { "Project=" + l_strProject }), ManageDataBase.Access.Insert);
+                    m_Main.DVPELEC.SendRequest(MySQLRequestCreator.InsertInTable("Projects", new string[] { "Project=" + l_strProject }), ManageDataBase.Access.Write);
                 }
             }
             return l_strProject;
@@ -722,7 +722,7 @@ namespace EPDB_GalbelorPartDataBase
 
                 DataTable l_dtDataTable = m_Main.DVPELEC.SendRequest(MySQLRequestCreator.SelectInTable("PCBAssembly",
                     new string[] { "Protected", "Path" },
-                    MySQLRequestCreator.CreateCondition("PCBAssembly", "PCB", x_strPCB)), ManageDataBase.Access.Default);
+                    MySQLRequestCreator.CreateCondition("PCBAssembly", "PCB", x_strPCB)), ManageDataBase.Access.Read);
 
                 if (l_dtDataTable.Rows.Count > 0)
                 {
@@ -747,7 +747,7 @@ namespace EPDB_GalbelorPartDataBase
                             if (Utils.ProtectPath(l_strPath, m_Main.Params.Applications.TempPath, Global.UserAccess.WindowsName, l_bProtected, m_Main.Params.Applications.SSHPath, m_Main.Params.Applications.LinuxProjectPath, false, m_Main.IniParameters.Path.ProtectDelay))
                             {
                                 m_Main.DVPELEC.SendRequest(MySQLRequestCreator.UpdateTable("PCBAssembly", new string[] { "Protected=" + (l_bProtected ? "1" : "0") },
-                                    MySQLRequestCreator.CreateCondition("PCBAssembly", "PCB", l_strPCBName)), ManageDataBase.Access.Insert);
+                                    MySQLRequestCreator.CreateCondition("PCBAssembly", "PCB", l_strPCBName)), ManageDataBase.Access.Write);
                                 l_bChanged = true;
                             }
                             else
@@ -794,7 +794,7 @@ namespace EPDB_GalbelorPartDataBase
 
                 DataTable l_dtDataTable = m_Main.DVPELEC.SendRequest(MySQLRequestCreator.SelectInTable("PCBAssembly",
                     new string[] { "Protected", "Path" },
-                    MySQLRequestCreator.CreateCondition("PCBAssembly", "PCB", x_strPCB)), ManageDataBase.Access.Default);
+                    MySQLRequestCreator.CreateCondition("PCBAssembly", "PCB", x_strPCB)), ManageDataBase.Access.Read);
                 if (l_dtDataTable.Rows.Count > 0)
                 {
                     string l_strPath = l_dtDataTable.Rows[0]["Path"].ToString();
@@ -840,13 +840,13 @@ namespace EPDB_GalbelorPartDataBase
 
             DataTable l_dtDataTable = m_Main.DVPELEC.SendRequest(MySQLRequestCreator.SelectInTable("PCBAssembly",
                 new string[] { "Archived", "Protected", "Path", "PCB", "Schematic PDF", "Layout PDF", "PCB tech file" },
-                MySQLRequestCreator.CreateCondition("PCBAssembly", "PCB", x_strPCB)), ManageDataBase.Access.Default);
+                MySQLRequestCreator.CreateCondition("PCBAssembly", "PCB", x_strPCB)), ManageDataBase.Access.Read);
             if (l_dtDataTable.Rows.Count > 0)
             {
                 PCBRevision.PCBStruct l_PCBStruct = new PCBRevision.PCBStruct(x_strPCB);
                 string l_strPCBName = "JALVEVIK" + l_PCBStruct.PCBNumber + "_" + l_PCBStruct.PCBMajRev + "*";
                 int l_iNumBoards = Utils.StringToInt(m_Main.DVPELEC.SendRequest(MySQLRequestCreator.GetRows("PCBAssembly",
-                    MySQLRequestCreator.CreateCondition("PCBAssembly", "PCB", l_strPCBName)), ManageDataBase.Access.Default).Rows[0][0].ToString());
+                    MySQLRequestCreator.CreateCondition("PCBAssembly", "PCB", l_strPCBName)), ManageDataBase.Access.Read).Rows[0][0].ToString());
                 if (l_dtDataTable.Rows.Count > 0)
                 {
                     bool l_bArchived = l_dtDataTable.Rows[0]["Archived"].ToString().ToUpper() == true.ToString().ToUpper();
@@ -898,7 +898,7 @@ namespace EPDB_GalbelorPartDataBase
                             // Updating PDFs
                             DataTable l_dtResult = m_Main.DVPELEC.SendRequest(MySQLRequestCreator.SelectInTable("PCBAssembly",
                                 new string[] { "Archived", "Protected", "Path", "PCB", "Schematic PDF", "Layout PDF", "PCB tech file" },
-                                MySQLRequestCreator.CreateCondition("PCBAssembly", "PCB", l_strPCBName)), ManageDataBase.Access.Default);
+                                MySQLRequestCreator.CreateCondition("PCBAssembly", "PCB", l_strPCBName)), ManageDataBase.Access.Read);
                             if (l_bArchived)
                             {
                                 for (int i = 0; i < l_dtResult.Rows.Count; i++)
@@ -910,13 +910,13 @@ namespace EPDB_GalbelorPartDataBase
                                             "Layout PDF=" + Regex.Replace(l_dtResult.Rows[i]["Layout PDF"].ToString(), "EnCours", "Archives", RegexOptions.IgnoreCase),
                                             "PCB tech file=" + Regex.Replace(l_dtResult.Rows[i]["PCB tech file"].ToString(), "EnCours", "Archives", RegexOptions.IgnoreCase),
                                             "Path=" + Regex.Replace(l_dtResult.Rows[i]["Path"].ToString(), "EnCours", "Archives", RegexOptions.IgnoreCase)
-                                        }, MySQLRequestCreator.CreateCondition("PCBAssembly", "PCB", l_strPCBA)), ManageDataBase.Access.Insert);
-                                    DataTable l_dtAllMFD = m_Main.DVPELEC.SendRequest(MySQLRequestCreator.SelectInTable("MFGorder", new string[] { "Offer link", "MFG Order" }, MySQLRequestCreator.CreateCondition("MFGorder", "PCBA", l_strPCBA)), ManageDataBase.Access.Default);
+                                        }, MySQLRequestCreator.CreateCondition("PCBAssembly", "PCB", l_strPCBA)), ManageDataBase.Access.Write);
+                                    DataTable l_dtAllMFD = m_Main.DVPELEC.SendRequest(MySQLRequestCreator.SelectInTable("MFGorder", new string[] { "Offer link", "MFG Order" }, MySQLRequestCreator.CreateCondition("MFGorder", "PCBA", l_strPCBA)), ManageDataBase.Access.Read);
                                     for (int j = 0; j < l_dtAllMFD.Rows.Count; j++)
                                     {
                                         m_Main.DVPELEC.SendRequest(MySQLRequestCreator.UpdateTable("MFGorder",
                                             new string[] { "Offer link=" + Regex.Replace(l_dtAllMFD.Rows[j]["Offer link"].ToString(), "EnCours", "Archives", RegexOptions.IgnoreCase) },
-                                            MySQLRequestCreator.CreateCondition("MFGorder", "MFG Order", l_dtAllMFD.Rows[j]["MFG Order"].ToString())), ManageDataBase.Access.Insert);
+                                            MySQLRequestCreator.CreateCondition("MFGorder", "MFG Order", l_dtAllMFD.Rows[j]["MFG Order"].ToString())), ManageDataBase.Access.Write);
                                     }
                                 }
                                 if (l_dtDataTable.Rows[0]["Protected"].ToString() == false.ToString())
@@ -936,13 +936,13 @@ namespace EPDB_GalbelorPartDataBase
                                             "Layout PDF=" + Regex.Replace(l_dtResult.Rows[i]["Layout PDF"].ToString(), "Archives", "EnCours", RegexOptions.IgnoreCase),
                                             "PCB tech file=" + Regex.Replace(l_dtResult.Rows[i]["PCB tech file"].ToString(), "Archives", "EnCours", RegexOptions.IgnoreCase),
                                             "Path=" + Regex.Replace(l_dtResult.Rows[i]["Path"].ToString(), "Archives", "EnCours", RegexOptions.IgnoreCase)
-                                        }, MySQLRequestCreator.CreateCondition("PCBAssembly", "PCB", l_strPCBA)), ManageDataBase.Access.Insert);
-                                    DataTable l_dtAllMFD = m_Main.DVPELEC.SendRequest(MySQLRequestCreator.SelectInTable("MFGorder", new string[] { "Offer link", "MFG Order" }, MySQLRequestCreator.CreateCondition("MFGorder", "PCBA", l_strPCBA)), ManageDataBase.Access.Default);
+                                        }, MySQLRequestCreator.CreateCondition("PCBAssembly", "PCB", l_strPCBA)), ManageDataBase.Access.Write);
+                                    DataTable l_dtAllMFD = m_Main.DVPELEC.SendRequest(MySQLRequestCreator.SelectInTable("MFGorder", new string[] { "Offer link", "MFG Order" }, MySQLRequestCreator.CreateCondition("MFGorder", "PCBA", l_strPCBA)), ManageDataBase.Access.Read);
                                     for (int j = 0; j < l_dtAllMFD.Rows.Count; j++)
                                     {
                                         m_Main.DVPELEC.SendRequest(MySQLRequestCreator.UpdateTable("MFGorder",
                                             new string[] { "Offer link=" + Regex.Replace(l_dtAllMFD.Rows[j]["Offer link"].ToString(), "Archives", "EnCours", RegexOptions.IgnoreCase) },
-                                            MySQLRequestCreator.CreateCondition("MFGorder", "MFG Order", l_dtAllMFD.Rows[j]["MFG Order"].ToString())), ManageDataBase.Access.Insert);
+                                            MySQLRequestCreator.CreateCondition("MFGorder", "MFG Order", l_dtAllMFD.Rows[j]["MFG Order"].ToString())), ManageDataBase.Access.Write);
                                     }
                                 }
                             }

@@ -276,16 +276,16 @@ namespace EPDB_GalbelorPartDataBase
 
                     //log in window
                     LI.ConnectionStatus retConnection = LI.Show(DVPELEC);
-                    while (retConnection == LI.ConnectionStatus.UserNameWrongInput)
+                    while (retConnection == LI.ConnectionStatus.Failed)
                         retConnection = LI.Show(DVPELEC, "Wrong user name or password");
                     
                     switch (retConnection)
                     {
-                        case LI.ConnectionStatus.Connected:
+                        case LI.ConnectionStatus.Success:
                             break;
-                        case LI.ConnectionStatus.UserNameWrongInput:
+                        case LI.ConnectionStatus.Failed:
                             break;
-                        case LI.ConnectionStatus.Close:
+                        case LI.ConnectionStatus.Abort:
                             bErrorParams = true;
                             break;
                     }

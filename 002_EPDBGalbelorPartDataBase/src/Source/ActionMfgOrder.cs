@@ -119,7 +119,7 @@ namespace EPDB_GalbelorPartDataBase
         private void DeleteMfgOrder(string x_strMFGOrderID)
         {
             int iNbeDN = m_Main.DVPELEC.SendRequest(MySQLRequestCreator.SelectInTable("BL", new string[] { "MFG Order" }, // selected row
-                                            MySQLRequestCreator.CreateCondition("BL", "MFG Order", x_strMFGOrderID)), Tools.ManageDataBase.Access.READ).Rows.Count; // look for BL belonging to the MFG Order selected
+                                            MySQLRequestCreator.CreateCondition("BL", "MFG Order", x_strMFGOrderID)), Tools.ManageDataBase.Access.Read).Rows.Count; // look for BL belonging to the MFG Order selected
 
             // check order existence
             if (m_Main.RequestSimplifier.FieldValueExists("MFGorder", "MFG Order", x_strMFGOrderID))
@@ -135,7 +135,7 @@ namespace EPDB_GalbelorPartDataBase
                     if (MessageBox.Show(string.Format("Do you want to delete the order {0} ?", x_strMFGOrderID), "Delete order", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) == DialogResult.OK)
                     {
                         // Request MFG Order deletion
-                        m_Main.DVPELEC.SendRequest(MySQLRequestCreator.DeleteTableRowFromFieldValue("MFGorder", "MFG Order=" + x_strMFGOrderID), Tools.ManageDataBase.Access.WRITE);
+                        m_Main.DVPELEC.SendRequest(MySQLRequestCreator.DeleteTableRowFromFieldValue("MFGorder", "MFG Order=" + x_strMFGOrderID), Tools.ManageDataBase.Access.Write);
                         // Action refresh mfg order list - BOM list not required -> false
                         ActionRefreshMFGOrder(false);
                     }
@@ -171,7 +171,7 @@ namespace EPDB_GalbelorPartDataBase
         {
             string strTables = "`BOMorder` INNER JOIN `BL` ON `BOMorder`.`DN N°` = `BL`.`DN N°` ";
             string strCondition = string.Format("WHERE `BOMorder`.`SuppliedMFR`= 1 AND `BL`.`MFG Order`={0}", x_mfgOrder);
-            DataTable table = m_Main.DVPELEC.SendRequest("SELECT `N°` FROM "+ strTables + strCondition, Tools.ManageDataBase.Access.READ);
+            DataTable table = m_Main.DVPELEC.SendRequest("SELECT `N°` FROM "+ strTables + strCondition, Tools.ManageDataBase.Access.Read);
 
             if (table.Rows.Count == 0)
             {
@@ -187,7 +187,7 @@ namespace EPDB_GalbelorPartDataBase
                 // Request Delivered Qty unitaryQty*x_quantity where BOM order is supplied by MFR for the manufacturing order
                 int iNbeUpdate = m_Main.DVPELEC.SendUpdateRequest("UPDATE " + strTables +
                                                         string.Format("SET `BOMorder`.`Delivered Qty`= `BOMorder`.`Unitary Qty` * {0} ", x_quantity) +
-                                                        strCondition, Tools.ManageDataBase.Access.WRITE);
+                                                        strCondition, Tools.ManageDataBase.Access.Write);
 
                 MessageBox.Show(string.Format("'{0}' MFR Supply part(s) have been set to their required quantity", iNbeUpdate), "Update All MFG Supply parts quantity", MessageBoxButtons.OK);
             }
@@ -204,7 +204,7 @@ namespace EPDB_GalbelorPartDataBase
             if (m_Main.RequestSimplifier.FieldValueExists("BL", "DN N°", x_strSelectedDN))
             {
                 // Get the data of the returned PN(s), if any returned, the user has to change/delete them to be able to reset and modify if it is needed the DN
-                DataTable table = m_Main.DVPELEC.SendRequest(m_Main.RequestSimplifier.GetPNReturned(x_strSelectedDN), Tools.ManageDataBase.Access.READ);
+                DataTable table = m_Main.DVPELEC.SendRequest(m_Main.RequestSimplifier.GetPNReturned(x_strSelectedDN), Tools.ManageDataBase.Access.Read);
                 if (table.Rows.Count > 0)
                     MessageBox.Show(string.Format("There are {0} PN(s) that have been already returned.\nImpossible to change the DN status", table.Rows.Count), "Error reset DN", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 else
@@ -213,7 +213,7 @@ namespace EPDB_GalbelorPartDataBase
                     {
                         // Reset Sent and Emission Date fields for the Delivery Note selected
                         m_Main.DVPELEC.SendRequest(MySQLRequestCreator.UpdateTable("BL", new string[] { "Sent=0", "Emission Date=NULL" },
-                            MySQLRequestCreator.CreateCondition("BL", "DN N°", x_strSelectedDN)), Tools.ManageDataBase.Access.WRITE);
+                            MySQLRequestCreator.CreateCondition("BL", "DN N°", x_strSelectedDN)), Tools.ManageDataBase.Access.Write);
                         bReset = true;
                     }
                 }
@@ -244,7 +244,7 @@ namespace EPDB_GalbelorPartDataBase
                     // Add a new BL entry, no date as unsent
                     m_Main.DVPELEC.SendRequest(MySQLRequestCreator.InsertInTable("BL",
                     new string[] { "DN N°=NULL", "MFG Order=" + x_strMFGorder,
-                                    "Emission Date=NULL",  "Sent=0", "ToPT="+ToPT}), Tools.ManageDataBase.Access.WRITE);
+                                    "Emission Date=NULL",  "Sent=0", "ToPT="+ToPT}), Tools.ManageDataBase.Access.Write);
                     // Refresh the lists :
                     ActionRefreshMFGOrder();
                     bDNadded = true;
@@ -272,7 +272,7 @@ namespace EPDB_GalbelorPartDataBase
                 {
                     // Request Update
                     m_Main.DVPELEC.SendRequest(MySQLRequestCreator.UpdateTable("BL", new string[] { "Remark=" + remark },
-                                                                            MySQLRequestCreator.CreateCondition("BL", "DN N°", x_strDN)), Tools.ManageDataBase.Access.WRITE);
+                                                                            MySQLRequestCreator.CreateCondition("BL", "DN N°", x_strDN)), Tools.ManageDataBase.Access.Write);
                     
                     ActionRefreshMFGOrder();
                 }
@@ -309,9 +309,9 @@ namespace EPDB_GalbelorPartDataBase
                 if (bDeleted)
                 {
                     // Request DN and prepared PNs deletion in the database
-                    m_Main.DVPELEC.SendRequest(MySQLRequestCreator.DeleteTableRowFromFieldValue("BOMorder", "DN N°=" + x_strDN), Tools.ManageDataBase.Access.WRITE);
+                    m_Main.DVPELEC.SendRequest(MySQLRequestCreator.DeleteTableRowFromFieldValue("BOMorder", "DN N°=" + x_strDN), Tools.ManageDataBase.Access.Write);
                     // Delete DN
-                    m_Main.DVPELEC.SendRequest(MySQLRequestCreator.DeleteTableRowFromFieldValue("BL", "DN N°=" + x_strDN), Tools.ManageDataBase.Access.WRITE);
+                    m_Main.DVPELEC.SendRequest(MySQLRequestCreator.DeleteTableRowFromFieldValue("BL", "DN N°=" + x_strDN), Tools.ManageDataBase.Access.Write);
 
                     // Action refresh list
                     ActionRefreshMFGOrder();
@@ -371,11 +371,11 @@ namespace EPDB_GalbelorPartDataBase
                 // Delete bOMorder Entry
                 if (bDeleted)
                 {
-                    m_Main.DVPELEC.SendRequest(MySQLRequestCreator.DeleteTableRowFromFieldValue("BOMorder", "N°=" + x_strBOMorderID), Tools.ManageDataBase.Access.WRITE);
+                    m_Main.DVPELEC.SendRequest(MySQLRequestCreator.DeleteTableRowFromFieldValue("BOMorder", "N°=" + x_strBOMorderID), Tools.ManageDataBase.Access.Write);
 
                     // Delete BOMorderPT Entry
                     if (!string.IsNullOrEmpty(BOMorderPTID) && BOMorderPTID != "0")
-                        m_Main.DVPELEC.SendRequest(MySQLRequestCreator.DeleteTableRowFromFieldValue("BOMorderPT", "N°=" + BOMorderPTID), Tools.ManageDataBase.Access.WRITE);
+                        m_Main.DVPELEC.SendRequest(MySQLRequestCreator.DeleteTableRowFromFieldValue("BOMorderPT", "N°=" + BOMorderPTID), Tools.ManageDataBase.Access.Write);
 
                     ActionRefreshMFGOrder(true);
                 }
@@ -413,7 +413,7 @@ namespace EPDB_GalbelorPartDataBase
                     // Insert the quantity for the PN for the DN refered as a supplied part from the manufacturer PN identified by its ID
                     m_Main.DVPELEC.SendRequest(MySQLRequestCreator.InsertInTable("BOMorder",
                         new string[] { "PN=" + x_strPartNumber, "N°=NULL", "DN N°=" + x_strDN, "Unitary Qty="+ m_Main.RequestSimplifier.GetUnitaryQty(x_strPartNumber, m_Main.RequestSimplifier.GetMFGData(x_strMFGOrder, "PCBA")), 
-                        "Delivered Qty="+ x_iSuppliedQty, "Returned=0", "SuppliedMFR=1"}), Tools.ManageDataBase.Access.WRITE);
+                        "Delivered Qty="+ x_iSuppliedQty, "Returned=0", "SuppliedMFR=1"}), Tools.ManageDataBase.Access.Write);
 
                     ActionRefreshMFGOrder(true);
                     bInserted = true;
@@ -461,7 +461,7 @@ namespace EPDB_GalbelorPartDataBase
 
             // Request
             string strTables = "`BOMorder` INNER JOIN `BL` ON `BOMorder`.`DN N°` = `BL`.`DN N°` ";
-            DataTable table = m_Main.DVPELEC.SendRequest("SELECT `PN`, `Unitary Qty` FROM " + strTables + conditions, Tools.ManageDataBase.Access.READ);
+            DataTable table = m_Main.DVPELEC.SendRequest("SELECT `PN`, `Unitary Qty` FROM " + strTables + conditions, Tools.ManageDataBase.Access.Read);
 
             if (table.Rows.Count == 0)
             {
@@ -570,12 +570,12 @@ namespace EPDB_GalbelorPartDataBase
             // get current delivered quantity entries
             DataTable DeliveryQtyTable = m_Main.DVPELEC.SendRequest("SELECT * FROM " + 
                                                                         "`BOMorder` INNER JOIN `BL` ON `BOMorder`.`DN N°` = `BL`.`DN N°` "
-                                                                        + strCondition, Tools.ManageDataBase.Access.READ);
+                                                                        + strCondition, Tools.ManageDataBase.Access.Read);
 
             // BOM Order current DataTable
             DataTable currentBOMorderTable = m_Main.FormManufacturingOrder.createMfgOrderDataTable(null);
             // Table containing the Delivered Qty, Unitary Qty and PN for all BOM order items to be created
-            DataTable toAddTable = m_Main.DVPELEC.SendRequest(MySQLRequestCreator.SelectAllInTable("BOMorder", MySQLRequestCreator.CreateCondition("BOMorder", new string[] { "DN N°=0" })), Tools.ManageDataBase.Access.READ);
+            DataTable toAddTable = m_Main.DVPELEC.SendRequest(MySQLRequestCreator.SelectAllInTable("BOMorder", MySQLRequestCreator.CreateCondition("BOMorder", new string[] { "DN N°=0" })), Tools.ManageDataBase.Access.Read);
             toAddTable.Clear(); // Clear the columns data to use it only for adding
             // For each item in the import file, check if the same PN is found once in the
             for (int i = 1; i < linesInded.Length; i++)
@@ -667,7 +667,7 @@ namespace EPDB_GalbelorPartDataBase
                     // Insert the imported PN as supplied by MFR into the selected DN
                     m_Main.DVPELEC.SendRequest(MySQLRequestCreator.InsertInTable("BOMorder",
                          new string[] { "DN N°=" + x_dn, "Delivered Qty=" + toAddTable.Rows[i]["Delivered Qty"],
-                                        "Unitary Qty=" + toAddTable.Rows[i][m_importMfrSupplyUnitaryQty], "PN=" + toAddTable.Rows[i][m_importMfrSupplyPN], "SuppliedMFR=1"}), Tools.ManageDataBase.Access.WRITE);
+                                        "Unitary Qty=" + toAddTable.Rows[i][m_importMfrSupplyUnitaryQty], "PN=" + toAddTable.Rows[i][m_importMfrSupplyPN], "SuppliedMFR=1"}), Tools.ManageDataBase.Access.Write);
                 }
 
                 builderReport.AppendLine();

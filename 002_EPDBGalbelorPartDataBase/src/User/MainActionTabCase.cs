@@ -200,8 +200,8 @@ namespace EPDB_GalbelorPartDataBase
 			
 			if(l_bResult)
 			{
-				ManageWorkflow.LogAppend(ManageWorkflow.Type.CASE, x_strCase, (int)ManageWorkflow.CaseStep.DELETED);
-				m_Main.DVPELEC.SendRequest(MySQLRequestCreator.DeleteTableRowFromFieldValue("Case", "Case=" + x_strCase), ManageDataBase.Access.RW2);
+				ManageWorkflow.LogAppend(ManageWorkflow.Type.Case, x_strCase, (int)ManageWorkflow.CaseStep.DELETED);
+				m_Main.DVPELEC.SendRequest(MySQLRequestCreator.DeleteTableRowFromFieldValue("Case", "Case=" + x_strCase), ManageDataBase.Access.Write);
 			}
 			
 			return l_bResult;
@@ -249,7 +249,7 @@ namespace EPDB_GalbelorPartDataBase
 						if(string.IsNullOrEmpty(m_Main.RequestSimplifier.DataCase(l_strCase, "WorkflowUser")))
 						{
 							l_field_values.Add("WorkflowUser=" + Global.UserAccess.Username);
-							ManageWorkflow.LogAppend(ManageWorkflow.Type.CASE, l_strCase, (int)ManageWorkflow.CaseStep.UPDATED);
+							ManageWorkflow.LogAppend(ManageWorkflow.Type.Case, l_strCase, (int)ManageWorkflow.CaseStep.UPDATED);
 						}
 						break;
 						
@@ -257,13 +257,13 @@ namespace EPDB_GalbelorPartDataBase
 					case "3":
 						l_field_values.Add("WorkflowUser=" + Global.UserAccess.Username);
 						l_field_values.Add("WorkflowStatus=" + (int)ManageWorkflow.CaseStep.WAITING_CHECK);
-						ManageWorkflow.LogAppend(ManageWorkflow.Type.CASE, l_strCase, (int)ManageWorkflow.CaseStep.WAITING_CHECK);
+						ManageWorkflow.LogAppend(ManageWorkflow.Type.Case, l_strCase, (int)ManageWorkflow.CaseStep.WAITING_CHECK);
 						break;
 				}
 				if(l_field_values.Count > 0)
 					m_Main.DVPELEC.SendRequest(MySQLRequestCreator.UpdateTable("Case",
 																				l_field_values.ToArray(),
-																				MySQLRequestCreator.CreateCondition("Case", "Case", l_strCase)), ManageDataBase.Access.W2);
+																				MySQLRequestCreator.CreateCondition("Case", "Case", l_strCase)), ManageDataBase.Access.Write);
 			}
 			
 			if(Global.UserAccess.Update)
@@ -272,7 +272,7 @@ namespace EPDB_GalbelorPartDataBase
 																					new Association[]{new Association{TableName1 = "PartNumber", Field1 = "Case", TableName2 = "Case", Field2 = "Case"}},
 																					new Condition[]{new Condition{Table = "PartNumber", Restriction = "PCB_Footprint=Case.Allegro_PCB_Footprint"},
 																									new Condition{Table = "PartNumber", Restriction = "ALT_SYMBOLS=Case.ALT_SYMBOLS"}},
-																					"1"), ManageDataBase.Access.RW2);
+																					"1"), ManageDataBase.Access.Write);
 				
 				m_Main.MTabPN.RefreshList();
 				m_Main.MTabCase.RefreshList();

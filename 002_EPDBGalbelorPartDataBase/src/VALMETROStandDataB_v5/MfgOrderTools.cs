@@ -246,11 +246,11 @@ namespace EPDB_GalbelorPartDataBase
             l_sqlListParams.SmartSqlList.TextToDisplay = "Record(s)";
 
             List<ParamsTextBox> l_listTx = new List<ParamsTextBox>();
-            l_listTx.Add(new ParamsTextBox() { TableName = "BOMorder", Field = "PN", Description = "", Type = ParamsTextBox.InputType.Text, Enabled = new bool[] { true } });
-            l_listTx.Add(new ParamsTextBox() { TableName = "BOMorder", Field = "DN N°", Description = "", Type = ParamsTextBox.InputType.Text, Enabled = new bool[] { true } });
-            l_listTx.Add(new ParamsTextBox() { TableName = "BL", Field = "MFG Order", Description = "", Type = ParamsTextBox.InputType.Text, Enabled = new bool[] { true } });
-            l_listTx.Add(new ParamsTextBox() { TableName = "MFGorder", Field = "PCBA", Description = "", Type = ParamsTextBox.InputType.Text, Enabled = new bool[] { true } });
-            l_listTx.Add(new ParamsTextBox() { TableName = "PCBAssembly", Field = "Designer", Description = "", Type = ParamsTextBox.InputType.Text, Enabled = new bool[] { true } });
+            l_listTx.Add(new ParamsTextBox() { TableName = "BOMorder", Field = "PN", Description = "", Type = ParamsTextBox.InputType.SmartTextBox, Enabled = new bool[] { true } });
+            l_listTx.Add(new ParamsTextBox() { TableName = "BOMorder", Field = "DN N°", Description = "", Type = ParamsTextBox.InputType.SmartTextBox, Enabled = new bool[] { true } });
+            l_listTx.Add(new ParamsTextBox() { TableName = "BL", Field = "MFG Order", Description = "", Type = ParamsTextBox.InputType.SmartTextBox, Enabled = new bool[] { true } });
+            l_listTx.Add(new ParamsTextBox() { TableName = "MFGorder", Field = "PCBA", Description = "", Type = ParamsTextBox.InputType.SmartTextBox, Enabled = new bool[] { true } });
+            l_listTx.Add(new ParamsTextBox() { TableName = "PCBAssembly", Field = "Designer", Description = "", Type = ParamsTextBox.InputType.SmartTextBox, Enabled = new bool[] { true } });
             ParamsFilter l_paramsFilter = new ParamsFilter() { NbTextBox = l_listTx.Count, NbColumn = 5, HorizontalPaddingLeft = 0, HorizontalSpace = 5, VerticalSpace = 0, WidthColumn = new int[] { 290, 290, 290, 290, 290 } };
 
             RecordViewer l_rv = new RecordViewer(m_Main.DVPELEC, l_sqlListParams, l_title, l_paramsFilter, l_listTx.ToArray());
@@ -404,8 +404,8 @@ namespace EPDB_GalbelorPartDataBase
             l_sqlListParams.SmartSqlList.TextToDisplay = "Parts(s)";
 
             List<ParamsTextBox> l_listTx = new List<ParamsTextBox>();
-            l_listTx.Add(new ParamsTextBox() { TableName = "BOMorderPT", Field = "PN", Description = "", Type = ParamsTextBox.InputType.Text, Enabled = new bool[] { true } });
-            l_listTx.Add(new ParamsTextBox() { TableName = "PartNumber", Field = "Short Description", Description = "", Type = ParamsTextBox.InputType.Text, Enabled = new bool[] { true } });
+            l_listTx.Add(new ParamsTextBox() { TableName = "BOMorderPT", Field = "PN", Description = "", Type = ParamsTextBox.InputType.SmartTextBox, Enabled = new bool[] { true } });
+            l_listTx.Add(new ParamsTextBox() { TableName = "PartNumber", Field = "Short Description", Description = "", Type = ParamsTextBox.InputType.SmartTextBox, Enabled = new bool[] { true } });
             ParamsFilter l_paramsFilter = new ParamsFilter() { NbTextBox = l_listTx.Count, NbColumn = 2, HorizontalPaddingLeft = 0, HorizontalSpace = 5, VerticalSpace = 0, WidthColumn = new int[] { 290, 290 } };
 
             RecordViewer l_rv = new RecordViewer(m_Main.DVPELEC, l_sqlListParams, l_title, l_paramsFilter, l_listTx.ToArray());

@@ -44,7 +44,7 @@ namespace GUI
             m_ConnectedDataBase = x_ConnectedDatabase;
             m_strCurrentTable = x_strTable;
 
-            DataTable dt = m_ConnectedDataBase.SendRequest(Tools.MySQLRequestCreator.GetInfoPrimaryKey(m_strCurrentTable), ManageDataBase.Access.eUser);
+            DataTable dt = m_ConnectedDataBase.SendRequest(Tools.MySQLRequestCreator.GetInfoPrimaryKey(m_strCurrentTable), ManageDataBase.Access.Read);
 
             if (dt.Rows.Count == 1) m_strFieldID = dt.Rows[0]["Column_name"].ToString();
             else m_strFieldID = null;
@@ -94,7 +94,7 @@ namespace GUI
         private ParamsFilter CreateParamFilter()
         {
             ParamsFilter paramFilter = new ParamsFilter();
-            paramFilter.NbTextBox = m_ConnectedDataBase.SendRequest(Tools.MySQLRequestCreator.SelectAllInTable(m_strCurrentTable), ManageDataBase.Access.eUser).Columns.Count;
+            paramFilter.NbTextBox = m_ConnectedDataBase.SendRequest(Tools.MySQLRequestCreator.SelectAllInTable(m_strCurrentTable), ManageDataBase.Access.Read).Columns.Count;
             paramFilter.NbColumn = 4;
             paramFilter.HorizontalPaddingLeft = 0;
             paramFilter.HorizontalSpace = 5;
@@ -133,7 +133,7 @@ namespace GUI
             DialogResult result = MessageBox.Show("Do you want to delete the row corresponding with the primary key : '" + strValue + "' ?", "Delete row", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
             if (result != DialogResult.Yes) return;
             string strSqlValue = strValue == null ? "NULL" : "'" + strValue.Replace("\\", "\\\\").Replace("'", "''") + "'";
-            m_ConnectedDataBase.SendRequest(Tools.MySQLRequestCreator.DeleteTableRowFromFieldValue(m_strCurrentTable, m_strFieldID + "=" + strSqlValue), ManageDataBase.Access.eCreateur);
+            m_ConnectedDataBase.SendRequest(Tools.MySQLRequestCreator.DeleteTableRowFromFieldValue(m_strCurrentTable, m_strFieldID + "=" + strSqlValue), ManageDataBase.Access.Write);
             RefreshData();
         }
 

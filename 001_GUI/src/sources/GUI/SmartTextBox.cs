@@ -195,7 +195,7 @@ namespace GUI
         // Function check if ghost char and remove it if it is
         public void CheckAndReplaceGhostChar()
         {
-            if (Params.TFonction==ParamsTextBox.Fonction.Edit && !Params.IsDateTime && !Params.GhostCharAllowed)
+            if (Params.TFonction==ParamsTextBox.Fonction.Insert && !Params.IsDateTime && !Params.GhostCharAllowed)
             {
                 if (Utils.CheckForGhostChar(InputTextBox))
                     InputTextBox = Utils.RemoveGhostChar(InputTextBox);    // Remover il-word character
@@ -215,7 +215,7 @@ namespace GUI
                 DataTable a = m_ConnectedDataBase.SendRequest(
                         MySQLRequestCreator.SelectInTable(Params.TableName, new string[] { Params.Field }).TrimEnd(new char [] { ';' })
                         + " ORDER BY `"+Params.TableName+"`.`"+Params.Field+"` DESC",
-                        ManageDataBase.Access.ReadOnly
+                        ManageDataBase.Access.Read
                     ); // Gte all data
 
                 string last = a.Rows.Count > 0 ? a.Rows[0][0].ToString() : "";
@@ -230,7 +230,7 @@ namespace GUI
         /// </summary>
         public void SetDefaultValue()
         {
-            if (Params.TFonction == ParamsTextBox.Fonction.Edit)
+            if (Params.TFonction == ParamsTextBox.Fonction.Insert)
             {
                 InputTextBox = Params.DefaultValue;
             }
@@ -273,7 +273,7 @@ namespace GUI
                     case ParamsTextBox.Fonction.Search:   // Fonction recherche => Création condition 
                         Condition = MySQLRequestCreator.CreateCondition(Params.TableName, Params.Field.Replace('\n',' '), InputTextBox);
                         break;
-                    case ParamsTextBox.Fonction.Edit:      // Fonction édition => Mettre la valeur simplement dans la nouvelle data raw
+                    case ParamsTextBox.Fonction.Insert:      // Fonction édition => Mettre la valeur simplement dans la nouvelle data raw
                         CheckAndReplaceGhostChar();
                         Condition = Params.Field.Replace('\n', ' ') + "=" + InputTextBox;
                         break;

@@ -472,13 +472,13 @@ namespace EPDB_GalbelorPartDataBase
                                                         "N°=NULL",  "DN N°=" + m_strCurrentDN,
                                                     string.Format("Unitary Qty={0}", iUnitaryQty),       string.Format("Delivered Qty={0}", iTakenQty),
                                                                     "Stock ID=" + strSelectedStockID,     "MovedToPTStockID=" + strStockID,
-                                                                                                          "Remark=" + strRemark}), ManageDataBase.Access.Global);
+                                                                                                          "Remark=" + strRemark}), ManageDataBase.Access.Write);
                                 if (!m_CheckBoxPotReturn.Checked)
                                 {
                                     // Update original stock
                                     m_ConnectedDataBase.SendRequest(MySQLRequestCreator.UpdateTable("Stock",
                                                             new string[] { "Stock=" + iRemainQty.ToString() },
-                                                            MySQLRequestCreator.CreateCondition("Stock", "ID", strSelectedStockID) ), ManageDataBase.Access.Global);
+                                                            MySQLRequestCreator.CreateCondition("Stock", "ID", strSelectedStockID) ), ManageDataBase.Access.Write);
 
                                     //  If bStockFound is true (already a PT loation) and that quantity is taken is superior than requirement,
                                     //      remove the difference to target
@@ -487,7 +487,7 @@ namespace EPDB_GalbelorPartDataBase
                                         int iPTqty = x_Main.StockManagement.GetStock(strStockID);
                                         m_ConnectedDataBase.SendRequest(MySQLRequestCreator.UpdateTable("Stock",
                                                                 new string[] { "Stock=" + (iPTqty + iTakenQty - RequiredQty).ToString() },
-                                                                MySQLRequestCreator.CreateCondition("Stock", "ID", strStockID)), ManageDataBase.Access.Global);
+                                                                MySQLRequestCreator.CreateCondition("Stock", "ID", strStockID)), ManageDataBase.Access.Write);
 
                                         iTakenQty = RequiredQty;
                                     }
@@ -514,7 +514,7 @@ namespace EPDB_GalbelorPartDataBase
                                 "N°=NULL",      "DN N°=" + m_strCurrentDN,
                             string.Format("Unitary Qty={0}", iUnitaryQty),          string.Format("Delivered Qty={0}", iTakenQty),
                                         "Stock ID=" + strSelectedStockID,       "Returned=0",       "SuppliedMFR=0",
-                                        "MovedToPT=" + strMovedToPTID,          "Remark=" + strRemark }),   ManageDataBase.Access.Global);
+                                        "MovedToPT=" + strMovedToPTID,          "Remark=" + strRemark }),   ManageDataBase.Access.Write);
                     }
                     else
                     {
@@ -543,14 +543,14 @@ namespace EPDB_GalbelorPartDataBase
 
                             // Update BOM PT record
                             m_ConnectedDataBase.SendRequest(MySQLRequestCreator.UpdateTable("BOMorderPT",
-                                                                    annexRequest.ToArray(), MySQLRequestCreator.CreateCondition("BOMorderPT", "N°", strMovedToPTAnnexID)), ManageDataBase.Access.Global);
+                                                                    annexRequest.ToArray(), MySQLRequestCreator.CreateCondition("BOMorderPT", "N°", strMovedToPTAnnexID)), ManageDataBase.Access.Write);
 
                             if (!m_CheckBoxPotReturn.Checked)
                             {
                                 // Update quantity if it already exists
                                 m_ConnectedDataBase.SendRequest(MySQLRequestCreator.UpdateTable("Stock",
                                                 new string[] { "Stock=" + iRemainQty.ToString() },
-                                                MySQLRequestCreator.CreateCondition("Stock", "ID", strSelectedStockID)), ManageDataBase.Access.Global);
+                                                MySQLRequestCreator.CreateCondition("Stock", "ID", strSelectedStockID)), ManageDataBase.Access.Write);
                             }
                             else
                             {
@@ -562,7 +562,7 @@ namespace EPDB_GalbelorPartDataBase
 
                         // Update BOM record
                         m_ConnectedDataBase.SendRequest(MySQLRequestCreator.UpdateTable("BOMorder",
-                                                                annexRequest.ToArray(), MySQLRequestCreator.CreateCondition("BOMorder", "N°", strBOMorderID)), ManageDataBase.Access.Global);
+                                                                annexRequest.ToArray(), MySQLRequestCreator.CreateCondition("BOMorder", "N°", strBOMorderID)), ManageDataBase.Access.Write);
                     }
                 }
                 else
@@ -601,22 +601,22 @@ namespace EPDB_GalbelorPartDataBase
                                 if (m_iCurentStockInPrep + iTakenQty == 0)
                                 {
                                     m_ConnectedDataBase.SendRequest(MySQLRequestCreator.DeleteTableRowFromFieldValue("BOMorder", "N°=" + strBOMorderID),
-                                                                                                                                ManageDataBase.Access.Global);
+                                                                                                                                ManageDataBase.Access.Write);
                                     if (strMovedToPTAnnexID != "0")
                                         m_ConnectedDataBase.SendRequest(MySQLRequestCreator.DeleteTableRowFromFieldValue("BOMorderPT", "N°=" + strMovedToPTAnnexID),
-                                                                                                                                    ManageDataBase.Access.Global);
+                                                                                                                                    ManageDataBase.Access.Write);
                                 }
                                 else
                                 {
                                     // Update values
                                     m_ConnectedDataBase.SendRequest(MySQLRequestCreator.UpdateTable("BOMorder",
                                                             new string[] { string.Format("Delivered Qty={0}", m_iCurentStockInPrep + iTakenQty) },
-                                                            MySQLRequestCreator.CreateCondition("BOMorder", "N°", strBOMorderID)), ManageDataBase.Access.Global);
+                                                            MySQLRequestCreator.CreateCondition("BOMorder", "N°", strBOMorderID)), ManageDataBase.Access.Write);
 
                                     if (strMovedToPTAnnexID != "0")
                                         m_ConnectedDataBase.SendRequest(MySQLRequestCreator.UpdateTable("BOMorderPT",
                                                                 new string[] { string.Format("Delivered Qty={0}", m_iCurentStockInPrep + iTakenQty) },
-                                                                MySQLRequestCreator.CreateCondition("BOMorderPT", "N°", strMovedToPTAnnexID)), ManageDataBase.Access.Global);
+                                                                MySQLRequestCreator.CreateCondition("BOMorderPT", "N°", strMovedToPTAnnexID)), ManageDataBase.Access.Write);
                                 }
                             }
                         }
@@ -646,7 +646,7 @@ namespace EPDB_GalbelorPartDataBase
                 {
                     m_ConnectedDataBase.SendRequest(MySQLRequestCreator.UpdateTable("Stock",
                                             new string[] { "Stock=" + iRemainQty.ToString() },
-                                            MySQLRequestCreator.CreateCondition("Stock", "ID", strSelectedStockID)), ManageDataBase.Access.Global);
+                                            MySQLRequestCreator.CreateCondition("Stock", "ID", strSelectedStockID)), ManageDataBase.Access.Write);
                 }
             }
 

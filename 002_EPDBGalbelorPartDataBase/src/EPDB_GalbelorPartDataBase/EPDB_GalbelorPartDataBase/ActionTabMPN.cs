@@ -108,7 +108,7 @@ namespace EPDB_GalbelorPartDataBase
 				WaitCursor();
 				m_Main.DVPELEC.SendRequest(
 					MySQLRequestCreator.UpdateTable("MfrPartNumber", new string[] { "Purchasing & Quality Status=" + l_strNewStatus },
-					MySQLRequestCreator.CreateCondition(new Condition() {Table = "MfrPartNumber", Restriction = "ID=" + x_MPN })), Access.ReadFast);
+					MySQLRequestCreator.CreateCondition(new Condition() {Table = "MfrPartNumber", Restriction = "ID=" + x_MPN })), Access.Write);
 
 				// REINIT PN MULTISOURCE STATUS
 				if (m_Main.RequestSimplifier.GetAttachedPN(x_MPN) > 0)
@@ -166,7 +166,7 @@ namespace EPDB_GalbelorPartDataBase
 							{
 								m_Main.DVPELEC.SendRequest(MySQLRequestCreator.UpdateTable("PartNumberAssembly",
 									new string[] { "Quantity=" + l_TBQuantity.Text },
-									MySQLRequestCreator.CreateCondition("PartNumberAssembly", new string[] { "Part Number=" + x_strPN, "Mfr Part Number ID=" + x_strMPNID })), Access.ReadFast);
+									MySQLRequestCreator.CreateCondition("PartNumberAssembly", new string[] { "Part Number=" + x_strPN, "Mfr Part Number ID=" + x_strMPNID })), Access.Write);
 							}
 						};
 					}
@@ -260,7 +260,7 @@ namespace EPDB_GalbelorPartDataBase
 			{
 				ManageWorkflow.LogAppend(ManageWorkflow.Type.MPN, x_strMPNID, 5, "MFR Item = [" + m_Main.RequestSimplifier.DataMfrPartNumber(x_strMPNID, "Mfr Item No") + "]");
 
-				m_Main.DVPELEC.SendRequest(MySQLRequestCreator.DeleteTableRowFromFieldValue("MfrPartNumber", "ID=" + x_strMPNID), ManageDataBase.Access.ReadFast);
+				m_Main.DVPELEC.SendRequest(MySQLRequestCreator.DeleteTableRowFromFieldValue("MfrPartNumber", "ID=" + x_strMPNID), ManageDataBase.Access.Write);
 				if (x_refreshList)
 					RefreshOpenedLists();
 			}
@@ -284,7 +284,7 @@ namespace EPDB_GalbelorPartDataBase
 					l_bIsDistributor = MessageBox.Show("Is this MFR a distributor ?", "Add new MFR", MessageBoxButtons.YesNo, MessageBoxIcon.Error) == DialogResult.Yes;
 					l_strIsDistributor = l_bIsDistributor ? "1" : "0";
 
-					m_Main.DVPELEC.SendRequest(MySQLRequestCreator.InsertInTable("MfrName", new string[] { "Manufacturer Name=" + l_strEntryName, "Distributor=" + l_strIsDistributor }), ManageDataBase.Access.ReadFast);
+					m_Main.DVPELEC.SendRequest(MySQLRequestCreator.InsertInTable("MfrName", new string[] { "Manufacturer Name=" + l_strEntryName, "Distributor=" + l_strIsDistributor }), ManageDataBase.Access.Write);
 				}
 			}
 			return l_strEntryName;

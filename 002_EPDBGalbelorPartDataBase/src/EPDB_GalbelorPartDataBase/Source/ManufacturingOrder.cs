@@ -559,7 +559,7 @@ namespace EPDB_GalbelorPartDataBase
                 request = MySQLRequestCreator.SelectInMultitable(m_SqlListDelivery.Params);
                 request = ManageSpecialChar(request);
             }
-            DataTable dataTable1 = m_ConnectedDataBase.SendRequest(request, ManageDataBase.Access.Both);
+            DataTable dataTable1 = m_ConnectedDataBase.SendRequest(request, ManageDataBase.Access.Read);
             dataTable1.PrimaryKey = new DataColumn[] { dataTable1.Columns["Part Number"] };
             dataTable1 = ConvertToInt64(dataTable1);
 
@@ -686,7 +686,7 @@ namespace EPDB_GalbelorPartDataBase
                 // Normally we should use x_strCondition and not "" in SendRequest but the  
                 // stock level % is not convertible in pure SQL request => so we add stocklevel case in Synthesis datatable above
                 // and then select then case in l_DataTable and not SQL like other cases
-                l_DataTable = m_ConnectedDataBase.SendRequest(l_request, ManageDataBase.Access.Both);
+                l_DataTable = m_ConnectedDataBase.SendRequest(l_request, ManageDataBase.Access.Read);
                 l_DataTable = ManageDataTable.ConvertToInt64(l_DataTable);
                 l_DataTable.Merge(DataTableSent(condition), false, MissingSchemaAction.Add);
                 l_DataTable.Merge(DataTableInPrep(condition), false, MissingSchemaAction.Add);
@@ -696,7 +696,7 @@ namespace EPDB_GalbelorPartDataBase
 
             if (l_DataTable == null)
             {
-                l_DataTable = m_ConnectedDataBase.SendRequest(l_request, ManageDataBase.Access.Both);
+                l_DataTable = m_ConnectedDataBase.SendRequest(l_request, ManageDataBase.Access.Read);
             }
 
             if (x_strCondition != "")
@@ -998,7 +998,7 @@ namespace EPDB_GalbelorPartDataBase
 
             if (x_condition != "") request = request.Replace("WHERE", "WHERE " + x_condition + " AND ").TrimEnd(new char[] { 'D', 'N', 'A' });
             request = ManageSpecialChar(request);
-            l_DataTableSent = m_ConnectedDataBase.SendRequest(request, ManageDataBase.Access.Both);
+            l_DataTableSent = m_ConnectedDataBase.SendRequest(request, ManageDataBase.Access.Read);
             return ManageDataTable.ConvertToInt64(l_DataTableSent);
         }
 
@@ -1010,7 +1010,7 @@ namespace EPDB_GalbelorPartDataBase
 
             if (x_condition != "") request = request.Replace("WHERE", "WHERE " + x_condition + " AND ").TrimEnd(new char[] { 'D', 'N', 'A' });
             request = ManageSpecialChar(request);
-            l_DataTableInPrep = m_ConnectedDataBase.SendRequest(request, ManageDataBase.Access.Both);
+            l_DataTableInPrep = m_ConnectedDataBase.SendRequest(request, ManageDataBase.Access.Read);
             return ManageDataTable.ConvertToInt64(l_DataTableInPrep);
         }
 
@@ -1022,7 +1022,7 @@ namespace EPDB_GalbelorPartDataBase
 
             if (x_condition != "") request = request.Replace("WHERE", "WHERE " + x_condition + " AND ").TrimEnd(new char[] { 'D', 'N', 'A' });
             request = ManageSpecialChar(request);
-            l_DataTableSupplied = m_ConnectedDataBase.SendRequest(request, ManageDataBase.Access.Both);
+            l_DataTableSupplied = m_ConnectedDataBase.SendRequest(request, ManageDataBase.Access.Read);
             return ManageDataTable.ConvertToInt64(l_DataTableSupplied);
         }
 

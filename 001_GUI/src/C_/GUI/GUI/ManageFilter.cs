@@ -49,7 +49,7 @@ namespace GUI
 
             foreach(ParamsTextBox l_param in this.TextBoxAssociation)
             {
-                l_param.TFonction = ParamsTextBox.Fonction.TBExclusif;
+                l_param.TFonction = ParamsTextBox.Fonction.Search;
             }
 
             this.Init(x_enableIndex, x_resize);
@@ -66,17 +66,17 @@ namespace GUI
                 this.m_TType[i] = this.TextBoxAssociation[i].Type;
                 switch (this.m_TType[i])
                 {
-                    case ParamsTextBox.InputType.TextBox:
+                    case ParamsTextBox.InputType.SmartTextBox:
                         this.InitSearchBox(l_iTBIndex, TextBoxAssociation[i], x_enableIndex);
                         this.InputTextBox[l_iTBIndex].TabIndex = i;
                         l_iTBIndex++;
                         break;
-                    case ParamsTextBox.InputType.SearchList:
+                    case ParamsTextBox.InputType.SmartList:
                         this.InitSearchList(l_iTBSLIndex, TextBoxAssociation[i], x_enableIndex);
                         this.SmartList[l_iTBSLIndex].TabIndex = i;
                         l_iTBSLIndex++;
                         break;
-                    case ParamsTextBox.InputType.CheckBox:
+                    case ParamsTextBox.InputType.SmartCheckBox:
                         this.InitCheckBox(l_iTBCBIndex, TextBoxAssociation[i], x_enableIndex);
                         this.SmartCheckBox[l_iTBCBIndex].TabIndex = i;
                         l_iTBCBIndex++;
@@ -319,13 +319,13 @@ namespace GUI
             {
                 switch (this.TextBoxAssociation[i].Type)
                 {
-                    case ParamsTextBox.InputType.TextBox:
+                    case ParamsTextBox.InputType.SmartTextBox:
                         l_iTBIndex++;
                         break;
-                    case ParamsTextBox.InputType.SearchList:
+                    case ParamsTextBox.InputType.SmartList:
                         l_iTBSLIndex++;
                         break;
-                    case ParamsTextBox.InputType.CheckBox:
+                    case ParamsTextBox.InputType.SmartCheckBox:
                         l_iTBCBIndex++;
                         break;
                     default:
@@ -335,13 +335,13 @@ namespace GUI
             }
             switch (this.TextBoxAssociation[x_iIndexTextBoxAssociation].Type)
             {
-                case ParamsTextBox.InputType.TextBox:
+                case ParamsTextBox.InputType.SmartTextBox:
                     l_iIndexReturn = l_iTBIndex;
                     break;
-                case ParamsTextBox.InputType.SearchList:
+                case ParamsTextBox.InputType.SmartList:
                     l_iIndexReturn = l_iTBSLIndex;
                     break;
-                case ParamsTextBox.InputType.CheckBox:
+                case ParamsTextBox.InputType.SmartCheckBox:
                     l_iIndexReturn = l_iTBCBIndex;
                     break;
                 default:
@@ -359,13 +359,13 @@ namespace GUI
             {
                 switch (this.TextBoxAssociation[i].Type)
                 {
-                    case ParamsTextBox.InputType.TextBox:
+                    case ParamsTextBox.InputType.SmartTextBox:
                         l_iTBIndex++;
                         break;
-                    case ParamsTextBox.InputType.SearchList:
+                    case ParamsTextBox.InputType.SmartList:
                         l_iTBSLIndex++;
                         break;
-                    case ParamsTextBox.InputType.CheckBox:
+                    case ParamsTextBox.InputType.SmartCheckBox:
                         l_iTBCBIndex++;
                         break;
                     default:
@@ -376,15 +376,15 @@ namespace GUI
 
             switch(this.TextBoxAssociation[x_iIndexTextBox].Type)
             {
-                case ParamsTextBox.InputType.TextBox:
+                case ParamsTextBox.InputType.SmartTextBox:
                     InputTextBox[l_iTBIndex].InputTextBox = x_strValue;
                     this.InputTextBox[l_iTBIndex].SetCondition();
                     break;
-                case ParamsTextBox.InputType.SearchList:
+                case ParamsTextBox.InputType.SmartList:
                      this.SmartList[l_iTBSLIndex].InputList = x_strValue;
                     this.SmartList[l_iTBSLIndex].SetCondition();
                     break;
-                case ParamsTextBox.InputType.CheckBox:
+                case ParamsTextBox.InputType.SmartCheckBox:
                     SmartCheckBox[l_iTBCBIndex].InputCheckBox = x_strValue;
                     this.SmartCheckBox[l_iTBCBIndex].SetCondition();
                     break;
@@ -400,13 +400,13 @@ namespace GUI
             {
                 switch (this.TextBoxAssociation[i].Type)
                 {
-                    case ParamsTextBox.InputType.TextBox:
+                    case ParamsTextBox.InputType.SmartTextBox:
                         l_iTBIndex++;
                         break;
-                    case ParamsTextBox.InputType.SearchList:
+                    case ParamsTextBox.InputType.SmartList:
                         l_iTBSLIndex++;
                         break;
-                    case ParamsTextBox.InputType.CheckBox:
+                    case ParamsTextBox.InputType.SmartCheckBox:
                         l_iTBCBIndex++;
                         break;
                     default:
@@ -417,13 +417,13 @@ namespace GUI
 
             switch (this.TextBoxAssociation[x_iIndexTextBox].Type)
             {
-                case ParamsTextBox.InputType.TextBox:
+                case ParamsTextBox.InputType.SmartTextBox:
                     l_strToReturn = InputTextBox[l_iTBIndex].InputTextBox;
                     break;
-                case ParamsTextBox.InputType.SearchList:
+                case ParamsTextBox.InputType.SmartList:
                     l_strToReturn = this.SmartList[l_iTBSLIndex].InputList;
                     break;
-                case ParamsTextBox.InputType.CheckBox:
+                case ParamsTextBox.InputType.SmartCheckBox:
                     l_strToReturn = SmartCheckBox[l_iTBCBIndex].InputCheckBox;
                     break;
             }
@@ -451,13 +451,13 @@ namespace GUI
             {
                 switch (this.TextBoxAssociation[i].Type)
                 {
-                    case ParamsTextBox.InputType.TextBox:
+                    case ParamsTextBox.InputType.SmartTextBox:
                         l_iTBIndex++;
                         break;
-                    case ParamsTextBox.InputType.SearchList:
+                    case ParamsTextBox.InputType.SmartList:
                         l_iTBSLIndex++;
                         break;
-                    case ParamsTextBox.InputType.CheckBox:
+                    case ParamsTextBox.InputType.SmartCheckBox:
                         l_iTBCBIndex++;
                         break;
                     default:
@@ -468,13 +468,13 @@ namespace GUI
 
             switch (this.TextBoxAssociation[x_iIndexTextBox].Type)
             {
-                case ParamsTextBox.InputType.TextBox:
+                case ParamsTextBox.InputType.SmartTextBox:
                     InputTextBox[l_iTBIndex].Enabled = l_bEnable;
                     break;
-                case ParamsTextBox.InputType.SearchList:
+                case ParamsTextBox.InputType.SmartList:
                      this.SmartList[l_iTBSLIndex].Enabled = l_bEnable;
                     break;
-                case ParamsTextBox.InputType.CheckBox:
+                case ParamsTextBox.InputType.SmartCheckBox:
                     SmartCheckBox[l_iTBCBIndex].Enabled = l_bEnable;
                     break;
             }
@@ -489,13 +489,13 @@ namespace GUI
             {
                 switch (this.TextBoxAssociation[i].Type)
                 {
-                    case ParamsTextBox.InputType.TextBox:
+                    case ParamsTextBox.InputType.SmartTextBox:
                         l_iTBIndex++;
                         break;
-                    case ParamsTextBox.InputType.SearchList:
+                    case ParamsTextBox.InputType.SmartList:
                         l_iTBSLIndex++;
                         break;
-                    case ParamsTextBox.InputType.CheckBox:
+                    case ParamsTextBox.InputType.SmartCheckBox:
                         l_iTBCBIndex++;
                         break;
                     default:
@@ -506,12 +506,12 @@ namespace GUI
 
             switch (this.TextBoxAssociation[x_iIndexTextBox].Type)
             {
-                case ParamsTextBox.InputType.TextBox:
+                case ParamsTextBox.InputType.SmartTextBox:
                     break;
-                case ParamsTextBox.InputType.SearchList:
+                case ParamsTextBox.InputType.SmartList:
                      this.SmartList[l_iTBSLIndex].RefreshList();
                     break;
-                case ParamsTextBox.InputType.CheckBox:
+                case ParamsTextBox.InputType.SmartCheckBox:
                     break;
             }
 
@@ -652,13 +652,13 @@ namespace GUI
                 {
                     switch (m_TType[i])
                     {
-                        case ParamsTextBox.InputType.TextBox:
+                        case ParamsTextBox.InputType.SmartTextBox:
                             l_iLocationY += InputTextBox[l_iIndexTB].Height + Params.VerticalSpace;
                             break;
-                        case ParamsTextBox.InputType.SearchList:
+                        case ParamsTextBox.InputType.SmartList:
                             l_iLocationY += SmartList[l_iIndexLB].Height + Params.VerticalSpace;
                             break;
-                        case ParamsTextBox.InputType.CheckBox:
+                        case ParamsTextBox.InputType.SmartCheckBox:
                             l_iLocationY += SmartCheckBox[l_iIndexCB].Height + Params.VerticalSpace;
                             break;
                         default:
@@ -676,25 +676,25 @@ namespace GUI
 
                 switch (m_TType[i])
                 {
-                    case ParamsTextBox.InputType.TextBox:
+                    case ParamsTextBox.InputType.SmartTextBox:
                         InputTextBox[l_iIndexTB].Size = new Size(this.Params.WidthColumn[l_iColumn] - Params.HorizontalSpace, InputTextBox[l_iIndexTB].Size.Height);
                         InputTextBox[l_iIndexTB].Size -= i >= (this.Params.NbColumn - 1) * l_iNbRowMax ? new Size(Params.HorizontalSpace, 0) : new Size(0, 0);
                         this.InputTextBox[l_iIndexTB].ResizeAuto();
                         this.InputTextBox[l_iIndexTB].Location = l_ptPosToPut;
                         l_iIndexTB++;
                         break;
-                    case ParamsTextBox.InputType.SearchList:
+                    case ParamsTextBox.InputType.SmartList:
                          this.SmartList[l_iIndexLB].Size = new Size(this.Params.WidthColumn[l_iColumn] - Params.HorizontalSpace, this.SmartList[l_iIndexLB].Size.Height);
                         this.SmartList[l_iIndexLB].Size -= i >= (this.Params.NbColumn - 1) * l_iNbRowMax ? new Size(Params.HorizontalSpace, 0) : new Size(0, 0);
                         this.SmartList[l_iIndexLB].ResizeAuto();
                         this.SmartList[l_iIndexLB].Location = l_ptPosToPut;
                         l_iIndexLB++;
                         break;
-                    case ParamsTextBox.InputType.CheckBox:
+                    case ParamsTextBox.InputType.SmartCheckBox:
                         if (TextBoxAssociation[i].PlaceOnRightOfControl[0] != -1)
                         {
                             int l_iIndexTemp = GetIndexType(        TextBoxAssociation[i].PlaceOnRightOfControl[0],
-                                                                    ParamsTextBox.InputType.CheckBox);
+                                                                    ParamsTextBox.InputType.SmartCheckBox);
                             if (l_iIndexTemp >= 0)
                                 SmartCheckBox[l_iIndexTemp].Size = new Size(TextBoxAssociation[i].PlaceOnRightOfControl[1],
                                                                         l_RightToSize.Height);
@@ -734,17 +734,17 @@ namespace GUI
                 {
                     switch (this.TextBoxAssociation[i].Type)
                     {
-                        case ParamsTextBox.InputType.TextBox:
+                        case ParamsTextBox.InputType.SmartTextBox:
                             l_iIndexTB++;
                             if (InputTextBox[l_iIndexTB].iWidthLB > l_iMaxWidth && i >= l_iMaxIndex)
                                 l_iMaxWidth = InputTextBox[l_iIndexTB].iWidthLB;
                             break;
-                        case ParamsTextBox.InputType.SearchList:
+                        case ParamsTextBox.InputType.SmartList:
                             l_iIndexLB++;
                             if (this.SmartList[l_iIndexLB].iWidthLB > l_iMaxWidth && i >= l_iMaxIndex)
                                 l_iMaxWidth = this.SmartList[l_iIndexLB].iWidthLB;
                             break;
-                        case ParamsTextBox.InputType.CheckBox:
+                        case ParamsTextBox.InputType.SmartCheckBox:
                             break;
                         default:
                             MessageBox.Show("Error switch l296 ManaFilter.cs");
@@ -759,15 +759,15 @@ namespace GUI
                 {
                     switch (this.TextBoxAssociation[i].Type)
                     {
-                        case ParamsTextBox.InputType.TextBox:
+                        case ParamsTextBox.InputType.SmartTextBox:
                             this.InputTextBox[l_iIndexTB].Params.SpaceLbTb = l_iMaxWidth - this.InputTextBox[l_iIndexTB].iWidthLB;
                             l_iIndexTB--;
                             break;
-                        case ParamsTextBox.InputType.SearchList:
+                        case ParamsTextBox.InputType.SmartList:
                              this.SmartList[l_iIndexLB].Params.SpaceLbTb = l_iMaxWidth - this.SmartList[l_iIndexLB].iWidthLB;
                             l_iIndexLB--;
                             break;
-                        case ParamsTextBox.InputType.CheckBox:
+                        case ParamsTextBox.InputType.SmartCheckBox:
                             break;
                         default:
                             MessageBox.Show("Error switch l312 ManaFilter.cs");
@@ -803,13 +803,13 @@ namespace GUI
             {
                 switch (this.TextBoxAssociation[i].Type)
                 {
-                    case ParamsTextBox.InputType.TextBox:
+                    case ParamsTextBox.InputType.SmartTextBox:
                         l_iTBIndex++;
                         break;
-                    case ParamsTextBox.InputType.SearchList:
+                    case ParamsTextBox.InputType.SmartList:
                         l_iTBSLIndex++;
                         break;
-                    case ParamsTextBox.InputType.CheckBox:
+                    case ParamsTextBox.InputType.SmartCheckBox:
                         l_iTBCBIndex++;
                         break;
                 }
@@ -817,15 +817,15 @@ namespace GUI
 
             switch (this.TextBoxAssociation[x_iIndex].Type)
             {
-                case ParamsTextBox.InputType.TextBox:
+                case ParamsTextBox.InputType.SmartTextBox:
                     l_toReturn = new Point( this.InputTextBox[l_iTBIndex].iWidthLB + this.InputTextBox[l_iTBIndex].Params.SpaceLbTb + this.InputTextBox[l_iTBIndex].Location.X,
                                         this.InputTextBox[l_iTBIndex].Location.Y + (this.InputTextBox[l_iTBIndex].Size.Height - this.InputTextBox[l_iTBIndex].iHeightTB) / 2);
                     break;
-                case ParamsTextBox.InputType.SearchList:
+                case ParamsTextBox.InputType.SmartList:
                     l_toReturn = new Point( this.SmartList[l_iTBSLIndex].iWidthLB + this.SmartList[l_iTBSLIndex].Params.SpaceLbTb + this.SmartList[l_iTBSLIndex].Location.X,
                                         this.SmartList[l_iTBSLIndex].Location.Y + (this.SmartList[l_iTBSLIndex].Size.Height - this.SmartList[l_iTBSLIndex].iHeightCB) / 2);
                     break;
-                case ParamsTextBox.InputType.CheckBox:
+                case ParamsTextBox.InputType.SmartCheckBox:
                     l_toReturn = this.SmartCheckBox[l_iTBCBIndex].Location;
                     break;
                 default:
@@ -846,13 +846,13 @@ namespace GUI
             {
                 switch (this.TextBoxAssociation[i].Type)
                 {
-                    case ParamsTextBox.InputType.TextBox:
+                    case ParamsTextBox.InputType.SmartTextBox:
                         l_iTBIndex++;
                         break;
-                    case ParamsTextBox.InputType.SearchList:
+                    case ParamsTextBox.InputType.SmartList:
                         l_iTBSLIndex++;
                         break;
-                    case ParamsTextBox.InputType.CheckBox:
+                    case ParamsTextBox.InputType.SmartCheckBox:
                         l_iTBCBIndex++;
                         break;
                 }
@@ -860,13 +860,13 @@ namespace GUI
 
             switch (this.TextBoxAssociation[x_iIndex].Type)
             {
-                case ParamsTextBox.InputType.TextBox:
+                case ParamsTextBox.InputType.SmartTextBox:
                     l_toReturn = this.InputTextBox[l_iTBIndex].Size;
                     break;
-                case ParamsTextBox.InputType.SearchList:
+                case ParamsTextBox.InputType.SmartList:
                      l_toReturn = this.SmartList[l_iTBSLIndex].Size;
                     break;
-                case ParamsTextBox.InputType.CheckBox:
+                case ParamsTextBox.InputType.SmartCheckBox:
                     l_toReturn = this.SmartCheckBox[l_iTBCBIndex].Size;
                     break;
                 default:
@@ -887,13 +887,13 @@ namespace GUI
             {
                 switch (this.TextBoxAssociation[i].Type)
                 {
-                    case ParamsTextBox.InputType.TextBox:
+                    case ParamsTextBox.InputType.SmartTextBox:
                         l_iTBIndex++;
                         break;
-                    case ParamsTextBox.InputType.SearchList:
+                    case ParamsTextBox.InputType.SmartList:
                         l_iTBSLIndex++;
                         break;
-                    case ParamsTextBox.InputType.CheckBox:
+                    case ParamsTextBox.InputType.SmartCheckBox:
                         l_iTBCBIndex++;
                         break;
                 }
@@ -901,13 +901,13 @@ namespace GUI
 
             switch (this.TextBoxAssociation[x_iIndex].Type)
             {
-                case ParamsTextBox.InputType.TextBox:
+                case ParamsTextBox.InputType.SmartTextBox:
                     l_iiWidthLB = this.InputTextBox[l_iTBIndex].iWidthLB;
                     break;
-                case ParamsTextBox.InputType.SearchList:
+                case ParamsTextBox.InputType.SmartList:
                     l_iiWidthLB = this.SmartList[l_iTBSLIndex].iWidthLB;
                     break;
-                case ParamsTextBox.InputType.CheckBox:
+                case ParamsTextBox.InputType.SmartCheckBox:
                     l_iiWidthLB = this.SmartCheckBox[l_iTBCBIndex].Size.Width;
                     break;
                 default:
@@ -926,13 +926,13 @@ namespace GUI
             {
                 switch (this.TextBoxAssociation[i].Type)
                 {
-                    case ParamsTextBox.InputType.TextBox:
+                    case ParamsTextBox.InputType.SmartTextBox:
                         l_iTBIndex++;
                         break;
-                    case ParamsTextBox.InputType.SearchList:
+                    case ParamsTextBox.InputType.SmartList:
                         l_iTBSLIndex++;
                         break;
-                    case ParamsTextBox.InputType.CheckBox:
+                    case ParamsTextBox.InputType.SmartCheckBox:
                         l_iTBCBIndex++;
                         break;
                 }
@@ -940,13 +940,13 @@ namespace GUI
 
             switch (this.TextBoxAssociation[x_iIndex].Type)
             {
-                case ParamsTextBox.InputType.TextBox:
+                case ParamsTextBox.InputType.SmartTextBox:
                     this.InputTextBox[l_iTBIndex].ReadOnly = true;
                     break;
-                case ParamsTextBox.InputType.SearchList:
+                case ParamsTextBox.InputType.SmartList:
                     this.SmartList[l_iTBSLIndex].ReadOnly = true;
                     break;
-                case ParamsTextBox.InputType.CheckBox:
+                case ParamsTextBox.InputType.SmartCheckBox:
                     this.SmartCheckBox[l_iTBCBIndex].ReadOnly = true;
                     break;
             }

@@ -22,7 +22,7 @@ namespace GUI
 
             for (int i = 0; i < this.TextBoxAssociation.Count; i++)
             {
-                this.TextBoxAssociation[i].TFonction = ParamsTextBox.Fonction.FilterAndInsert;
+                this.TextBoxAssociation[i].TFonction = ParamsTextBox.Fonction.Insert;
             }
 
             this.Init(x_enableIndex, x_resize);

@@ -241,7 +241,7 @@ namespace GUI
             m_SqlListView.RowHeadersVisible                      = true;
 
             OrderColumn(l_strRequest.IndexOf("ORDER BY")>=0);
-            LastRefreshTime                                      = Utils.TimerEnd();
+            LastRefreshTime                                      = Utils.TimerEnd(false);
 
             Application.DoEvents();
         }

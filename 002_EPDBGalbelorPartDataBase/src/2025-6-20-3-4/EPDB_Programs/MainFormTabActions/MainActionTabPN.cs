@@ -31,7 +31,7 @@ namespace EPDB_GalbelorPartDataBase
                     x_addComponents(x_a);
             };
 
-            m_Main.FormAdd = new AddInDataBase(m_Main.SELRINOR, m_Main.Params.InsertFilterPartNumber, addComponents);
+            m_Main.FormAdd = new AddInDataBase(m_Main.DVPELEC, m_Main.Params.InsertFilterPartNumber, addComponents);
 
             if (!x_noOnAfterClosingAction)
             {
@@ -109,7 +109,7 @@ namespace EPDB_GalbelorPartDataBase
 
             string l_strResult = "UPDATE `PartNumber` SET `ECAD Status`='2'";
 
-            x_db.SendRequest(l_strResult, ManageDataBase.Access.Set);
+            x_db.SendRequest(l_strResult, ManageDataBase.Access.Write);
 
             x_db.SendRequest(MySQLRequestCreator.UpdateTable("PartNumber",
                 new string[] { "ECAD Status=1" },
@@ -120,7 +120,7 @@ namespace EPDB_GalbelorPartDataBase
                     new Condition() { Table = "PartNumber", Restriction = "Schematic Part=!VOID" },
                     new Condition() { Table = "PartNumber", Restriction = "Case=!VOID" },
                     new Condition() { Table = "PartNumber", Restriction = "PCB_Footprint=!VOID" },
-                }, true)), ManageDataBase.Access.Set);
+                }, true)), ManageDataBase.Access.Write);
 
             Utils.DefaultCursor();
         }
@@ -181,8 +181,8 @@ namespace EPDB_GalbelorPartDataBase
                     strAlt_Symbols = (strAlt_Symbols == "") ? "NULL" : strAlt_Symbols;
                     strPcbFootprint = (strPcbFootprint == "") ? "NULL" : strPcbFootprint;
 
-                    m_Main.SELRINOR.SendRequest(MySQLRequestCreator.UpdateTable("PartNumber", l_Fields.ToArray(),
-                        MySQLRequestCreator.CreateCondition("PartNumber", "Part Number", strPN)), ManageDataBase.Access.ReadOnly);
+                    m_Main.DVPELEC.SendRequest(MySQLRequestCreator.UpdateTable("PartNumber", l_Fields.ToArray(),
+                        MySQLRequestCreator.CreateCondition("PartNumber", "Part Number", strPN)), ManageDataBase.Access.Write);
                 }
 
                 refreshAllOpenedPNLists(m_Main);
@@ -282,8 +282,8 @@ namespace EPDB_GalbelorPartDataBase
                 if (l_bReturn)
                 {
                     ManageWorkflow.LogAppend(ManageWorkflow.Type.PN, x_strPartNumber, 5);
-                    m_Main.SELRINOR.SendRequest(MySQLRequestCreator.DeleteTableRowFromFieldValue("PartNumber",
-                        "Part Number=" + x_strPartNumber), ManageDataBase.Access.Set);
+                    m_Main.DVPELEC.SendRequest(MySQLRequestCreator.DeleteTableRowFromFieldValue("PartNumber",
+                        "Part Number=" + x_strPartNumber), ManageDataBase.Access.Write);
 
                     refreshAllOpenedPNLists(m_Main);
                 }
@@ -340,10 +340,10 @@ namespace EPDB_GalbelorPartDataBase
 
                     if (!x_bCreateNewMPN)
                     {
-                        if (bStatusAllowed && (m_Main.SELRINOR.SendRequest(MySQLRequestCreator.SelectAllInTable("PartNumberAssembly",
+                        if (bStatusAllowed && (m_Main.DVPELEC.SendRequest(MySQLRequestCreator.SelectAllInTable("PartNumberAssembly",
                             MySQLRequestCreator.CreateCondition("PartNumberAssembly", "Part Number", x_PNdest) + " AND " +
                             MySQLRequestCreator.CreateCondition("PartNumberAssembly", "Mfr Part Number ID", itemRows[i])),
-                            ManageDataBase.Access.ReadOnly).Rows.Count <= 0))
+                            ManageDataBase.Access.Read).Rows.Count <= 0))
                         {
                             l_PnQuantity = m_Main.RequestSimplifier.GetQuantity(itemRows[i], x_PNsource);
                     
@@ -373,8 +373,8 @@ namespace EPDB_GalbelorPartDataBase
                 if (x_bCreateNewMPN)
                 {
                     strIDMfrString = strIDMfrString.TrimEnd('|');
-                    dt = m_Main.SELRINOR.SendRequest(MySQLRequestCreator.SelectAllInTable("MfrPartNumber",
-                        MySQLRequestCreator.CreateCondition("MfrPartNumber", "ID", strIDMfrString)), ManageDataBase.Access.ReadOnly);
+                    dt = m_Main.DVPELEC.SendRequest(MySQLRequestCreator.SelectAllInTable("MfrPartNumber",
+                        MySQLRequestCreator.CreateCondition("MfrPartNumber", "ID", strIDMfrString)), ManageDataBase.Access.Read);
 
                     for (int ii = 0; ii < dt.Rows.Count; ii++)
                     {
@@ -385,8 +385,8 @@ namespace EPDB_GalbelorPartDataBase
                         l_dtTemp.Rows[0]["Mfr Item No"] = $"Copied {l_dtTemp.Rows[0]["Mfr Item No"]}";
                         l_dtTemp.Rows[0]["WorkflowUser"] = Global.UserAccess.Username;
 
-                        string l_strInsertedMPNID = m_Main.SELRINOR.SendInsertRequest(MySQLRequestCreator.InsertInTable("MfrPartNumber", l_dtTemp),
-                            ManageDataBase.Access.Set).ToString();
+                        string l_strInsertedMPNID = m_Main.DVPELEC.SendInsertRequest(MySQLRequestCreator.InsertInTable("MfrPartNumber", l_dtTemp),
+                            ManageDataBase.Access.Write).ToString();
 
                         ManageWorkflow.LogAppend(ManageWorkflow.Type.MPN, l_strInsertedMPNID, 1,
                             $"MFR Item = [{m_Main.RequestSimplifier.DataMfrPartNumber(l_strInsertedMPNID, "Mfr Item No")}]");
@@ -448,7 +448,7 @@ namespace EPDB_GalbelorPartDataBase
             if (m_Main.RequestSimplifier.PNExist(x_PN))
             {
                 m_Main.FormMatesDetails = new MatesDetails(
-                    m_Main.SELRINOR,
+                    m_Main.DVPELEC,
                     x_PN,
                     m_Main.Params.SqlListMatesDetails,
                     m_Main.m_ActMatesDetails.InitActionSqlListMatesDetails(),
@@ -474,7 +474,7 @@ namespace EPDB_GalbelorPartDataBase
         {
             if (m_Main.RequestSimplifier.PNExist(x_PN))
             {
-                m_Main.FormPNDetails = new PNDetails(m_Main.SELRINOR,
+                m_Main.FormPNDetails = new PNDetails(m_Main.DVPELEC,
                     m_Main.Params.SqlListPNDetailsStock,
                     m_Main.Params.SqlListPNDetailsMPN,
                     x_PN,
@@ -497,7 +497,7 @@ namespace EPDB_GalbelorPartDataBase
         {
             if (m_Main.RequestSimplifier.PNExist(x_PN))
             {
-                m_Main.FormSearchPNinPCBA = new SearchPNinPCBA(m_Main.SELRINOR, x_PN,
+                m_Main.FormSearchPNinPCBA = new SearchPNinPCBA(m_Main.DVPELEC, x_PN,
                     m_Main.Params.SqlListSearchPNinPCBA,
                  m_Main.m_ActSearchPNinPCBA.InitActionSelectInList(delegate (string x_strPN)
                  {
@@ -521,7 +521,7 @@ namespace EPDB_GalbelorPartDataBase
         {
             if (m_Main.RequestSimplifier.PNExist(x_PN))
             {
-                m_Main.FormViewStockPN = new PNStockView(m_Main.SELRINOR, x_PN,
+                m_Main.FormViewStockPN = new PNStockView(m_Main.DVPELEC, x_PN,
                     m_Main.Params.SqlListStockDetailsStock,
                     m_Main.Params.SqlListStockDetailsInPrep,
                     m_Main.Params.SqlListStockDetailsPotRet,

@@ -296,7 +296,7 @@ namespace EPDB_GalbelorPartDataBase
                 string l_strCondition = "ID=" + l_iStockID;
 
                 m_Main.DVPELEC.SendRequest(MySQLRequestCreator.DeleteTableRowFromFieldValue("Stock", l_strCondition),
-                                                   ManageDataBase.Access.Update);
+                                                   ManageDataBase.Access.Write);
                 ActionRefreshStock();
             }
             else

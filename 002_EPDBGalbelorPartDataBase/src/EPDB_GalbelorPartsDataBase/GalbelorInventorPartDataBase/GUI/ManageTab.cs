@@ -136,7 +136,7 @@ namespace EPDB_GalbelorPartDataBase
 
             DramedorImage = new PictureBox()
             {
-                Image = Properties.Resources.velberio_science_image,
+                Image = Properties.Resources.university_of_geneva_science_image,
                 Size = new Size(70, 70),
                 SizeMode = PictureBoxSizeMode.StretchImage,
                 BorderStyle = BorderStyle.None

@@ -116,7 +116,7 @@ namespace EPDB_GalbelorPartDataBase
                     l_strRequest[0] = "OldFieldValue" + "=" + OldFieldValueValueKey + this.m_Main.RequestSimplifier.DataBOM(x_strBOMID, "Value");
                     l_strRequest[0] += OldFieldValueSep + OldFieldValueDescKey + this.m_Main.RequestSimplifier.DataBOM(x_strBOMID, "Short Description");
                     string l_Condition = Tools.MySQLRequestCreator.CreateCondition("BOM", "BOM ID", x_strBOMID);
-                    this.m_Main.DVPELEC.SendRequest(MySQLRequestCreator.UpdateTable("BOM", l_strRequest, l_Condition), ManageDataBase.Access.SIMPLE_REQUEST);
+                    this.m_Main.DVPELEC.SendRequest(MySQLRequestCreator.UpdateTable("BOM", l_strRequest, l_Condition), ManageDataBase.Access.Write);
                 }
             }
             else
@@ -127,7 +127,7 @@ namespace EPDB_GalbelorPartDataBase
                 string l_condVal = this.m_Main.RequestSimplifier.DataBOM(x_strBOMID, "Value");
                 string l_condShortDesc = this.m_Main.RequestSimplifier.DataBOM(x_strBOMID, "Short Description");
                 DataTable l_BOMquest = this.m_Main.DVPELEC.SendRequest(MySQLRequestCreator.SelectInTable("BOM", new string[] { "BOM ID" }, MySQLRequestCreator.CreateCondition("BOM",
-                    new string[] { "PCB" + "=" + l_condPCB, "Part Number" + "=" + l_condPN, "Short Description" + "=" + l_condShortDesc, "Value" + "=" + l_condVal })), ManageDataBase.Access.SIMPLE_REQUEST);
+                    new string[] { "PCB" + "=" + l_condPCB, "Part Number" + "=" + l_condPN, "Short Description" + "=" + l_condShortDesc, "Value" + "=" + l_condVal })), ManageDataBase.Access.Read);
                 if (MessageBox.Show($"Do you want to update {l_BOMquest.Rows.Count} refs having the same PN & Short Description & Value in this PCB ?", "Update All ref.", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) == DialogResult.Cancel)
                     return false;
 
@@ -159,7 +159,7 @@ namespace EPDB_GalbelorPartDataBase
                     if (l_strNewValue.ToUpper() == "SC")
                         l_add.Add("SC_PN" + "=" + l_strNewSCPN);
 
-                    this.m_Main.DVPELEC.SendRequest(MySQLRequestCreator.UpdateTable("BOM", l_add.ToArray(), MySQLRequestCreator.CreateCondition("BOM", "BOM ID", l_strBOMID)), ManageDataBase.Access.SIMPLE_REQUEST);
+                    this.m_Main.DVPELEC.SendRequest(MySQLRequestCreator.UpdateTable("BOM", l_add.ToArray(), MySQLRequestCreator.CreateCondition("BOM", "BOM ID", l_strBOMID)), ManageDataBase.Access.Write);
                 }
 
                 Tools.Utils.DefaultCursor();
@@ -193,7 +193,7 @@ namespace EPDB_GalbelorPartDataBase
                     DataTable l_BOMval = this.m_Main.DVPELEC.SendRequest(MySQLRequestCreator.SelectInTable("PartNumber",
                         new string[] { "Short Description", "Value" },
                         MySQLRequestCreator.CreateCondition("PartNumber", "Part Number", l_strPN)),
-                        ManageDataBase.Access.SIMPLE_REQUEST);
+                        ManageDataBase.Access.Read);
                     if (l_BOMval.Rows.Count > 0)
                     {
                         l_strVal = l_BOMval.Rows[0]["Value"].ToString();
@@ -225,7 +225,7 @@ namespace EPDB_GalbelorPartDataBase
 
                 // Ask first if the refs must be set back to their original properties
                 DataTable l_BOMquest = this.m_Main.DVPELEC.SendRequest(MySQLRequestCreator.SelectInTable("BOM", new string[] { "BOM ID" }, MySQLRequestCreator.CreateCondition("BOM",
-                    new string[] { "PCB" + "=" + l_condPCB, "Part Number" + "=" + l_condPN, "Short Description" + "=" + l_condShortDesc, "Value" + "=" + l_condVal })), ManageDataBase.Access.SIMPLE_REQUEST);
+                    new string[] { "PCB" + "=" + l_condPCB, "Part Number" + "=" + l_condPN, "Short Description" + "=" + l_condShortDesc, "Value" + "=" + l_condVal })), ManageDataBase.Access.Read);
                 if (MessageBox.Show($"Do you want to set back {l_BOMquest.Rows.Count} refs having the same PN & Short Description & Value in this PCB ?", "Set Back All ref.", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) == DialogResult.Cancel)
                     return;
 
@@ -253,7 +253,7 @@ namespace EPDB_GalbelorPartDataBase
                         l_add.Add("Comment" + "=" + "NULL");
                         l_add.Add("NoExport" + "=" + "0");
 
-                        this.m_Main.DVPELEC.SendRequest(MySQLRequestCreator.UpdateTable("BOM", l_add.ToArray(), MySQLRequestCreator.CreateCondition("BOM", "BOM ID", l_strBOMID)), ManageDataBase.Access.SIMPLE_REQUEST);
+                        this.m_Main.DVPELEC.SendRequest(MySQLRequestCreator.UpdateTable("BOM", l_add.ToArray(), MySQLRequestCreator.CreateCondition("BOM", "BOM ID", l_strBOMID)), ManageDataBase.Access.Write);
                         l_BOMedited++;
                     }
                 }
@@ -335,7 +335,7 @@ namespace EPDB_GalbelorPartDataBase
                 {
                     // Add the Mates with PN in the data base
                     m_Main.DVPELEC.SendRequest(MySQLRequestCreator.InsertInTable("MatesWith",
-                        new string[] { "PartNumber1" + "=" + x_PN, "PartNumber2" + "=" + l_strMatePN }), ManageDataBase.Access.CONNECTION);
+                        new string[] { "PartNumber1" + "=" + x_PN, "PartNumber2" + "=" + l_strMatePN }), ManageDataBase.Access.Write);
 
                     this.Refresh();
                 }
@@ -350,7 +350,7 @@ namespace EPDB_GalbelorPartDataBase
             if (this.m_Main.RequestSimplifier.MatesIDExist(x_ID))
             {
                 this.m_Main.DVPELEC.SendRequest(MySQLRequestCreator.DeleteTableRowFromCond("MatesWith",
-                    MySQLRequestCreator.CreateCondition("MatesWith", new string[] { "ID" + "=" + x_ID })), ManageDataBase.Access.SIMPLE_REQUEST);
+                    MySQLRequestCreator.CreateCondition("MatesWith", new string[] { "ID" + "=" + x_ID })), ManageDataBase.Access.Write);
 
                 this.Refresh();
             }
