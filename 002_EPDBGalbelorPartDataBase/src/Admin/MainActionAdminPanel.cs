@@ -7,6 +7,7 @@ using System.IO;
 using System.Drawing;
 
 using Tools;
+using CustomMessage = Tools.CustomMessage;
 using GUI;
 
 namespace EPDB_GalbelorPartDataBase

@@ -60,19 +60,19 @@ namespace EPDB_GalbelorPartDataBase
             m_filterPN.ClearAllFilter();
             m_filterPN.ConnectedDatabase = m_ConnectedDataBase;
             InitSQLListFilterPN(Global.UserAccess.Librarian);
-            m_filterPN.Initialize();
+            m_filterPN.Initialize(0);
             m_filterPN.ActValidationTextBox = (() => { m_SqlListPart.RefreshAll(m_filterPN.Condition, null); m_SqlListPart.AdjustSize(m_listSize, 0); });
 
             m_filterMPN.ClearAllFilter();
             m_filterMPN.ConnectedDatabase = m_ConnectedDataBase;
             InitSQLListFilterMPN(Global.UserAccess.Librarian);
-            m_filterMPN.Initialize();
+            m_filterMPN.Initialize(0);
             m_filterMPN.ActValidationTextBox = (() => { m_SqlListPart.RefreshAll(m_filterMPN.Condition, null); m_SqlListPart.AdjustSize(m_listSize, 0); });
 
             m_filterCase.ClearAllFilter();
             m_filterCase.ConnectedDatabase = m_ConnectedDataBase;
             InitSQLListFilterCase(Global.UserAccess.Librarian);
-            m_filterCase.Initialize();
+            m_filterCase.Initialize(0);
             m_filterCase.ActValidationTextBox = (() => { m_SqlListPart.RefreshAll(m_filterCase.Condition, null); m_SqlListPart.AdjustSize(m_listSize, 0); });
 
             m_rbPN.CheckedChanged += (_, __) => TypeCheckedChanged(WorkflowType.PN);
@@ -723,7 +723,7 @@ namespace EPDB_GalbelorPartDataBase
 
         private void InitValidateList()
         {
-            var data = m_ConnectedDataBase.SendRequest(MySQLRequestCreator.SelectInTable("WorkflowStatus", "ID", "Workflow Status"), ManageDataBase.Access.Read);
+            var data = m_ConnectedDataBase.SendRequest(MySQLRequestCreator.SelectInTable("WorkflowStatus", new string[] { "ID", "Workflow Status" }), ManageDataBase.Access.Read);
 
             m_validateListIndexId = new Dictionary<int, int>();
             for (int i = 0; i < data.Rows.Count; i++)

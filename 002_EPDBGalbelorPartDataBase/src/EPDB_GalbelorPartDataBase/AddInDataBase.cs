@@ -220,7 +220,7 @@ namespace EPDB_GalbelorPartDataBase
             m_Insert.ConnectedDatabase   = m_ConnectedDataBase;
             m_Insert.Params             = m_Params.Filter;
             m_Insert.TextBoxAssociation.AddRange(m_Params.TextBox);
-            m_Insert.Initialize(direct: true);
+            m_Insert.Initialize(x_resize: true);
 
             m_Insert.ActValidationTextBox = () =>
             {

@@ -101,10 +101,10 @@ namespace EPDB_GalbelorPartDataBase
                 //For manually attached
                 x_strQuantity = x_strQuantity == "" ? InputMessage.Show("Enter a quantity", "1", "Attach MPN", false) + "" : x_strQuantity;
                 x_strQuantity = x_strQuantity == "NULL" ? "" : x_strQuantity; //In case of a copy the quantity value is null
-                _ = m_Main.DVPELEC.SendRequest(MySQLRequestCreator.InsertInTable("PartNumberAssembly",
+                _ = m_Main.DVPELEC.SendRequest(MySQLRequestCreator.InsertInTable("PartNumberAssembly", new string[] {
                     "Part Number" + "=" + x_strPN,
                     "Mfr Part Number ID" + "=" + x_strMPNID,
-                    "Quantity" + "=" + x_strQuantity), ManageDataBase.Access.Write);
+                    "Quantity" + "=" + x_strQuantity }), ManageDataBase.Access.Write);
                 ManageWorkflow.AttachDetachMPN(x_strPN, x_strMPNID, false);
                 if (x_refreshList)
                     UpdateMultiSourceStatusAndRefreshLists(x_strPN);

@@ -1,4 +1,4 @@
-using GUIForm;
+using Tools;
 using System;
 using System.Collections.Generic;
 using System.Data;

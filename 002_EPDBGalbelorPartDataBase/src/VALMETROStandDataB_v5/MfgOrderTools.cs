@@ -132,14 +132,14 @@ namespace EPDB_GalbelorPartDataBase
                     if (l_row.Field<int>("Unitary Qty") != l_unitaryQty)
                     {
                         var l_updateReq = string.Format("UPDATE `BOMorder` SET `Unitary Qty` = {0} WHERE `BOMorder`.`N°` = {1}", l_unitaryQty, l_row.Field<int>("N°"));
-                        var l_update = m_Main.DVPELEC.SendUpdateRequest(l_updateReq);
+                        var l_update = m_Main.DVPELEC.SendUpdateRequest(l_updateReq, ManageDataBase.Access.Write);
                         l_totalUpdate += l_update;
                     }
                 }
                 else if (l_SelectRows.Length == 0)
                 {
                     var l_updateReq = string.Format("DELETE FROM `BOMorder` WHERE `BOMorder`.`N°` = {0}", l_row.Field<int>("N°"));
-                    var l_update = m_Main.DVPELEC.SendUpdateRequest(l_updateReq);
+                    var l_update = m_Main.DVPELEC.SendUpdateRequest(l_updateReq, ManageDataBase.Access.Write);
                     l_totalDelete += l_update;
                 }
                 else
@@ -167,7 +167,7 @@ namespace EPDB_GalbelorPartDataBase
             l_request += "HAVING SUM(IFNULL(`BOMorder`.`Delivered Qty`, 0)) -`BOMorder`.`Unitary Qty`*`MFGorder`.`Boards Qty`> '0') AS MYSUMTABLE ";
             l_request += "SET `BOMorder`.`Returned` = 1 ";
             l_request += "WHERE `BOMorder`.`SuppliedMFR`= '0' AND `BOMorder`.`Returned`= '0' AND `BL`.`Sent`= '1' AND `MFGorder`.`MFG Order` = '" + EscapeSql(MfgOrder) + "' AND `BOMorder`.`PN`= MYSUMTABLE.`PN`";
-            int l_processedRecord = m_Main.DVPELEC.SendUpdateRequest(l_request);
+            int l_processedRecord = m_Main.DVPELEC.SendUpdateRequest(l_request, ManageDataBase.Access.Write);
 
             MessageBox.Show(string.Format("{0} records have been updated as Returned for this Manufacturing Order '{1}'", l_processedRecord, MfgOrder), "Set all Returned", MessageBoxButtons.OK);
         }
@@ -187,7 +187,7 @@ namespace EPDB_GalbelorPartDataBase
             l_request += "HAVING SUM(IFNULL(`BOMorder`.`Delivered Qty`, 0)) -`BOMorder`.`Unitary Qty`*`MFGorder`.`Boards Qty`> '0') AS MYSUMTABLE ";
             l_request += "SET `BOMorder`.`Returned` = 1 ";
             l_request += "WHERE `BOMorder`.`SuppliedMFR`= '0' AND `BOMorder`.`Returned`= '0' AND `BL`.`Sent`= '1' AND `BL`.`DN N°` = '" + EscapeSql(DN) + "' AND `BOMorder`.`PN`= MYSUMTABLE.`PN`";
-            int l_processedRecord = m_Main.DVPELEC.SendUpdateRequest(l_request);
+            int l_processedRecord = m_Main.DVPELEC.SendUpdateRequest(l_request, ManageDataBase.Access.Write);
 
             MessageBox.Show(string.Format("{0} records have been updated as Returned for this DN '{1}'", l_processedRecord, DN), "Set all Returned", MessageBoxButtons.OK);
         }

@@ -5,7 +5,7 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using Tools;
-using static Tools.CustomMessage;
+using Tools.CustomMessage;
 using static Tools.ManageDataBase;
 using static Tools.Utils;
 using Action = System.Action;

@@ -499,7 +499,7 @@ namespace EPDB_GalbelorPartDataBase
             else
                 MessageBox.Show("PCBA not found, please select a PCB in the list", "Import BOM", MessageBoxButtons.OK, MessageBoxIcon.Error);
 
-            return enErr == ErrorType.CANCELED || enErr == ErrorType.WARNING;
+            return enErr == ErrorType.CANCELED || enErr == ErrorType.Warning;
         }
 
         public bool ImportBom(string x_strPCB)
@@ -526,7 +526,7 @@ namespace EPDB_GalbelorPartDataBase
             else
                 MessageBox.Show("PCBA not found, please select a PCB in the list", "Import BOM", MessageBoxButtons.OK, MessageBoxIcon.Error);
 
-            return enErr == ErrorType.CANCELED || enErr == ErrorType.WARNING;
+            return enErr == ErrorType.CANCELED || enErr == ErrorType.Warning;
         }
 
         public bool DeleteBom(string x_strPCB, bool x_bWarning)
@@ -612,7 +612,7 @@ namespace EPDB_GalbelorPartDataBase
             List<string> lstrLocalisations = new List<string>();
             List<string> lstrPN = new List<string>();
             List<Tools.Condition> lstCond = new List<Tools.Condition>();
-            ErrorType enErr = ErrorType.OK;
+            ErrorType enErr = ErrorType.NoError;
 
             lstCond.AddRange(m_Main.Params.ExportBOM.BOMTable.Conditions);
 

@@ -7,6 +7,7 @@ using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using GUI;
 using Tools;
+using CustomMessage = Tools.CustomMessage;
 using static Tools.ManageDataTable;
 using static Tools.Utils;
 
@@ -1128,7 +1129,7 @@ namespace EPDB_GalbelorPartDataBase
                 {
                     ManageStock.ExportTable(l_DataTableToExport.Select(null, "Part Number").Any() ? 
                         l_DataTableToExport.Select(null, "Part Number").CopyToDataTable() : l_DataTableToExport.Clone(),
-                            l_ExportExcelParams, (m_RequestSimplifier.PathPCBA(PCBASelected)).TrimEnd(new char[] { '\\' }) + "\\Stock\\", true, l_strFilename);
+                            l_ExportExcelParams, (m_RequestSimplifier.PathPCBA(PCBASelected)).TrimEnd(new char[] { '\\' }) + "\\Stock\\", true, l_strFilename, true);
                 }
                 else
                 {

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 
 using Tools;
+using CustomMessage = Tools.CustomMessage;
 
 using GUI;
 
@@ -315,7 +316,7 @@ namespace EPDB_GalbelorPartDataBase
                             break;
 
                         case DialogResult.No:
-                            m_Main.m_ActPNDetails.DetachAllMPN(x_PNdest);
+                            m_Main.m_ActPNDetails.DetachAllMPN(x_PNdest, false);
                             break;
 
                         default:
@@ -350,7 +351,7 @@ namespace EPDB_GalbelorPartDataBase
                             if (string.IsNullOrEmpty(l_PnQuantity))
                                 l_PnQuantity = "1";
                     
-                            m_Main.m_ActPNDetails.AttachMPNPN(x_PNdest, itemRows[i], l_PnQuantity);
+                            m_Main.m_ActPNDetails.AttachMPNPN(x_PNdest, itemRows[i], l_PnQuantity, false);
 
                             iCount++;
                         }
@@ -391,7 +392,7 @@ namespace EPDB_GalbelorPartDataBase
                         ManageWorkflow.LogAppend(ManageWorkflow.Type.MPN, l_strInsertedMPNID, 1,
                             $"MFR Item = [{m_Main.RequestSimplifier.DataMfrPartNumber(l_strInsertedMPNID, "Mfr Item No")}]");
 
-                        m_Main.m_ActPNDetails.AttachMPNPN(x_PNdest, l_strInsertedMPNID, l_PnQuantities[ii]);
+                        m_Main.m_ActPNDetails.AttachMPNPN(x_PNdest, l_strInsertedMPNID, l_PnQuantities[ii], false);
                     }
 
                     MessageBox.Show($"{dt.Rows.Count} MPN(s) from PN '{x_PNsource}' copied to PN '{x_PNdest}'",

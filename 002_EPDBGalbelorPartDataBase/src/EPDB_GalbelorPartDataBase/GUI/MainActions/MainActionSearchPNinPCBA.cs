@@ -98,7 +98,7 @@ namespace EPDB_GalbelorPartDataBase
             Action l_actSearchBackPN = () =>
             {
                 m_Main.FormSearchPNinPCBA.PartNumberSelected = m_Main.MTabPN.GetSelectedValue("Part Number");
-                m_Main.FormSearchPNinPCBA.RefreshList();
+                m_Main.FormSearchPNinPCBA.RefreshList(null);
             };
 
             l_listFilterDBControlBtn.Add(new STParamsButton() { m_ActButton = l_actCondensedList, m_bEnable = true, m_iIndex = 0, m_strBtnText = "Condensed list", m_strToolTipText = "View a PN condensed list", m_icon = Properties.Resources.ViewCondensed });

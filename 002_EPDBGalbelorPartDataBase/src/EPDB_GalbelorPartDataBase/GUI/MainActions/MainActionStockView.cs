@@ -270,7 +270,7 @@ namespace EPDB_GalbelorPartDataBase
             }
             foreach (ManufacturingOrder l_form in Application.OpenForms.OfType<ManufacturingOrder>())
             {
-                l_form?.RefreshMfgList();
+                l_form?.RefreshMfgList(true);
             }
             foreach (PNCheckBox l_form in Application.OpenForms.OfType<PNCheckBox>())
             {
@@ -287,7 +287,7 @@ namespace EPDB_GalbelorPartDataBase
 
             if (l_tabStock.Rows.Count > 0)
             {
-                int l_iFieldQty = l_tabStock.Rows[0]["Stock"].ToString().StringToInt();
+                int l_iFieldQty = Utils.StringToInt(l_tabStock.Rows[0]["Stock"].ToString());
                 DialogResult l_dialogRes = MessageBox.Show(string.Format("Do you want to delete the stock location '{0}' with {1} part(s) in stock ?", l_tabStock.Rows[0]["Cabinet/Shelf"], l_iFieldQty), "Delete stock", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                 if (l_dialogRes != DialogResult.Yes) return;
 

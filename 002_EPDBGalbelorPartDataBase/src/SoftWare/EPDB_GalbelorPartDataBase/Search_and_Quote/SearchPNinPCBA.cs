@@ -207,7 +207,7 @@ namespace EPDB_GalbelorPartDataBase
             this.m_FilterPCB.ConnectedDatabase = this.m_ConnectedDataBase;
             this.m_FilterPCB.Params = x_ParamFilter.Filter;
             this.m_FilterPCB.TextBoxAssociation.AddRange(x_ParamFilter.TextBox);
-            this.m_FilterPCB.Initialize();
+            this.m_FilterPCB.Initialize(0);
             this.m_FilterPCB.ActValidationTextBox = () => { this.RefreshList(this.m_FilterPCB.Condition); };
             this.m_FilterPCB.AutoAdjustColumn();
 

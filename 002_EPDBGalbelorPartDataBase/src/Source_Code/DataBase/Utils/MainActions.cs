@@ -9,6 +9,7 @@ namespace EPDB_GalbelorPartDataBase
     using System.Windows.Forms;
     using Tools;
     using Tools.CustomMessage;
+    using CustomMessage = Tools.CustomMessage;
 
     public class MainActionBOMReference
     {
