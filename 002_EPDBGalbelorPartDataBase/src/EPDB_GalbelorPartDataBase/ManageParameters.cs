@@ -226,7 +226,7 @@ namespace EPDB_GalbelorPartDataBase
             }
             if (Params != null && CadenceInstallDir != "") Params.Applications.CadenceInstallDir = CadenceInstallDir;
             if (Params != null && Allegro != "") Params.Applications.Allegro = Allegro;
-            if (Params != null && AllegroViewer != "") Params.Applications.CadenceInstallDir = AllegroViewer;
+            if (Params != null && AllegroViewer != "") Params.Applications.AllegroViewer = AllegroViewer;
 
             return  Params;
         }

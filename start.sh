@@ -1,0 +1,16 @@
+#!/bin/bash
+# Starts EPDB: the private MariaDB (loaded with the schema and seed when empty), then the program with Mono
+# on the current display, or under Xvfb when there is none. The program runs in .run/work.
+set -e
+cd "$(dirname "$0")"
+ROOT="$PWD"
+bash 002_EPDBGalbelorPartDataBase/database/db.sh
+dotnet build EPDB.slnx -v q -nologo >/dev/null
+EXE="$ROOT/002_EPDBGalbelorPartDataBase/bin/Debug/net48/EPDB.exe"
+bash 002_EPDBGalbelorPartDataBase/settings/install.sh "$EXE" .run/work
+cd .run/work
+if [ -n "$DISPLAY" ]; then
+    exec mono "$EXE"
+else
+    exec xvfb-run -a -s "-screen 0 1600x1200x24" mono "$EXE"
+fi

@@ -1,0 +1,74 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using EPDB_GalbelorPartDataBase;
+using Tools;
+
+namespace EPDB.Tests
+{
+    /// <summary>
+    /// The program as its users start it: settings laid by the program's own install script, MainForm created
+    /// as Program.Main creates it, the LogIn dialog answered with the administrator's name and password
+    /// </summary>
+    public static class App
+    {
+        public static readonly string Root = FindRoot();
+        public static readonly string RunDir = Path.Combine(Root, ".run", "test");
+
+        private static MainForm s_Main;
+
+        private static string FindRoot()
+        {
+            foreach (string l_strStart in new[] { AppDomain.CurrentDomain.BaseDirectory, typeof(App).Assembly.Location, Directory.GetCurrentDirectory() })
+            {
+                for (string l_strDir = l_strStart; !string.IsNullOrEmpty(l_strDir); l_strDir = Path.GetDirectoryName(l_strDir))
+                    if (File.Exists(Path.Combine(l_strDir, "EPDB.slnx")))
+                        return l_strDir;
+            }
+            throw new DirectoryNotFoundException("EPDB.slnx not found");
+        }
+
+        /// <summary>Settings next to the executable and in the run folder, which becomes the working directory</summary>
+        public static void LaySettings()
+        {
+            var l_Install = Process.Start(new ProcessStartInfo("bash", $"\"{Root}/002_EPDBGalbelorPartDataBase/settings/install.sh\" \"{Application.ExecutablePath}\" \"{RunDir}\"") { UseShellExecute = false });
+            l_Install.WaitForExit();
+            Directory.SetCurrentDirectory(RunDir);
+        }
+
+        /// <summary>Answer the next LogIn dialog</summary>
+        public static void AnswerLogIn(string x_strUser, string x_strPassword, string x_strButton = "Sign in")
+        {
+            Ui.Expect(f => f is LogIn, f =>
+            {
+                Ui.Find<TextBox>(f, "m_TBUsername").Text = x_strUser;
+                Ui.Find<TextBox>(f, "m_TBPassword").Text = x_strPassword;
+                Ui.Button(f, x_strButton).PerformClick();
+            });
+        }
+
+        /// <summary>Start the program and log in (on the UI thread)</summary>
+        public static MainForm Start(string x_strUser = "admin", string x_strPassword = "admin")
+        {
+            LaySettings();
+            AnswerLogIn(x_strUser, x_strPassword);
+            MainForm l_Main = new MainForm();
+            l_Main.Show();
+            Application.DoEvents();
+            return l_Main;
+        }
+
+        /// <summary>The running program, logged in as the administrator, shared by the job tests</summary>
+        public static MainForm Main
+        {
+            get
+            {
+                if (s_Main == null || s_Main.IsDisposed)
+                    Ui.Run(() => { s_Main = Start(); });
+                return s_Main;
+            }
+        }
+    }
+}
