@@ -60,7 +60,7 @@ namespace EPDB.Tests
             return l_Main;
         }
 
-        /// <summary>The running program, logged in as the administrator, shared by the job tests</summary>
+        /// <summary>The running program, logged in as the administrator, shared by the job tests (started on the UI thread)</summary>
         public static MainForm Main
         {
             get
@@ -69,6 +69,42 @@ namespace EPDB.Tests
                     Ui.Run(() => { s_Main = Start(); });
                 return s_Main;
             }
+        }
+
+        /// <summary>Show a tab of the main window, as a user clicks it</summary>
+        public static TabPage Tab(string x_strText)
+        {
+            TabControl l_Tabs = Ui.All(Main).OfType<TabControl>().First();
+            TabPage l_Page = l_Tabs.TabPages.Cast<TabPage>().First(p => p.Text == x_strText);
+            l_Tabs.SelectedTab = l_Page;
+            Application.DoEvents();
+            return l_Page;
+        }
+
+        /// <summary>Click a button of a tab or a window by its text</summary>
+        public static void Click(Control x_Parent, string x_strText)
+        {
+            Ui.Button(x_Parent, x_strText).PerformClick();
+            Application.DoEvents();
+        }
+
+        /// <summary>Select the row of a list holding that value, as a user clicks it</summary>
+        public static void Select(Control x_Parent, string x_strColumn, string x_strValue, int x_iList = 0)
+        {
+            DataGridView l_Grid = Ui.All(x_Parent).OfType<DataGridView>().ElementAt(x_iList);
+            DataGridViewRow l_Row = l_Grid.Rows.Cast<DataGridViewRow>().First(r => r.Cells[x_strColumn].Value?.ToString() == x_strValue);
+            l_Grid.CurrentCell = l_Row.Cells[x_strColumn];
+            Application.DoEvents();
+        }
+
+        /// <summary>The open window of that type, the last one opened</summary>
+        public static T Window<T>() where T : Form => Application.OpenForms.OfType<T>().Last();
+
+        /// <summary>Close every window but the main one</summary>
+        public static void CloseWindows()
+        {
+            foreach (Form l_Form in Application.OpenForms.Cast<Form>().Where(f => !(f is MainForm)).ToList())
+                l_Form.Dispose();
         }
     }
 }

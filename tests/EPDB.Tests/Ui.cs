@@ -19,10 +19,11 @@ namespace EPDB.Tests
         private static readonly BlockingCollection<Action> s_Queue = new BlockingCollection<Action>();
         private static readonly List<Tuple<Func<Form, bool>, Action<Form>>> s_Answers = new List<Tuple<Func<Form, bool>, Action<Form>>>();
         private static System.Windows.Forms.Timer s_Timer;
+        private static Thread s_Thread;
 
         static Ui()
         {
-            var l_Thread = new Thread(() =>
+            var l_Thread = s_Thread = new Thread(() =>
             {
                 s_Timer = new System.Windows.Forms.Timer { Interval = 100 };
                 s_Timer.Tick += (s, e) => AnswerDialogs();
@@ -38,6 +39,11 @@ namespace EPDB.Tests
         /// <summary>Run on the UI thread and wait for the end, exceptions passed on</summary>
         public static void Run(Action x_Action)
         {
+            if (Thread.CurrentThread == s_Thread)
+            {
+                x_Action();
+                return;
+            }
             Exception l_Error = null;
             using (var l_Done = new ManualResetEventSlim())
             {
@@ -46,8 +52,9 @@ namespace EPDB.Tests
                     try { x_Action(); } catch (Exception e) { l_Error = e; }
                     finally { l_Done.Set(); }
                 });
-                if (!l_Done.Wait(TimeSpan.FromSeconds(120)))
-                    throw new TimeoutException("UI step did not end");
+                if (!l_Done.Wait(TimeSpan.FromSeconds(90)))
+                    throw new TimeoutException("UI step did not end: " + string.Join(" / ", Unexpected) + " open: "
+                        + string.Join(" / ", Application.OpenForms.Cast<Form>().Select(f => f.Text)));
             }
             lock (s_Answers)
             {
@@ -85,6 +92,9 @@ namespace EPDB.Tests
         /// <summary>Dialogs shown that no test expected: closed, and the step fails</summary>
         public static readonly List<string> Unexpected = new List<string>();
 
+        private static Form s_Waiting;
+        private static DateTime s_WaitingSince;
+
         private static void AnswerDialogs()
         {
             Tuple<Func<Form, bool>, Action<Form>> l_Next;
@@ -96,12 +106,24 @@ namespace EPDB.Tests
             {
                 lock (s_Answers) s_Answers.Remove(l_Next);
                 l_Next.Item2(l_Form);
+                return;
             }
-            else if (l_Next == null)
+            if (l_Form != s_Waiting)
             {
-                Unexpected.Add(l_Form.Text + ": " + string.Join(" ", All(l_Form).Where(c => c is Label || c is TextBox).Select(c => c.Text)));
+                s_Waiting = l_Form;
+                s_WaitingSince = DateTime.Now;
+            }
+            // a dialog that no test expects: noted, closed, and the step fails
+            if (l_Next == null || DateTime.Now - s_WaitingSince > TimeSpan.FromSeconds(3))
+            {
+                Unexpected.Add(Describe(l_Form));
                 l_Form.Close();
             }
+        }
+
+        public static string Describe(Form x_Form)
+        {
+            return x_Form.Text + ": " + string.Join(" ", All(x_Form).Where(c => c is Label || c is TextBox).Select(c => c.Text));
         }
 
         public static IEnumerable<Control> All(Control x_Parent)

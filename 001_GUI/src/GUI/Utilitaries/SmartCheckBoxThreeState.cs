@@ -88,11 +88,11 @@ namespace GUI
 
             switch (Params.TFonction)
             {
-                case ParamsTextBox.Fonction.Insert:
+                case ParamsTextBox.Fonction.Search:
                     m_CheckBox.ThreeState = true;
                     m_CheckBox.CheckState = CheckState.Indeterminate;
                     break;
-                case ParamsTextBox.Fonction.Search:
+                case ParamsTextBox.Fonction.Insert:
                     m_CheckBox.ThreeState = false;
                     m_CheckBox.Checked = false;
                     break;
@@ -142,10 +142,10 @@ namespace GUI
             {
                 switch (Params.TFonction)
                 {
-                    case ParamsTextBox.Fonction.Insert:
+                    case ParamsTextBox.Fonction.Search:
                         Condition = MySQLRequestCreator.CreateCondition(Params.TableName, Params.Field, InputCheckBox);
                         break;
-                    case ParamsTextBox.Fonction.Search:
+                    case ParamsTextBox.Fonction.Insert:
                         Condition = Params.Field + "=" + InputCheckBox;
                         break;
                     default:
@@ -160,7 +160,7 @@ namespace GUI
         }
         public void SetDefaultValue()
         {
-            if (Params.TFonction == ParamsTextBox.Fonction.Search)
+            if (Params.TFonction == ParamsTextBox.Fonction.Insert)
             {
                 InputCheckBox = Params.DefaultValue;
             }

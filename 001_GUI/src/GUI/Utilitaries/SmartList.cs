@@ -202,7 +202,7 @@ namespace GUI
         }
         public void CheckAndReplaceGhostChar()
         {
-            if (Params.TFonction == ParamsTextBox.Fonction.Search)
+            if (Params.TFonction == ParamsTextBox.Fonction.Insert)
             {
                 if (Utils.CheckForGhostChar(InputList))
                 {
@@ -218,8 +218,8 @@ namespace GUI
             bool bOut = true;
             switch (Params.TFonction)
             {
-                case ParamsTextBox.Fonction.Insert: break;
-                case ParamsTextBox.Fonction.Search:
+                case ParamsTextBox.Fonction.Search: break;
+                case ParamsTextBox.Fonction.Insert:
                     if (!m_DropDownList.Items.Contains(InputList))
                     {
                         bOut = false;
@@ -257,7 +257,7 @@ namespace GUI
 
         public void SetDefaultValue()
         {
-            if (Params.TFonction == ParamsTextBox.Fonction.Search)
+            if (Params.TFonction == ParamsTextBox.Fonction.Insert)
             {
                 InputList = Params.DefaultValue;
             }
@@ -275,14 +275,14 @@ namespace GUI
 
         public void SetCondition()
         {
-            if ((InputList != "" || Params.TFonction == ParamsTextBox.Fonction.Search) && InputList != "System.Data.DataRowView" && m_ConnectedDatabase.IsOpen == ConnectionState.Closed)
+            if ((InputList != "" || Params.TFonction == ParamsTextBox.Fonction.Insert) && InputList != "System.Data.DataRowView" && m_ConnectedDatabase.IsOpen == ConnectionState.Closed)
             {
                 switch (Params.TFonction)
                 {
-                    case ParamsTextBox.Fonction.Insert:
+                    case ParamsTextBox.Fonction.Search:
                         Condition = MySQLRequestCreator.CreateCondition(Params.TableName, Params.Field, m_DropDownList.Text);
                         break;
-                    case ParamsTextBox.Fonction.Search:
+                    case ParamsTextBox.Fonction.Insert:
                         CheckAndReplaceGhostChar();
                         if (CheckData())
                         {
