@@ -6,7 +6,7 @@ cd "$(dirname "$0")"
 bash 002_EPDBGalbelorPartDataBase/database/db.sh reset
 dotnet build EPDB.slnx -v q -nologo
 if [ -n "$DISPLAY" ]; then
-    dotnet test EPDB.slnx --no-build -v q -nologo "$@"
+    dotnet test EPDB.slnx --no-build -nologo "$@"
 else
-    xvfb-run -a -s "-screen 0 1600x1200x24" dotnet test EPDB.slnx --no-build -v q -nologo "$@"
+    xvfb-run -a -s "-screen 0 1600x1200x24" dotnet test EPDB.slnx --no-build -nologo "$@"
 fi

@@ -97,6 +97,19 @@ namespace EPDB.Tests
             Application.DoEvents();
         }
 
+        /// <summary>Type in a filter box of a list and press Enter</summary>
+        public static void Filter(Control x_Parent, string x_strField, string x_strValue)
+        {
+            GUI.SmartTextBox l_Box = Ui.All(x_Parent).OfType<GUI.SmartTextBox>().First(b => b.Params.Field == x_strField);
+            l_Box.InputTextBox = x_strValue;
+            l_Box.SetCondition();
+            l_Box.ActValidated();
+            Application.DoEvents();
+        }
+
+        /// <summary>Rows shown by the list of a tab or a window</summary>
+        public static System.Data.DataTable Rows(Control x_Parent, int x_iList = 0) => (System.Data.DataTable)Ui.All(x_Parent).OfType<DataGridView>().ElementAt(x_iList).DataSource;
+
         /// <summary>The open window of that type, the last one opened</summary>
         public static T Window<T>() where T : Form => Application.OpenForms.OfType<T>().Last();
 

@@ -1,3 +1,4 @@
+using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using EPDB_GalbelorPartDataBase;
@@ -35,12 +36,194 @@ namespace EPDB.Tests
             {
                 MainForm l_Main = App.Main;
                 AddPN("PN-ADD-1");
+                App.Filter(App.Tab("PN"), "Part Number", "PN-ADD-*");
                 Assert.Equal("Resistor", Db.Scalar("SELECT `Part Type` FROM `PartNumber` WHERE `Part Number`='PN-ADD-1'"));
                 Assert.Equal("2", Db.Scalar("SELECT `ECAD Status` FROM `PartNumber` WHERE `Part Number`='PN-ADD-1'"));
                 Assert.Equal("1", Db.Scalar("SELECT COUNT(*) FROM `LogWorkflow` WHERE `Reference`='PN-ADD-1' AND `NextStatus`=1"));
                 App.Tab("PN");
                 App.Select(l_Main.MTabPN.GetList(), "Part Number", "PN-ADD-1");
                 Assert.Equal("PN-ADD-1", l_Main.MTabPN.GetSelectedValue("Part Number"));
+            });
+        }
+
+        internal static string NewMPN(string x_strItem, string x_strStatus = "1", string x_strPDF = "")
+        {
+            Db.Exec($"INSERT INTO `MfrPartNumber` (`Mfr Item No`, `Manufacturer Name`, `Purchasing & Quality Status`, `PDF`) VALUES ('{x_strItem}', 1, {x_strStatus}, '{x_strPDF}')");
+            return Db.Scalar($"SELECT MAX(`ID`) FROM `MfrPartNumber` WHERE `Mfr Item No`='{x_strItem}'");
+        }
+
+        internal static void Attach(string x_strPN, string x_strMPN, string x_strQty = "1")
+        {
+            Db.Exec($"INSERT INTO `PartNumberAssembly` (`Part Number`, `Mfr Part Number ID`, `Quantity`) VALUES ('{x_strPN}', {x_strMPN}, {x_strQty})");
+        }
+
+        [Fact]
+        public void ListsFilterAndSwitchViews()
+        {
+            Ui.Run(() =>
+            {
+                MainForm l_Main = App.Main;
+                AddPN("PN-LIST-1");
+                AddPN("PN-LIST-2");
+                TabPage l_Tab = App.Tab("PN");
+
+                App.Filter(l_Tab, "Part Number", "PN-LIST-*&!*2");
+                Assert.Equal(new[] { "PN-LIST-1" }, App.Rows(l_Tab).AsEnumerable().Select(r => r["Part Number"].ToString()));
+                App.Filter(l_Tab, "Part Number", "PN-LIST-1|PN-LIST-2");
+                Assert.Equal(2, App.Rows(l_Tab).Rows.Count);
+
+                App.Click(l_Tab, "Last");
+                Assert.Equal("PN-LIST-2", l_Main.MTabPN.GetSelectedValue("Part Number"));
+                App.Click(l_Tab, "First");
+                Assert.Equal("PN-LIST-1", l_Main.MTabPN.GetSelectedValue("Part Number"));
+
+                Ui.All(l_Tab).OfType<RadioButton>().First(r => r.Text == "Quality").Checked = true;
+                Application.DoEvents();
+                Assert.Contains("Multi-source status", App.Rows(l_Tab).Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+                Ui.All(l_Tab).OfType<RadioButton>().First(r => r.Text == "Stock").Checked = true;
+                Application.DoEvents();
+                Assert.Contains("Cabinet/Shelf", App.Rows(l_Tab).Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+                Ui.All(l_Tab).OfType<RadioButton>().First(r => r.Text == "All").Checked = true;
+                Application.DoEvents();
+                Ui.All(l_Tab).OfType<RadioButton>().First(r => r.Text == "Design").Checked = true;
+                Application.DoEvents();
+                Assert.Contains("ECAD status", App.Rows(l_Tab).Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+
+                App.Click(l_Tab, "Clear All Filters");
+                Assert.True(App.Rows(l_Tab).Rows.Count >= 2);
+                Db.Exec("INSERT INTO `PartNumber` (`Part Number`) VALUES ('PN-LIST-3')");
+                App.Click(l_Tab, "Refresh");
+                Assert.Contains(App.Rows(l_Tab).AsEnumerable(), r => r["Part Number"].ToString() == "PN-LIST-3");
+                App.Tab("Case");
+                App.Tab("PN");
+            });
+        }
+
+        [Fact]
+        public void ModifyAndViewPNUpdateTheRecordAndItsWorkflow()
+        {
+            Ui.Run(() =>
+            {
+                MainForm l_Main = App.Main;
+                AddPN("PN-MOD-1", "R0603", "library/capture/res.olb\\R");
+                Assert.Equal("1", Db.Scalar("SELECT `ECAD Status` FROM `PartNumber` WHERE `Part Number`='PN-MOD-1'"));
+                Assert.Equal("r0603_fp", Db.Scalar("SELECT `PCB_Footprint` FROM `PartNumber` WHERE `Part Number`='PN-MOD-1'"));
+                Db.Exec("UPDATE `PartNumber` SET `WorkflowStatus`=2 WHERE `Part Number`='PN-MOD-1'");
+
+                TabPage l_Tab = App.Tab("PN");
+                App.Filter(l_Tab, "Part Number", "PN-MOD-1");
+                App.Select(l_Tab, "Part Number", "PN-MOD-1");
+                App.Click(l_Tab, "Modify PN (C+DClic)");
+                AddInDataBase l_Form = App.Window<AddInDataBase>();
+                l_Form.SetValue("PartNumber", "Short Description", "Modified description");
+                Ui.Click("Modify", "OK");
+                App.Click(l_Form, "Update");
+
+                Assert.Equal("Modified description", Db.Scalar("SELECT `Short Description` FROM `PartNumber` WHERE `Part Number`='PN-MOD-1'"));
+                Assert.Equal("4", Db.Scalar("SELECT `WorkflowStatus` FROM `PartNumber` WHERE `Part Number`='PN-MOD-1'"));
+                Assert.Equal("2", Db.Scalar("SELECT `PreviousStatus` FROM `LogWorkflow` WHERE `Reference`='PN-MOD-1' AND `NextStatus`=4"));
+
+                App.Click(l_Tab, "View PN");
+                l_Form = App.Window<AddInDataBase>();
+                Assert.Equal("Modified description", l_Form.GetValue("PartNumber", "Short Description"));
+                App.Click(l_Form, "Close");
+                Assert.True(l_Form.IsDisposed);
+            });
+        }
+
+        [Fact]
+        public void DeletePNIsRefusedWhileMPNsAreAttached()
+        {
+            Ui.Run(() =>
+            {
+                MainForm l_Main = App.Main;
+                AddPN("PN-DEL-1");
+                string l_strMPN = NewMPN("MPN-DEL-1");
+                Attach("PN-DEL-1", l_strMPN);
+                TabPage l_Tab = App.Tab("PN");
+                App.Filter(l_Tab, "Part Number", "PN-DEL-1");
+                App.Select(l_Tab, "Part Number", "PN-DEL-1");
+
+                Ui.Expect(f => f.Text == "Delete PN" && Ui.Describe(f).Contains(l_strMPN), f => Ui.Button(f, "OK").PerformClick());
+                App.Click(l_Tab, "Delete PN");
+                Assert.Equal("1", Db.Scalar("SELECT COUNT(*) FROM `PartNumber` WHERE `Part Number`='PN-DEL-1'"));
+
+                Db.Exec("DELETE FROM `PartNumberAssembly` WHERE `Part Number`='PN-DEL-1'");
+                Ui.Click("Delete PN", "No");
+                App.Click(l_Tab, "Delete PN");
+                Assert.Equal("1", Db.Scalar("SELECT COUNT(*) FROM `PartNumber` WHERE `Part Number`='PN-DEL-1'"));
+                Ui.Click("Delete PN", "Yes");
+                App.Click(l_Tab, "Delete PN");
+                Assert.Equal("0", Db.Scalar("SELECT COUNT(*) FROM `PartNumber` WHERE `Part Number`='PN-DEL-1'"));
+                Assert.Equal("1", Db.Scalar("SELECT COUNT(*) FROM `LogWorkflow` WHERE `Reference`='PN-DEL-1' AND `NextStatus`=5"));
+            });
+        }
+
+        [Fact]
+        public void CopyPNTakesTheNextValueAndCopiesItsMPNs()
+        {
+            Ui.Run(() =>
+            {
+                MainForm l_Main = App.Main;
+                AddPN("PNC-0001");
+                string l_strApproved = NewMPN("MPN-CPY-A", "1"), l_strRestricted = NewMPN("MPN-CPY-R", "4"), l_strForbidden = NewMPN("MPN-CPY-F", "2");
+                Attach("PNC-0001", l_strApproved, "3");
+                Attach("PNC-0001", l_strRestricted, "2");
+                Attach("PNC-0001", l_strForbidden);
+                TabPage l_Tab = App.Tab("PN");
+                App.Filter(l_Tab, "Part Number", "PNC-*");
+                App.Select(l_Tab, "Part Number", "PNC-0001");
+
+                App.Click(l_Tab, "Copy PN + MPNs");
+                AddInDataBase l_Form = App.Window<AddInDataBase>();
+                Assert.Equal("PNC-0002", l_Form.GetValue("PartNumber", "Part Number"));
+                Assert.Equal("Copied 10k", l_Form.GetValue("PartNumber", "Value"));
+                Ui.Click("New", "OK");
+                Ui.Click("Copy MPN", "No");      // restricted MPNs not copied
+                Ui.Click("Copy MPN", "OK");
+                App.Click(l_Form, "Add");
+                Assert.Equal("Copied Resistor 10k PNC-0001", Db.Scalar("SELECT `Short Description` FROM `PartNumber` WHERE `Part Number`='PNC-0002'"));
+                Assert.Equal(l_strApproved, Db.Scalar("SELECT GROUP_CONCAT(`Mfr Part Number ID`) FROM `PartNumberAssembly` WHERE `Part Number`='PNC-0002'"));
+                Assert.Equal("3", Db.Scalar("SELECT `Quantity` FROM `PartNumberAssembly` WHERE `Part Number`='PNC-0002'"));
+
+                App.Select(l_Tab, "Part Number", "PNC-0001");
+                App.Click(l_Tab, "Copy PN + new MPNs");
+                l_Form = App.Window<AddInDataBase>();
+                Assert.Equal("PNC-0003", l_Form.GetValue("PartNumber", "Part Number"));
+                Ui.Click("New", "OK");
+                Ui.Click("Copy MPN", "Yes");     // restricted MPNs too
+                Ui.Click("Copy MPN", "OK");
+                App.Click(l_Form, "Add");
+                var l_Copied = Db.Query("SELECT M.`Mfr Item No`, A.`Quantity` FROM `PartNumberAssembly` A JOIN `MfrPartNumber` M ON M.`ID`=A.`Mfr Part Number ID` WHERE A.`Part Number`='PNC-0003' ORDER BY 1")
+                    .AsEnumerable().Select(r => r[0] + ":" + r[1]).ToArray();
+                Assert.Equal(new[] { "Copied MPN-CPY-A:3", "Copied MPN-CPY-R:2" }, l_Copied);
+
+                App.Select(l_Tab, "Part Number", "PNC-0001");
+                App.Click(l_Tab, "Copy PN");
+                l_Form = App.Window<AddInDataBase>();
+                Ui.Click("New", "OK");
+                App.Click(l_Form, "Add");
+                Assert.Equal("PNC-0004", Db.Scalar("SELECT MAX(`Part Number`) FROM `PartNumber` WHERE `Part Number` LIKE 'PNC-%'"));
+                Assert.Equal("0", Db.Scalar("SELECT COUNT(*) FROM `PartNumberAssembly` WHERE `Part Number`='PNC-0004'"));
+            });
+        }
+
+        [Fact]
+        public void ClipboardButtonsCopyTheSelectedPN()
+        {
+            Ui.Run(() =>
+            {
+                MainForm l_Main = App.Main;
+                AddPN("PN-CLIP-1");
+                TabPage l_Tab = App.Tab("PN");
+                App.Filter(l_Tab, "Part Number", "PN-CLIP-1");
+                App.Select(l_Tab, "Part Number", "PN-CLIP-1");
+                App.Click(l_Tab, "Clipboard PN");
+                Assert.Equal("PN-CLIP-1", Clipboard.GetText());
+                App.Click(l_Tab, "Clipboard Short Desc.");
+                Assert.Equal("Resistor 10k PN-CLIP-1", Clipboard.GetText());
+                App.Click(l_Tab, "Clipboard Case");
+                Assert.Equal("R0603", Clipboard.GetText());
             });
         }
     }

@@ -143,7 +143,8 @@ namespace EPDB.Tests
 
         public static Button Button(Control x_Parent, string x_strText)
         {
-            return All(x_Parent).OfType<Button>().First(b => b.Text.Replace("&", "") == x_strText.Replace("&", ""));
+            return All(x_Parent).OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == x_strText.Replace("&", ""))
+                ?? throw new InvalidOperationException("no button '" + x_strText + "' in " + x_Parent.Text + ": " + string.Join(", ", All(x_Parent).OfType<Button>().Select(b => b.Text)));
         }
 
         /// <summary>Answer an InputMessage with a value</summary>

@@ -133,7 +133,7 @@ namespace GUI
             };
             this.SmartList[x_iIndex].Enabled = x_Param.Enabled[x_enableIndex];
             this.SmartList[x_iIndex].AutoGetColorEnabled = x_Param.AutoGetColorEnabled;
-            if (this.SmartList[x_iIndex].Enabled) this.SmartList[x_iIndex].FillData();
+            this.SmartList[x_iIndex].FillData();  // also when disabled: Mono validates disabled lists when the form closes
             this.SmartList[x_iIndex].Show();
         }
 

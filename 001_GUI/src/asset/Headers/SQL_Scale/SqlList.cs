@@ -79,7 +79,7 @@ namespace GUI
             {
                 DataTable    l_dtbOrderedDataSource              = null;
 
-                l_dtbOrderedDataSource                           = ((DataTable)m_SqlListView.DataSource).Clone();
+                l_dtbOrderedDataSource                           = ((DataTable)m_SqlListView.DataSource).Copy();
 
                 for (int l_Counter = 0; l_Counter < OrderedColumn.Length; l_Counter++)
                 {
