@@ -67,6 +67,7 @@ namespace EPDB.Tests
             {
                 if (s_Main == null || s_Main.IsDisposed)
                     Ui.Run(() => { s_Main = Start(); });
+                CloseWindows();
                 return s_Main;
             }
         }
@@ -74,7 +75,7 @@ namespace EPDB.Tests
         /// <summary>Show a tab of the main window, as a user clicks it</summary>
         public static TabPage Tab(string x_strText)
         {
-            TabControl l_Tabs = Ui.All(Main).OfType<TabControl>().First();
+            TabControl l_Tabs = Ui.All(s_Main).OfType<TabControl>().First();
             TabPage l_Page = l_Tabs.TabPages.Cast<TabPage>().First(p => p.Text == x_strText);
             l_Tabs.SelectedTab = l_Page;
             Application.DoEvents();
@@ -89,9 +90,10 @@ namespace EPDB.Tests
         }
 
         /// <summary>Select the row of a list holding that value, as a user clicks it</summary>
-        public static void Select(Control x_Parent, string x_strColumn, string x_strValue, int x_iList = 0)
+        public static void Select(Control x_Parent, string x_strColumn, string x_strValue)
         {
-            DataGridView l_Grid = Ui.All(x_Parent).OfType<DataGridView>().ElementAt(x_iList);
+            DataGridView l_Grid = Ui.All(x_Parent).OfType<DataGridView>().First(g => g.Columns.Contains(x_strColumn)
+                && g.Rows.Cast<DataGridViewRow>().Any(r => r.Cells[x_strColumn].Value?.ToString() == x_strValue));
             DataGridViewRow l_Row = l_Grid.Rows.Cast<DataGridViewRow>().First(r => r.Cells[x_strColumn].Value?.ToString() == x_strValue);
             l_Grid.CurrentCell = l_Row.Cells[x_strColumn];
             Application.DoEvents();
@@ -108,7 +110,8 @@ namespace EPDB.Tests
         }
 
         /// <summary>Rows shown by the list of a tab or a window</summary>
-        public static System.Data.DataTable Rows(Control x_Parent, int x_iList = 0) => (System.Data.DataTable)Ui.All(x_Parent).OfType<DataGridView>().ElementAt(x_iList).DataSource;
+        public static System.Data.DataTable Rows(Control x_Parent, string x_strColumn = null) => (System.Data.DataTable)Ui.All(x_Parent).OfType<DataGridView>()
+            .First(g => x_strColumn == null || g.Columns.Contains(x_strColumn)).DataSource;
 
         /// <summary>The open window of that type, the last one opened</summary>
         public static T Window<T>() where T : Form => Application.OpenForms.OfType<T>().Last();
@@ -116,8 +119,14 @@ namespace EPDB.Tests
         /// <summary>Close every window but the main one</summary>
         public static void CloseWindows()
         {
-            foreach (Form l_Form in Application.OpenForms.Cast<Form>().Where(f => !(f is MainForm)).ToList())
+            foreach (Form l_Form in Application.OpenForms.Cast<Form>().Where(f => !(f is MainForm)).Reverse().ToList())
+            {
+                if (l_Form is AddInDataBase l_Add)
+                    l_Add.DataChanged = false;
+                l_Form.Close();
                 l_Form.Dispose();
+            }
+            Application.DoEvents();
         }
     }
 }

@@ -226,5 +226,186 @@ namespace EPDB.Tests
                 Assert.Equal("R0603", Clipboard.GetText());
             });
         }
+
+        /// <summary>Open the PN details window of a PN from the PN tab</summary>
+        internal static PNDetails OpenDetails(string x_strPN)
+        {
+            TabPage l_Tab = App.Tab("PN");
+            App.Filter(l_Tab, "Part Number", x_strPN);
+            App.Select(l_Tab, "Part Number", x_strPN);
+            App.Click(l_Tab, "View PN/MPNs (DClic)");
+            return App.Window<PNDetails>();
+        }
+
+        [Fact]
+        public void PNDetailsAttachAndDetachMPNs()
+        {
+            Ui.Run(() =>
+            {
+                MainForm l_Main = App.Main;
+                AddPN("PN-DET-1");
+                string l_strMPN = NewMPN("MPN-DET-1", "1"), l_strOther = NewMPN("MPN-DET-2", "1");
+                Db.Exec("UPDATE `PartNumber` SET `WorkflowStatus`=3 WHERE `Part Number`='PN-DET-1'");
+                PNDetails l_Details = OpenDetails("PN-DET-1");
+                Assert.Equal("PN-DET-1", l_Details.PNSelected);
+
+                // "Attach MPN" takes the MPN selected on the MPN tab
+                TabPage l_TabMPN = App.Tab("MPN");
+                App.Filter(l_TabMPN, "ID", l_strMPN);
+                App.Select(l_TabMPN, "ID", l_strMPN);
+                Ui.Click("MPN attach", "OK");
+                Ui.Input("Attach MPN", "4");
+                App.Click(l_Details, "Attach MPN");
+                Assert.Equal("4", Db.Scalar($"SELECT `Quantity` FROM `PartNumberAssembly` WHERE `Part Number`='PN-DET-1' AND `Mfr Part Number ID`={l_strMPN}"));
+                Assert.Equal("1", Db.Scalar("SELECT `Multi-Source Status` FROM `PartNumber` WHERE `Part Number`='PN-DET-1'"));
+                Assert.Equal("4", Db.Scalar("SELECT `WorkflowStatus` FROM `PartNumber` WHERE `Part Number`='PN-DET-1'"));
+                Assert.Equal("1", Db.Scalar($"SELECT COUNT(*) FROM `LogWorkflow` WHERE `Type`='PNAssembly' AND `Reference`='PN-DET-1' AND `MPNID`={l_strMPN} AND `NextStatus`=1"));
+
+                // the same MPN twice is refused
+                Ui.Click("MPN attach", "OK");
+                Ui.Click("Attach MPN", "OK");
+                App.Click(l_Details, "Attach MPN");
+                Assert.Equal("1", Db.Scalar("SELECT COUNT(*) FROM `PartNumberAssembly` WHERE `Part Number`='PN-DET-1'"));
+
+                Attach("PN-DET-1", l_strOther);
+                l_Details.InitData();
+                Assert.Equal(2, App.Rows(l_Details, "Mfr Item No").Rows.Count);
+
+                // "Delete Attached" of an MPN left without PN: detach only (No)
+                App.Select(l_Details, "ID", l_strOther);
+                Ui.Click("Delete attachment", "No");
+                App.Click(l_Details, "Delete Attached");
+                Assert.Equal("1", Db.Scalar("SELECT COUNT(*) FROM `PartNumberAssembly` WHERE `Part Number`='PN-DET-1'"));
+                Assert.Equal("1", Db.Scalar($"SELECT COUNT(*) FROM `MfrPartNumber` WHERE `ID`={l_strOther}"));
+                Assert.Equal("1", Db.Scalar($"SELECT COUNT(*) FROM `LogWorkflow` WHERE `Reference`='PN-DET-1' AND `MPNID`={l_strOther} AND `NextStatus`=5"));
+
+                // "Delete all MPNs" deletes the attached MPNs too
+                App.Select(l_Details, "ID", l_strMPN);
+                Ui.Click("Detach MPN", "Yes");
+                App.Click(l_Details, "Delete all MPNs");
+                Assert.Equal("0", Db.Scalar("SELECT COUNT(*) FROM `PartNumberAssembly` WHERE `Part Number`='PN-DET-1'"));
+                Assert.Equal("0", Db.Scalar($"SELECT COUNT(*) FROM `MfrPartNumber` WHERE `ID`={l_strMPN}"));
+                Assert.Equal("5", Db.Scalar("SELECT `Multi-Source Status` FROM `PartNumber` WHERE `Part Number`='PN-DET-1'"));
+                App.CloseWindows();
+            });
+        }
+
+        [Fact]
+        public void PNDetailsAttachNewMPNWithItsQuantity()
+        {
+            Ui.Run(() =>
+            {
+                MainForm l_Main = App.Main;
+                AddPN("PN-NEW-1");
+                PNDetails l_Details = OpenDetails("PN-NEW-1");
+                App.Click(l_Details, "Attach New MPN");
+                AddInDataBase l_Form = App.Window<AddInDataBase>();
+                l_Form.SetValue("MfrPartNumber", "Mfr Item No", "MPN-NEW-1");
+                l_Form.SetValue("MfrName", "Manufacturer Name", "Vishay");
+                l_Form.SetValue("MfrPartNumber", "Purchasing Status", "1");
+                l_Form.SetValue("MfrPartNumber", "Quality Status (1st Level)", "1");
+                Ui.All(l_Form).OfType<TextBox>().Last(t => t.Text == "1" && !(t.Parent is GUI.SmartTextBox)).Text = "2";
+                Ui.Click("New", "OK");
+                App.Click(l_Form, "Add");
+                var l_Row = Db.Query("SELECT A.`Quantity`, M.`Purchasing & Quality Status` FROM `PartNumberAssembly` A JOIN `MfrPartNumber` M ON M.`ID`=A.`Mfr Part Number ID` WHERE M.`Mfr Item No`='MPN-NEW-1' AND A.`Part Number`='PN-NEW-1'").Rows[0];
+                Assert.Equal("2", l_Row[0].ToString());
+                Assert.Equal("1", l_Row[1].ToString());
+                App.CloseWindows();
+            });
+        }
+
+        [Fact]
+        public void CopyDataSheetToCaseTakesTheCheckedFiles()
+        {
+            Ui.Run(() =>
+            {
+                MainForm l_Main = App.Main;
+                AddPN("PN-DS-1");
+                string l_strPDF = System.IO.Path.Combine(App.RunDir, "library", "datasheets", "res.pdf");
+                System.IO.File.WriteAllText(l_strPDF, "%PDF-1.4");
+                string l_strMPN = NewMPN("MPN-DS-1", "1", l_strPDF);
+                Db.Exec($"UPDATE `MfrPartNumber` SET `PDF2`='{l_strPDF}.missing' WHERE `ID`={l_strMPN}");
+                Attach("PN-DS-1", l_strMPN);
+                PNDetails l_Details = OpenDetails("PN-DS-1");
+                App.Select(l_Details, "ID", l_strMPN);
+                Ui.Expect(f => f is Tools.CustomMessage.CheckListMessage, f =>
+                {
+                    CheckedListBox l_List = Ui.Find<CheckedListBox>(f, "m_CLBItems");
+                    Assert.Equal(new[] { "PDF1 (" + l_strPDF + ")" }, l_List.Items.Cast<object>().Select(x => x.ToString()));
+                    Ui.Button(f, "OK").PerformClick();
+                });
+                App.Click(l_Details, "Copy DataSheet to Case");
+                Assert.Equal(l_strPDF, Db.Scalar("SELECT `PDF` FROM `Case` WHERE `Case`='R0603'"));
+                App.CloseWindows();
+            });
+        }
+
+        [Fact]
+        public void AssociatedPCBAsListsTheBoardsUsingThePN()
+        {
+            Ui.Run(() =>
+            {
+                MainForm l_Main = App.Main;
+                AddPN("PN-BOM-1");
+                foreach (string l_strRef in new[] { "R1", "R2", "R3", "R7" })
+                    Db.Exec($"INSERT INTO `BOM` (`PCB`, `Part Number`, `Part Reference`, `Short Description`, `Value`) VALUES ('JALVEVIK0001_01_01A', 'PN-BOM-1', '{l_strRef}', 'Resistor', '10k')");
+                TabPage l_Tab = App.Tab("PN");
+                App.Filter(l_Tab, "Part Number", "PN-BOM-1");
+                App.Select(l_Tab, "Part Number", "PN-BOM-1");
+                App.Click(l_Tab, "Associated PCBAs");
+                SearchPNinPCBA l_Search = App.Window<SearchPNinPCBA>();
+                Assert.Equal(4, App.Rows(l_Search).Rows.Count);
+                Assert.Equal("R0603", Ui.All(l_Search).OfType<GUI.InfoCase>().Single().Case);
+
+                App.Click(l_Search, "Condensed list");
+                Assert.Equal("R1, R2, R3, R7", App.Rows(l_Search).Rows.Cast<DataRow>().Single()["Part Reference"]);
+                App.Click(l_Search, "View Detailed");
+                Assert.Equal(4, App.Rows(l_Search).Rows.Count);
+
+                App.Select(l_Search, "Part Reference", "R2");
+                App.Click(l_Search, "View PCBA (DClic)");
+                Assert.Equal("JALVEVIK0001_01_01A", App.Window<AddInDataBase>().GetValue("PCBAssembly", "PCB"));
+                App.CloseWindows();
+            });
+        }
+
+        [Fact]
+        public void MatesWithAddsAndDeletesMatingPNs()
+        {
+            Ui.Run(() =>
+            {
+                MainForm l_Main = App.Main;
+                AddPN("PN-MATE-1");
+                AddPN("PN-MATE-2");
+                TabPage l_Tab = App.Tab("PN");
+                App.Filter(l_Tab, "Part Number", "PN-MATE-1");
+                App.Select(l_Tab, "Part Number", "PN-MATE-1");
+                App.Click(l_Tab, "Mates With...");
+                MatesDetails l_Mates = App.Window<MatesDetails>();
+
+                Ui.Input("Add Mating PN", "PN-NOT-EXISTING");
+                Ui.Click("Add Mates With", "OK");
+                App.Click(l_Mates, "Add Mating PN");
+                Assert.Equal("0", Db.Scalar("SELECT COUNT(*) FROM `MatesWith`"));
+
+                Ui.Input("Add Mating PN", "PN-MATE-2");
+                App.Click(l_Mates, "Add Mating PN");
+                Assert.Equal("PN-MATE-2", Db.Scalar("SELECT `PartNumber2` FROM `MatesWith` WHERE `PartNumber1`='PN-MATE-1'"));
+                Assert.Equal(new[] { "PN-MATE-2" }, App.Rows(l_Mates).AsEnumerable().Select(r => r["Part Number"].ToString()));
+
+                // the mate sees it from the other side
+                App.Select(l_Tab, "Part Number", "PN-MATE-1");
+                App.Filter(l_Tab, "Part Number", "PN-MATE-2");
+                App.Select(l_Tab, "Part Number", "PN-MATE-2");
+                App.Click(l_Tab, "Mates With...");
+                Assert.Equal(new[] { "PN-MATE-1" }, App.Rows(App.Window<MatesDetails>()).AsEnumerable().Select(r => r["Part Number"].ToString()));
+
+                App.Select(l_Mates, "Part Number", "PN-MATE-2");
+                Ui.Click("Delete Mates With", "OK");
+                App.Click(l_Mates, "Delete Mating PN");
+                Assert.Equal("0", Db.Scalar("SELECT COUNT(*) FROM `MatesWith`"));
+                App.CloseWindows();
+            });
+        }
     }
 }
