@@ -109,6 +109,8 @@ CREATE TABLE `Case` (
   `Comment` varchar(255) DEFAULT NULL,
   `Jedec Name` varchar(100) DEFAULT NULL,
   `Pin Number` varchar(20) DEFAULT NULL,
+  `Body Size` varchar(50) DEFAULT NULL,
+  `Height` varchar(20) DEFAULT NULL,
   `PDF` varchar(255) DEFAULT NULL,
   `PDF2` varchar(255) DEFAULT NULL,
   `PDF3` varchar(255) DEFAULT NULL,

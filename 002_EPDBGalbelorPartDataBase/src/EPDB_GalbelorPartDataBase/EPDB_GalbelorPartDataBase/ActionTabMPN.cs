@@ -197,7 +197,7 @@ namespace EPDB_GalbelorPartDataBase
 				AddMPN();
 				m_Main.FormAdd.FillWithPK(x_strMPN);
 				m_Main.FormAdd.AutoFillOnChangeMode = false;
-				m_Main.FormAdd.SetValue("MfrPartNumber", "ID", "Auto ID");
+				m_Main.FormAdd.ChangeMode("Auto ID");
 				m_Main.FormAdd.OnAdditionalCondition = CopyMPNCondition;
 			}
 			else
