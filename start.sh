@@ -9,6 +9,7 @@ dotnet build EPDB.slnx -v q -nologo >/dev/null
 EXE="$ROOT/002_EPDBGalbelorPartDataBase/bin/Debug/net48/EPDB.exe"
 bash 002_EPDBGalbelorPartDataBase/settings/install.sh "$EXE" .run/work
 cd .run/work
+export PATH="$ROOT/stubs/bin:$PATH"   # stand-ins of the Windows programs the code starts by name
 if [ -n "$DISPLAY" ]; then
     exec mono "$EXE"
 else

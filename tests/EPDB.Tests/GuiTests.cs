@@ -27,7 +27,8 @@ namespace EPDB.Tests
 
                 l_Filter.BuildConditionAndRefresh();
                 Assert.Equal("1", l_Filter.Condition);
-                Assert.Equal(3, Names().Length);
+                int l_iAll = Names().Length;
+                Assert.Equal(int.Parse(Db.Scalar("SELECT COUNT(*) FROM `MfrName`")), l_iAll);
 
                 l_Filter.SetDataTextBox("V*|T*", 0);
                 l_Filter.SetDataTextBox("0", 1);
@@ -45,7 +46,7 @@ namespace EPDB.Tests
                 l_Filter.SetDataTextBox("*", 0);
                 l_Filter.SetDataTextBox("", 1);
                 l_Filter.BuildConditionAndRefresh();
-                Assert.Equal(3, Names().Length);
+                Assert.Equal(l_iAll, Names().Length);
             });
         }
 

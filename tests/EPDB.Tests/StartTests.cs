@@ -1,3 +1,4 @@
+using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using EPDB_GalbelorPartDataBase;
@@ -12,8 +13,6 @@ namespace EPDB.Tests
     /// </summary>
     public class StartTests
     {
-        private static int Rows(TabPage x_Page) => Ui.All(x_Page).OfType<SmartSqlList>().First().CurrentDataTable.Rows.Count;
-
         [Fact]
         public void AdministratorOpensTheMainWindowWithItsTabs()
         {
@@ -27,8 +26,9 @@ namespace EPDB.Tests
 
                 l_Tabs.SelectedIndex = 3;
                 Application.DoEvents();
-                Assert.Equal(1, Rows(l_Tabs.TabPages[3]));
-                Assert.Equal("JALVEVIK0001_01_01A", l_Main.MTabPCBA.GetSelectedValue("PCB"));
+                Assert.Contains(App.Rows(l_Tabs.TabPages[3]).AsEnumerable(), r => r["PCB"].ToString() == "JALVEVIK0001_01_01A");
+                Assert.All(App.Rows(l_Tabs.TabPages[3]).AsEnumerable(), r => Assert.Equal("admin", r["Designer"]));
+                Assert.Equal(int.Parse(Db.Scalar("SELECT COUNT(*) FROM `PartNumber`")), App.Rows(l_Tabs.TabPages[0]).Rows.Count);
                 Ui.Click("Main exit", "OK");
                 l_Main.Close();
                 Assert.True(l_Main.IsDisposed);

@@ -93,6 +93,7 @@ namespace EPDB.Tests
         public static readonly List<string> Unexpected = new List<string>();
 
         private static Form s_Waiting;
+        private static Form s_Answered;
         private static DateTime s_WaitingSince;
 
         private static void AnswerDialogs()
@@ -100,12 +101,21 @@ namespace EPDB.Tests
             Tuple<Func<Form, bool>, Action<Form>> l_Next;
             lock (s_Answers) l_Next = s_Answers.FirstOrDefault();
             Form l_Form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Modal);
-            if (l_Form == null)
+            if (l_Form == null || l_Form == s_Answered)
                 return;
             if (l_Next != null && l_Next.Item1(l_Form))
             {
                 lock (s_Answers) s_Answers.Remove(l_Next);
-                l_Next.Item2(l_Form);
+                s_Answered = l_Form;
+                try
+                {
+                    l_Next.Item2(l_Form);
+                }
+                catch (Exception e)
+                {
+                    Unexpected.Add("answer failed on " + Describe(l_Form) + ": " + e.Message);
+                    l_Form.Close();
+                }
                 return;
             }
             if (l_Form != s_Waiting)
@@ -117,7 +127,11 @@ namespace EPDB.Tests
             if (l_Next == null || DateTime.Now - s_WaitingSince > TimeSpan.FromSeconds(3))
             {
                 Unexpected.Add(Describe(l_Form));
-                l_Form.Close();
+                Button l_Cancel = All(l_Form).OfType<Button>().FirstOrDefault(b => b.Text == "Cancel" || b.Text == "No") ?? All(l_Form).OfType<Button>().FirstOrDefault(b => b.Text == "OK");
+                if (l_Cancel != null)
+                    l_Cancel.PerformClick();
+                else
+                    l_Form.Close();
             }
         }
 
@@ -145,6 +159,17 @@ namespace EPDB.Tests
         {
             return All(x_Parent).OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == x_strText.Replace("&", ""))
                 ?? throw new InvalidOperationException("no button '" + x_strText + "' in " + x_Parent.Text + ": " + string.Join(", ", All(x_Parent).OfType<Button>().Select(b => b.Text)));
+        }
+
+        /// <summary>Answer the next file dialog (open or save) with a file path</summary>
+        public static void FileDialog(string x_strPath)
+        {
+            Expect(f => f.GetType().FullName.Contains("CommonDialog"), f =>
+            {
+                ComboBox l_Name = All(f).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown);
+                l_Name.Text = x_strPath;
+                All(f).OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
+            });
         }
 
         /// <summary>Answer an InputMessage with a value</summary>

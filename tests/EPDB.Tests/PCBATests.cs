@@ -1,0 +1,311 @@
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using EPDB_GalbelorPartDataBase;
+using Tools;
+using Xunit;
+
+namespace EPDB.Tests
+{
+    /// <summary>
+    /// PCB assemblies: records, revisions, protection, documents and BOM references
+    /// </summary>
+    public class PCBATests
+    {
+        internal static TabPage SelectPCBA(string x_strPCB)
+        {
+            TabPage l_Tab = App.Tab("PCBA");
+            App.Filter(l_Tab, "Designer", "");
+            App.Filter(l_Tab, "PCB", x_strPCB);
+            App.Select(l_Tab, "PCB", x_strPCB);
+            return l_Tab;
+        }
+
+        internal static void NewPCBA(string x_strPCB, string x_strPath = null)
+        {
+            Db.Exec($"INSERT INTO `PCBAssembly` (`PCB`, `Revision`, `Project`, `Designer`, `Path`, `Description`) VALUES ('{x_strPCB}', '01A', 'EPDB', 'admin', '{(x_strPath ?? "V:\\EnCours\\" + x_strPCB.Substring(0, 15) + "\\A60\\")}', 'Board {x_strPCB}')");
+        }
+
+        internal static void NewBOM(string x_strPCB, string x_strPN, params string[] x_strRefs)
+        {
+            foreach (string l_strRef in x_strRefs)
+                Db.Exec($"INSERT INTO `BOM` (`PCB`, `Item Number`, `Part Number`, `Part Reference`, `Short Description`, `Value`, `Quantity`, `PCB Footprint`, `ALT_SYMBOLS`) VALUES ('{x_strPCB}', 1, '{x_strPN}', '{l_strRef}', 'Resistor 10k', '10k', 1, 'R0603_FP', '')");
+        }
+
+        [Fact]
+        public void AddPCBAWithItsRevisionsAndProject()
+        {
+            Ui.Run(() =>
+            {
+                MainForm l_Main = App.Main;
+                TabPage l_Tab = App.Tab("PCBA");
+                App.Click(l_Tab, "Add PCBA");
+                AddInDataBase l_Form = App.Window<AddInDataBase>();
+                Assert.Equal("JALVEVIK0002_01_01A", l_Form.GetValue("PCBAssembly", "PCB"));
+                Assert.Equal("01A", l_Form.GetValue("PCBAssembly", "Revision"));
+                Assert.Equal("admin", l_Form.GetValue("PCBAssembly", "Designer"));
+                Assert.Equal("V:\\EnCours\\JALVEVIK0002_01\\A60\\", l_Form.GetValue("PCBAssembly", "Path"));
+
+                // "Set revisions ..." : a later PCBA revision of the board goes in C60_<rev>
+                Ui.Expect(f => f is PCBRevision.PCBRevision, f =>
+                {
+                    Assert.Contains("none", Ui.Find<Label>(f, "m_lbExisting").Text);
+                    Ui.Find<TextBox>(f, "m_TBPCBARev").Text = "02B";
+                    Assert.Equal("JALVEVIK0002_01_02B", Ui.Find<Label>(f, "m_lbPCBA").Text);
+                    Ui.Button(f, "OK").PerformClick();
+                });
+                App.Click(l_Form, "Set revisions ...");
+                Assert.Equal("JALVEVIK0002_01_02B", l_Form.GetValue("PCBAssembly", "PCB"));
+                Assert.Equal("V:\\EnCours\\JALVEVIK0002_01\\C60_02B\\", l_Form.GetValue("PCBAssembly", "Path"));
+
+                Ui.Input("Add Project", "Robot");
+                App.Click(l_Form, "Add project...");
+                Assert.Equal("Robot", l_Form.GetValue("Projects", "Project"));
+
+                l_Form.SetValue("PCBAssembly", "Description", "Robot controller");
+                Ui.Click("New", "OK");
+                Ui.Click("Add PCB", "No");      // the folder of the new revision is not created
+                App.Click(l_Form, "Add");
+                Assert.Equal("Robot controller|Robot|02B", Db.Scalar("SELECT CONCAT(`Description`, '|', `Project`, '|', `Revision`) FROM `PCBAssembly` WHERE `PCB`='JALVEVIK0002_01_02B'"));
+            });
+        }
+
+        [Fact]
+        public void ModifyViewAndCopyPCBA()
+        {
+            Ui.Run(() =>
+            {
+                MainForm l_Main = App.Main;
+                NewPCBA("JALVEVIK0005_01_01A");
+                TabPage l_Tab = SelectPCBA("JALVEVIK0005_01_01A");
+                App.Click(l_Tab, "Modify PCBA (C+DClic)");
+                AddInDataBase l_Form = App.Window<AddInDataBase>();
+                l_Form.SetValue("PCBAssembly", "Schematic PDF", "V:\\EnCours\\JALVEVIK0005_01\\A60\\sch.pdf");
+                l_Form.SetValue("PCBAssembly", "Remarks", "checked");
+                Ui.Click("Modify", "OK");
+                App.Click(l_Form, "Update");
+                Assert.Equal("checked", Db.Scalar("SELECT `Remarks` FROM `PCBAssembly` WHERE `PCB`='JALVEVIK0005_01_01A'"));
+                Assert.Equal("V:\\EnCours\\JALVEVIK0005_01\\A60\\sch.pdf", Db.Scalar("SELECT `Schematic PDF` FROM `PCBAssembly` WHERE `PCB`='JALVEVIK0005_01_01A'"));
+
+                App.Click(l_Tab, "View PCBA");
+                Assert.Equal("checked", App.Window<AddInDataBase>().GetValue("PCBAssembly", "Remarks"));
+                App.CloseWindows();
+
+                App.Click(l_Tab, "Copy PCBA");
+                l_Form = App.Window<AddInDataBase>();
+                string l_strCopy = l_Form.GetValue("PCBAssembly", "PCB");
+                Assert.Matches("^JALVEVIK[0-9]{4}_01_01A$", l_strCopy);
+                Assert.Equal("0", Db.Scalar($"SELECT COUNT(*) FROM `PCBAssembly` WHERE `PCB`='{l_strCopy}'"));
+                Assert.Equal("Board JALVEVIK0005_01_01A", l_Form.GetValue("PCBAssembly", "Description"));
+                Ui.Click("New", "OK");
+                Ui.Click("Add PCB", "OK");
+                App.Click(l_Form, "Add");
+                Assert.Equal("Board JALVEVIK0005_01_01A", Db.Scalar($"SELECT `Description` FROM `PCBAssembly` WHERE `PCB`='{l_strCopy}'"));
+            });
+        }
+
+        [Fact]
+        public void DeletePCBARefusedWhenArchivedOrProtectedAndTakesItsBOM()
+        {
+            Ui.Run(() =>
+            {
+                MainForm l_Main = App.Main;
+                NewPCBA("JALVEVIK0007_01_01A");
+                NewBOM("JALVEVIK0007_01_01A", "PN-X", "R1", "R2");
+                Db.Exec("UPDATE `PCBAssembly` SET `Archived`=1 WHERE `PCB`='JALVEVIK0007_01_01A'");
+                TabPage l_Tab = SelectPCBA("JALVEVIK0007_01_01A");
+                Ui.Expect(f => f.Text == "Delete PCBA" && Ui.Describe(f).Length > 0, f => Ui.Button(f, "OK").PerformClick());
+                App.Click(l_Tab, "Delete PCBA");
+                Db.Exec("UPDATE `PCBAssembly` SET `Archived`=0, `Protected`=1 WHERE `PCB`='JALVEVIK0007_01_01A'");
+                Ui.Click("Delete PCBA", "OK");
+                App.Click(l_Tab, "Delete PCBA");
+                Assert.Equal("1", Db.Scalar("SELECT COUNT(*) FROM `PCBAssembly` WHERE `PCB`='JALVEVIK0007_01_01A'"));
+
+                Db.Exec("UPDATE `PCBAssembly` SET `Protected`=0 WHERE `PCB`='JALVEVIK0007_01_01A'");
+                Ui.Click("Delete PCB", "Yes");
+                App.Click(l_Tab, "Delete PCBA");
+                Assert.Equal("0", Db.Scalar("SELECT COUNT(*) FROM `PCBAssembly` WHERE `PCB`='JALVEVIK0007_01_01A'"));
+                Assert.Equal("0", Db.Scalar("SELECT COUNT(*) FROM `BOM` WHERE `PCB`='JALVEVIK0007_01_01A'"));
+            });
+        }
+
+        [Fact]
+        public void ProtectHandsTheBatchToCmdAndArchiveFollowsTheRow()
+        {
+            Ui.Run(() =>
+            {
+                MainForm l_Main = App.Main;
+                Db.Exec("UPDATE `Users` SET `WindowsName`='designer' WHERE `Username`='admin'");
+                Global.ResetUserAccess(l_Main.DVPELEC);
+                string l_strFolder = "V:\\EnCours\\JALVEVIK0008_01";
+                Directory.CreateDirectory(Path.Combine(App.RunDir, l_strFolder));
+                File.Delete(Path.Combine(App.RunDir, "cmd.log"));
+                NewPCBA("JALVEVIK0008_01_01A", l_strFolder);
+                Db.Exec("UPDATE `PCBAssembly` SET `Archived`=1 WHERE `PCB`='JALVEVIK0008_01_01A'");
+                TabPage l_Tab = SelectPCBA("JALVEVIK0008_01_01A");
+                Assert.Equal("Protect Folder", Ui.Button(l_Tab, "Protect Folder").Text);
+                Assert.True(Ui.Button(l_Tab, "Protect Folder").Enabled);
+                Assert.Equal("Unarchive PCBA", Ui.Button(l_Tab, "Unarchive PCBA").Text);
+
+                Ui.Click("Toggle protect", "Yes");
+                try
+                {
+                    App.Click(l_Tab, "Protect Folder");
+                }
+                catch (System.ArgumentException)
+                {
+                    // the log of the server is read back under its Windows name (V:\Encours\Protect\...): not a path here
+                }
+                string l_strCmd = MPNCaseTests.Log("cmd.log");
+                Assert.Contains("cmd.exe /c tmp/dramedor_protect_folder.bat", l_strCmd);
+                Assert.Contains("sudo chmod -R a-w /projects/EnCours/JALVEVIK0008_01", l_strCmd);
+                Assert.Equal("False", Db.Scalar("SELECT `Protected` FROM `PCBAssembly` WHERE `PCB`='JALVEVIK0008_01_01A'"));
+                Db.Exec("UPDATE `Users` SET `WindowsName`=NULL WHERE `Username`='admin'");
+                Db.Exec("UPDATE `PCBAssembly` SET `Archived`=0 WHERE `PCB`='JALVEVIK0008_01_01A'");
+            });
+        }
+
+        [Fact]
+        public void BOMWindowViewsAndReferences()
+        {
+            Ui.Run(() =>
+            {
+                MainForm l_Main = App.Main;
+                PNTests.AddPN("PN-REF-1");
+                PNTests.AddPN("PN-REF-2");
+                NewPCBA("JALVEVIK0019_01_01A");
+                NewBOM("JALVEVIK0019_01_01A", "PN-REF-1", "R1", "R2", "R3", "R5");
+                TabPage l_Tab = SelectPCBA("JALVEVIK0019_01_01A");
+                App.Click(l_Tab, "View BOM  (DClic)");
+                PCBADetails l_BOM = App.Window<PCBADetails>();
+                Assert.Equal(4, App.Rows(l_BOM, "BOM ID").Rows.Count);
+
+                App.Click(l_BOM, "View Condensed");
+                Assert.Equal("R1, R2, R3, R5", App.Rows(l_BOM, "Part Reference").Rows[0]["Part Reference"]);
+                App.Click(l_BOM, "View Dash condensed\n(R1-R10)");
+                Assert.Equal("R1-R3, R5", App.Rows(l_BOM, "Part Reference").Rows[0]["Part Reference"]);
+                App.Click(l_BOM, "View Detailed");
+
+                // Add Reference: a new part, added and modified
+                Ui.Input("Add BOM reference", "PN-REF-2");
+                Ui.Input("Add BOM reference", "C7 C8");
+                Ui.Click("Add part reference", "Yes");
+                Ui.Click("Add part reference", "Yes");
+                App.Click(l_BOM, "Add Reference");
+                Assert.Equal("2", Db.Scalar("SELECT COUNT(*) FROM `BOM` WHERE `PCB`='JALVEVIK0019_01_01A' AND `Part Number`='PN-REF-2' AND `Added`=1 AND `Modified`=1"));
+
+                App.Click(l_BOM, "View Added/Modified Ref.");
+                Assert.Equal(2, App.Rows(l_BOM, "BOM ID").Rows.Count);
+                App.Click(l_BOM, "View All Ref.");
+
+                // Modify Reference: not mounted
+                App.Select(l_BOM, "Part Reference", "R2");
+                App.Click(l_BOM, "Modify Reference(s)\n(C+DClic)");
+                AddInDataBase l_Form = App.Window<AddInDataBase>();
+                Ui.All(l_Form).OfType<CheckBox>().First(c => c.Text == "Not Mounted").Checked = true;
+                Ui.Click("Modify", "OK");
+                App.Click(l_Form, "Update This reference");
+                Assert.Equal("NC|True", Db.Scalar("SELECT CONCAT(`Value`, '|', IF(`Modified`, 'True', 'False')) FROM `BOM` WHERE `PCB`='JALVEVIK0019_01_01A' AND `Part Reference`='R2'"));
+
+                // Delete Reference: only the added ones
+                App.Select(l_BOM, "Part Reference", "R1");
+                Ui.Expect(f => f.Text.Contains("Delete"), f => Ui.Button(f, "OK").PerformClick());
+                App.Click(l_BOM, "Delete Reference");
+                Assert.Equal("1", Db.Scalar("SELECT COUNT(*) FROM `BOM` WHERE `PCB`='JALVEVIK0019_01_01A' AND `Part Reference`='R1'"));
+                App.Select(l_BOM, "Part Reference", "C7");
+                Ui.Expect(f => f.Text.Contains("Delete"), f => Ui.Button(f, "Yes").PerformClick());
+                App.Click(l_BOM, "Delete Reference");
+                Assert.Equal("0", Db.Scalar("SELECT COUNT(*) FROM `BOM` WHERE `PCB`='JALVEVIK0019_01_01A' AND `Part Reference`='C7'"));
+            });
+        }
+
+        [Fact]
+        public void DeleteBOMKeepsTheAddedReferencesOnRequest()
+        {
+            Ui.Run(() =>
+            {
+                MainForm l_Main = App.Main;
+                NewPCBA("JALVEVIK0021_01_01A");
+                NewBOM("JALVEVIK0021_01_01A", "PN-X", "R1", "R2");
+                Db.Exec("UPDATE `BOM` SET `Added`=1, `Modified`=1 WHERE `PCB`='JALVEVIK0021_01_01A' AND `Part Reference`='R2'");
+                Db.Exec("UPDATE `PCBAssembly` SET `Import OK`=1 WHERE `PCB`='JALVEVIK0021_01_01A'");
+                TabPage l_Tab = SelectPCBA("JALVEVIK0021_01_01A");
+                Ui.Click("Delete BOM", "Yes");
+                Ui.Click("Delete BOM", "No");      // the added references stay
+                App.Click(l_Tab, "Delete BOM");
+                Assert.Equal("R2", Db.Scalar("SELECT GROUP_CONCAT(`Part Reference`) FROM `BOM` WHERE `PCB`='JALVEVIK0021_01_01A'"));
+                Assert.Equal("False", Db.Scalar("SELECT `Import OK` FROM `PCBAssembly` WHERE `PCB`='JALVEVIK0021_01_01A'"));
+
+                Db.Exec("UPDATE `PCBAssembly` SET `Archived`=1 WHERE `PCB`='JALVEVIK0021_01_01A'");
+                Ui.Click("Delete BOM", "OK");      // refused: archived
+                App.Click(l_Tab, "Delete BOM");
+                Assert.Equal("1", Db.Scalar("SELECT COUNT(*) FROM `BOM` WHERE `PCB`='JALVEVIK0021_01_01A'"));
+                Db.Exec("UPDATE `PCBAssembly` SET `Archived`=0 WHERE `PCB`='JALVEVIK0021_01_01A'");
+            });
+        }
+
+        [Fact]
+        public void ModifiedReferencesExportedAndImportedBack()
+        {
+            Ui.Run(() =>
+            {
+                MainForm l_Main = App.Main;
+                NewPCBA("JALVEVIK0022_01_01A");
+                NewBOM("JALVEVIK0022_01_01A", "PN-X", "R1", "R2");
+                Db.Exec("UPDATE `BOM` SET `Modified`=1, `Value`='NC', `Comment`='not fitted', `PCB Footprint`='r0603' WHERE `PCB`='JALVEVIK0022_01_01A' AND `Part Reference`='R1'");
+                TabPage l_Tab = SelectPCBA("JALVEVIK0022_01_01A");
+                App.Click(l_Tab, "View BOM  (DClic)");
+                PCBADetails l_BOM = App.Window<PCBADetails>();
+                string l_strCsv = Path.Combine(App.RunDir, "modref.csv");
+                File.Delete(l_strCsv);
+                Ui.FileDialog(l_strCsv);
+                Ui.Click("Export Modified Ref.", "OK");
+                App.Click(l_BOM, "Export Modified Ref.");
+                string[] l_strLines = File.ReadAllLines(l_strCsv);
+                Assert.Equal(2, l_strLines.Length);
+                Assert.StartsWith("BOM ID;PCB;", l_strLines[0]);
+                Assert.Contains("\"not fitted\"", l_strLines[1]);
+
+                // the BOM imported again: the modification is taken back
+                Db.Exec("UPDATE `BOM` SET `Modified`=0, `Value`='10k', `Comment`=NULL WHERE `PCB`='JALVEVIK0022_01_01A'");
+                Ui.FileDialog(l_strCsv);
+                for (int i = 0; i < 3; i++)     // NC against 10k: accepted; the result; the report not opened (no desktop opener under Mono)
+                    Ui.Expect(f => f.Text.Contains("Import") || f.Text.Contains("Value") || f.Text.Contains("Warning"), f => Ui.Button(f, Ui.All(f).OfType<Button>().Any(b => b.Text == "Yes") ? "Yes" : "OK").PerformClick());
+                App.Click(l_BOM, "Import modified Ref.");
+                Assert.Equal("NC|not fitted|1", Db.Scalar("SELECT CONCAT(`Value`, '|', `Comment`, '|', `Modified`) FROM `BOM` WHERE `PCB`='JALVEVIK0022_01_01A' AND `Part Reference`='R1'"));
+                Assert.Contains("IMPORTED", File.ReadAllText(App.RunDir + "\\modref_report.txt"));
+                App.CloseWindows();
+            });
+        }
+
+        [Fact]
+        public void PlacementExportForTheSM902()
+        {
+            Ui.Run(() =>
+            {
+                MainForm l_Main = App.Main;
+                NewPCBA("JALVEVIK0023_01_01A");
+                NewBOM("JALVEVIK0023_01_01A", "PN-X", "R1", "R2", "R3");
+                Db.Exec("UPDATE `BOM` SET `Value`='NC' WHERE `PCB`='JALVEVIK0023_01_01A' AND `Part Reference`='R3'");
+                string l_strPlace = Path.Combine(App.RunDir, "place.txt");
+                if (Directory.Exists(Path.Combine(App.RunDir, "sm902")))
+                    Directory.Delete(Path.Combine(App.RunDir, "sm902"), true);
+                File.WriteAllLines(l_strPlace, new[] { "VERSION = 2.0", "UUNITS = MILLIMETERS", "header", "header", "header",
+                    "R1! 10.00! 5.00! 90! t! R0603_FP! x", "R2! 20.00! 5.00! 0! m! R0603_FP! x", "R3! 30.00! 5.00! 0! t! R0603_FP! x" });
+                TabPage l_Tab = SelectPCBA("JALVEVIK0023_01_01A");
+                App.Click(l_Tab, "View BOM  (DClic)");
+                PCBADetails l_BOM = App.Window<PCBADetails>();
+                Ui.FileDialog(l_strPlace);
+                Ui.Click("Placement Export", "OK");
+                Ui.Expect(f => true, f => Ui.Button(f, "OK").PerformClick());     // the log is not opened: no desktop opener under Mono
+                App.Click(l_BOM, "Export placement");
+                string l_strOut = Path.Combine(App.RunDir, "sm902", "JALVEVIK0023_01\\JALVEVIK0023_01_01A\\JALVEVIK0023_01_01A_SM902Place");
+                Assert.Equal(new[] { "R1! 10.00! 5.00! 90!t! R0603_FP! PN-X", "R2! 20.00! 5.00! 0!b! R0603_FP! PN-X" }, File.ReadAllLines(l_strOut + ".txt"));
+                Assert.Equal(new[] { "R2!-20.00 ! 5.00!180 !t! R0603_FP! PN-X" }, File.ReadAllLines(l_strOut + "_Bottom.txt"));
+                Assert.Contains("1 ref. des. not found in filtered BOM", File.ReadAllText(l_strOut + "_Log.txt"));
+                App.CloseWindows();
+            });
+        }
+    }
+}
