@@ -99,6 +99,7 @@ namespace EPDB_GalbelorPartDataBase
             m_btnValidate.Image = Properties.Resources.WorkflowCheck.ToBitmap();
             System.Windows.Forms.ToolTip toolTip1 = new System.Windows.Forms.ToolTip();
             toolTip1.SetToolTip(this.m_btnValidate, "Validate the selected part in the list to the selected workflow status");
+            m_btnValidate.Click += (_, __) => ValidatePart();
 
             m_chkLibrarian.Enabled = Global.UserAccess.Librarian;
             m_chkLibrarian.CheckedChanged += (_, __) => LibrarianChecked();
@@ -169,6 +170,10 @@ namespace EPDB_GalbelorPartDataBase
             {
                 m_ActButton = () =>
                 {
+                    string l_strRef = SelectedPart();
+                    if (l_strRef != null)
+                        m_Main.FormTableViewer = new GUI.TableViewer(m_ConnectedDataBase.SendRequest(MySQLRequestCreator.SelectAllInTable("Log",
+                            MySQLRequestCreator.CreateCondition("Log", "Action", "*[" + l_strRef + "]")), ManageDataBase.Access.Read), new ActionSQlList());
                 },
                 m_bEnable = true,
                 m_iIndex = 1,
@@ -182,6 +187,10 @@ namespace EPDB_GalbelorPartDataBase
             {
                 m_ActButton = () =>
                 {
+                    string l_strRef = SelectedPart();
+                    if (l_strRef != null)
+                        m_Main.FormTableViewer = new GUI.TableViewer(m_ConnectedDataBase.SendRequest(MySQLRequestCreator.SelectAllInTable("LogWorkflow",
+                            MySQLRequestCreator.CreateCondition("LogWorkflow", new string[] { "Type=" + SelectedType(), "Reference=" + l_strRef })), ManageDataBase.Access.Read), new ActionSQlList());
                 },
                 m_bEnable = true,
                 m_iIndex = 2,
@@ -666,27 +675,64 @@ namespace EPDB_GalbelorPartDataBase
                     m_filterPN.Visible = true;
                     m_filterMPN.Visible = false;
                     m_filterCase.Visible = false;
-                    if (x_refresh) m_filterPN.BuildConditionAndRefresh();
+                    if (x_refresh) m_filterPN.BuildConditionAndRefresh(true);
                     break;
                 case WorkflowType.MPN:
                     m_filterPN.Visible = false;
                     m_filterMPN.Visible = true;
                     m_filterCase.Visible = false;
-                    if (x_refresh) m_filterMPN.BuildConditionAndRefresh();
+                    if (x_refresh) m_filterMPN.BuildConditionAndRefresh(true);
                     m_picture.Image = m_picture.ErrorImage;
                     break;
                 case WorkflowType.Case:
                     m_filterPN.Visible = false;
                     m_filterMPN.Visible = false;
                     m_filterCase.Visible = true;
-                    if (x_refresh) m_filterCase.BuildConditionAndRefresh();
+                    if (x_refresh) m_filterCase.BuildConditionAndRefresh(true);
                     break;
             }
         }
 
+        /// <summary>
+        /// Type of the parts listed (PN, MPN or Case)
+        /// </summary>
+        private ManageWorkflow.Type SelectedType()
+        {
+            return m_rbMPN.Checked ? ManageWorkflow.Type.MPN : m_rbCase.Checked ? ManageWorkflow.Type.Case : ManageWorkflow.Type.PN;
+        }
+
+        /// <summary>
+        /// Reference of the selected part (Part Number, MPN ID or Case), null if none
+        /// </summary>
+        private string SelectedPart()
+        {
+            string l_strRef = m_SqlListPart.GetData(SelectedType() == ManageWorkflow.Type.MPN ? "ID" : SelectedType() == ManageWorkflow.Type.Case ? "Case" : "Part Number");
+            if (string.IsNullOrEmpty(l_strRef))
+            {
+                MessageBox.Show("Please select a part in the list", "Workflow", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return null;
+            }
+            return l_strRef;
+        }
+
+        /// <summary>
+        /// Move the selected part to the workflow status selected, with its workflow log
+        /// </summary>
         private void ValidatePart()
         {
+            string l_strRef = SelectedPart();
+            if (l_strRef != null && m_cbValidate.SelectedIndex > -1)
+            {
+                ManageWorkflow.Type l_Type = SelectedType();
+                int l_iStatus = m_validateListIndexId[m_cbValidate.SelectedIndex];
+                string l_strTable = l_Type == ManageWorkflow.Type.MPN ? "MfrPartNumber" : l_Type == ManageWorkflow.Type.Case ? "Case" : "PartNumber";
+                string l_strField = l_Type == ManageWorkflow.Type.MPN ? "ID" : l_Type == ManageWorkflow.Type.Case ? "Case" : "Part Number";
 
+                ManageWorkflow.LogAppend(l_Type, l_strRef, l_iStatus);
+                m_ConnectedDataBase.SendRequest(MySQLRequestCreator.UpdateTable(l_strTable, new string[] { "WorkflowStatus=" + l_iStatus, "WorkflowUser=" + Global.UserAccess.Username },
+                    MySQLRequestCreator.CreateCondition(l_strTable, l_strField, l_strRef)), ManageDataBase.Access.Write);
+                m_SqlListPart.RefreshAll();
+            }
         }
 
         private void LibrarianChecked()
