@@ -123,7 +123,8 @@ namespace EPDB.Tests
             {
                 if (l_Form is AddInDataBase l_Add)
                     l_Add.DataChanged = false;
-                l_Form.Close();
+                if (!(l_Form is WorkflowValidate))     // Mono validates its hidden filters on closing
+                    l_Form.Close();
                 l_Form.Dispose();
             }
             Application.DoEvents();

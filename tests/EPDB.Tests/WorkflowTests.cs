@@ -15,7 +15,7 @@ namespace EPDB.Tests
         private static void Validate(WorkflowValidate x_Window, string x_strMode, string x_strColumn, string x_strRef)
         {
             Ui.All(x_Window).OfType<RadioButton>().First(r => r.Text == x_strMode).Checked = true;
-            Application.DoEvents();
+            App.Click(x_Window, "Refresh");
             App.Select(x_Window, x_strColumn, x_strRef);
             Ui.Find<Button>(x_Window, "m_btnValidate").PerformClick();
         }
@@ -43,8 +43,10 @@ namespace EPDB.Tests
                 Assert.Equal("2|admin", Db.Scalar("SELECT CONCAT(`WorkflowStatus`, '|', `WorkflowUser`) FROM `PartNumber` WHERE `Part Number`='PN-WF-1'"));
                 Assert.Equal("1", Db.Scalar("SELECT COUNT(*) FROM `LogWorkflow` WHERE `Type`='PN' AND `Reference`='PN-WF-1' AND `PreviousStatus`=1 AND `NextStatus`=2"));
 
+                App.Select(l_Window, "Part Number", "PN-WF-1");
                 App.Click(l_Window, "Workflow Log");
                 Assert.Equal(new[] { "1", "2" }, App.Rows(App.Window<GUI.TableViewer>(), "NextStatus").AsEnumerable().Select(r => r["NextStatus"].ToString()).OrderBy(x => x));
+                App.Select(l_Window, "Part Number", "PN-WF-1");
                 App.Click(l_Window, "Part Log");
                 Assert.Contains(App.Rows(App.Window<GUI.TableViewer>(), "Action").AsEnumerable(), r => r["Action"].ToString().EndsWith("[PN-WF-1]"));
 

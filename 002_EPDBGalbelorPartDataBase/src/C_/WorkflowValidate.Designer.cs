@@ -675,20 +675,20 @@ namespace EPDB_GalbelorPartDataBase
                     m_filterPN.Visible = true;
                     m_filterMPN.Visible = false;
                     m_filterCase.Visible = false;
-                    if (x_refresh) m_filterPN.BuildConditionAndRefresh(true);
+                    if (x_refresh) m_filterPN.BuildConditionAndRefresh();
                     break;
                 case WorkflowType.MPN:
                     m_filterPN.Visible = false;
                     m_filterMPN.Visible = true;
                     m_filterCase.Visible = false;
-                    if (x_refresh) m_filterMPN.BuildConditionAndRefresh(true);
+                    if (x_refresh) m_filterMPN.BuildConditionAndRefresh();
                     m_picture.Image = m_picture.ErrorImage;
                     break;
                 case WorkflowType.Case:
                     m_filterPN.Visible = false;
                     m_filterMPN.Visible = false;
                     m_filterCase.Visible = true;
-                    if (x_refresh) m_filterCase.BuildConditionAndRefresh(true);
+                    if (x_refresh) m_filterCase.BuildConditionAndRefresh();
                     break;
             }
         }
