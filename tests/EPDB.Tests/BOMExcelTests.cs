@@ -127,5 +127,26 @@ namespace EPDB.Tests
                 Assert.True(File.Exists(App.RunDir + "\\JALVEVIK0033_01_01A_C70_ASSEMBLY.xls"));
             });
         }
+
+        [Fact]
+        public void ImportExternalBOMSkipsUnknownPNs()
+        {
+            Ui.Run(() =>
+            {
+                MainForm l_Main = App.Main;
+                PNTests.AddPN("PN-EXT-1");
+                PCBATests.NewPCBA("JALVEVIK0034_01_01A");
+                string l_strBook = Workbook("bom_ext.xlsx", new[] { "Ref. Des.", "PN", "NC" },
+                    new[] { "R1", "PN-EXT-1", "" }, new[] { "R2", "PN-EXT-1", "NC" }, new[] { "R3", "PN-NOPE", "" });
+                TabPage l_Tab = PCBATests.SelectPCBA("JALVEVIK0034_01_01A");
+                App.Click(l_Tab, "View BOM  (DClic)");
+                Ui.FileDialog(l_strBook);
+                Ui.Click("BOM Import", "No");      // partial import: the report is not opened
+                App.Click(App.Window<PCBADetails>(), "Import external BOM");
+                Assert.Equal("R1:10k,R2:NC", Db.Scalar("SELECT GROUP_CONCAT(CONCAT(`Part Reference`, ':', `Value`) ORDER BY `Part Reference`) FROM `BOM` WHERE `PCB`='JALVEVIK0034_01_01A'"));
+                Assert.Contains("PN-NOPE", File.ReadAllText(App.RunDir + "\\BOM_IMPORT.txt"));
+                App.CloseWindows();
+            });
+        }
     }
 }
