@@ -39,25 +39,27 @@ namespace EPDB.Tests
             Ui.Run(() =>
             {
                 MainForm l_Main = App.Main;
+                // the next free board number, whatever the other tests added before
+                string l_strBoard = "JALVEVIK" + (int.Parse(Db.Scalar("SELECT MAX(CAST(SUBSTRING(`PCB`, 9, 4) AS UNSIGNED)) FROM `PCBAssembly`")) + 1).ToString("D4");
                 TabPage l_Tab = App.Tab("PCBA");
                 App.Click(l_Tab, "Add PCBA");
                 AddInDataBase l_Form = App.Window<AddInDataBase>();
-                Assert.Equal("JALVEVIK0002_01_01A", l_Form.GetValue("PCBAssembly", "PCB"));
+                Assert.Equal(l_strBoard + "_01_01A", l_Form.GetValue("PCBAssembly", "PCB"));
                 Assert.Equal("01A", l_Form.GetValue("PCBAssembly", "Revision"));
                 Assert.Equal("admin", l_Form.GetValue("PCBAssembly", "Designer"));
-                Assert.Equal("V:\\EnCours\\JALVEVIK0002_01\\A60\\", l_Form.GetValue("PCBAssembly", "Path"));
+                Assert.Equal("V:\\EnCours\\" + l_strBoard + "_01\\A60\\", l_Form.GetValue("PCBAssembly", "Path"));
 
                 // "Set revisions ..." : a later PCBA revision of the board goes in C60_<rev>
                 Ui.Expect(f => f is PCBRevision.PCBRevision, f =>
                 {
                     Assert.Contains("none", Ui.Find<Label>(f, "m_lbExisting").Text);
                     Ui.Find<TextBox>(f, "m_TBPCBARev").Text = "02B";
-                    Assert.Equal("JALVEVIK0002_01_02B", Ui.Find<Label>(f, "m_lbPCBA").Text);
+                    Assert.Equal(l_strBoard + "_01_02B", Ui.Find<Label>(f, "m_lbPCBA").Text);
                     Ui.Button(f, "OK").PerformClick();
                 });
                 App.Click(l_Form, "Set revisions ...");
-                Assert.Equal("JALVEVIK0002_01_02B", l_Form.GetValue("PCBAssembly", "PCB"));
-                Assert.Equal("V:\\EnCours\\JALVEVIK0002_01\\C60_02B\\", l_Form.GetValue("PCBAssembly", "Path"));
+                Assert.Equal(l_strBoard + "_01_02B", l_Form.GetValue("PCBAssembly", "PCB"));
+                Assert.Equal("V:\\EnCours\\" + l_strBoard + "_01\\C60_02B\\", l_Form.GetValue("PCBAssembly", "Path"));
 
                 Ui.Input("Add Project", "Robot");
                 App.Click(l_Form, "Add project...");
@@ -67,7 +69,7 @@ namespace EPDB.Tests
                 Ui.Click("New", "OK");
                 Ui.Click("Add PCB", "No");      // the folder of the new revision is not created
                 App.Click(l_Form, "Add");
-                Assert.Equal("Robot controller|Robot|02B", Db.Scalar("SELECT CONCAT(`Description`, '|', `Project`, '|', `Revision`) FROM `PCBAssembly` WHERE `PCB`='JALVEVIK0002_01_02B'"));
+                Assert.Equal("Robot controller|Robot|02B", Db.Scalar("SELECT CONCAT(`Description`, '|', `Project`, '|', `Revision`) FROM `PCBAssembly` WHERE `PCB`='" + l_strBoard + "_01_02B'"));
             });
         }
 

@@ -49,7 +49,8 @@ namespace EPDB.Tests
             {
                 s_Queue.Add(() =>
                 {
-                    try { x_Action(); } catch (Exception e) { l_Error = e; }
+                    try { x_Action(); }
+                    catch (Exception e) { l_Error = e; try { App.CloseWindows(); } catch { } }   // a failed step leaves no window to the next one
                     finally { l_Done.Set(); }
                 });
                 if (!l_Done.Wait(TimeSpan.FromSeconds(90)))
