@@ -41,7 +41,7 @@ namespace MySql.Data.MySqlClient
             m_strConnection = ((MySqlConnection)((ICloneable)cmd.Connection).Clone()).ConnectionString;
         }
 
-        private T Run<T>(Func<MySqlConnector.MySqlBackup, T> x_Work, string x_strDatabase = "")
+        private void Run(Action<MySqlConnector.MySqlBackup> x_Work, string x_strDatabase = "")
         {
             using (var l_Connection = new MySqlConnector.MySqlConnection(m_strConnection))
             using (var l_Command = l_Connection.CreateCommand())
@@ -49,7 +49,7 @@ namespace MySql.Data.MySqlClient
                 l_Connection.Open();
                 if (x_strDatabase != "")
                     l_Connection.ChangeDatabase(x_strDatabase);
-                return x_Work(new MySqlConnector.MySqlBackup(l_Command));
+                x_Work(new MySqlConnector.MySqlBackup(l_Command));
             }
         }
 
@@ -61,14 +61,13 @@ namespace MySql.Data.MySqlClient
                 b.ExportInfo.AddCreateDatabase = ExportInfo.AddCreateDatabase;
                 b.ExportInfo.TablesToBeExportedList = ExportInfo.TablesToBeExportedList;
                 b.ExportToFile(x_strFile);
-                return 0;
             });
             ExportCompleted?.Invoke(this, new ExportCompleteArgs { TimeUsed = DateTime.Now - l_Start });
         }
 
         public void ImportFromString(string x_strSql)
         {
-            Run(b => { b.ImportFromString(x_strSql); return 0; }, ImportInfo.TargetDatabase ?? "");
+            Run(b => b.ImportFromString(x_strSql), ImportInfo.TargetDatabase ?? "");
         }
     }
 }
