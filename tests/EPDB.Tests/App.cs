@@ -116,6 +116,20 @@ namespace EPDB.Tests
         /// <summary>The open window of that type, the last one opened</summary>
         public static T Window<T>() where T : Form => Application.OpenForms.OfType<T>().Last();
 
+        /// <summary>Put a recording xdg-open first in the PATH: returns what the desktop was handed so far</summary>
+        public static string Desktop()
+        {
+            string l_strBin = Path.Combine(RunDir, "desktop");
+            if (!Environment.GetEnvironmentVariable("PATH").StartsWith(l_strBin))
+            {
+                Directory.CreateDirectory(l_strBin);
+                File.WriteAllText(Path.Combine(l_strBin, "xdg-open"), "#!/bin/sh\nprintf '%s\\n' \"$*\" >> \"" + Path.Combine(RunDir, "desktop.log") + "\"\n");
+                System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(l_strBin, "xdg-open")).WaitForExit();
+                Environment.SetEnvironmentVariable("PATH", l_strBin + ":" + Environment.GetEnvironmentVariable("PATH"));
+            }
+            return MPNCaseTests.Log("desktop.log");
+        }
+
         /// <summary>Close every window but the main one</summary>
         public static void CloseWindows()
         {

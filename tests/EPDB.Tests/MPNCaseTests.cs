@@ -246,5 +246,35 @@ namespace EPDB.Tests
                 Assert.Contains("SelectPMItem \"D1\"", l_strLog);
             });
         }
+
+        [Fact]
+        public void DataSheetAndImageAreHandedToTheDesktop()
+        {
+            Ui.Run(() =>
+            {
+                MainForm l_Main = App.Main;
+                App.Desktop();
+                string l_strPDF = Path.Combine(App.RunDir, "library", "datasheets", "so8 doc.pdf");
+                string l_strImage = Path.Combine(App.RunDir, "library", "datasheets", "so8.png");
+                File.WriteAllText(l_strPDF, "%PDF-1.4");
+                File.WriteAllText(l_strImage, "");
+                AddCase("SO8DOC");
+                Db.Exec($"UPDATE `Case` SET `PDF`='{l_strPDF}', `Image`='{l_strImage}' WHERE `Case`='SO8DOC'");
+                TabPage l_Tab = App.Tab("Case");
+                App.Filter(l_Tab, "Case", "SO8DOC");
+                App.Select(l_Tab, "Case", "SO8DOC");
+                App.Click(l_Tab, "DataSheet");
+                App.Click(l_Tab, "Image");
+                for (int i = 0; i < 30 && !App.Desktop().Contains(l_strImage); i++)
+                    Thread.Sleep(100);
+                Assert.Contains(l_strPDF + "\n", App.Desktop());
+                Assert.Contains(l_strImage, App.Desktop());
+
+                // a path that isn't there is refused by the program's own box
+                Db.Exec("UPDATE `Case` SET `Image`='library/none.png' WHERE `Case`='SO8DOC'");
+                Ui.Click("404 file not found", "OK");
+                App.Click(l_Tab, "Image");
+            });
+        }
     }
 }

@@ -1,6 +1,7 @@
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using EPDB_GalbelorPartDataBase;
 using Tools;
@@ -93,6 +94,14 @@ namespace EPDB.Tests
                 App.Click(l_Tab, "View PCBA");
                 Assert.Equal("checked", App.Window<AddInDataBase>().GetValue("PCBAssembly", "Remarks"));
                 App.CloseWindows();
+
+                // the documents go to the desktop (the Windows path is a file name of the run folder here)
+                File.WriteAllText(Path.Combine(App.RunDir, "V:\\EnCours\\JALVEVIK0005_01\\A60\\sch.pdf"), "%PDF-1.4");
+                App.Desktop();
+                App.Click(l_Tab, "Schematic PDF");
+                for (int i = 0; i < 30 && !App.Desktop().Contains("sch.pdf"); i++)
+                    Thread.Sleep(100);
+                Assert.Contains("A60\\sch.pdf", App.Desktop());
 
                 App.Click(l_Tab, "Copy PCBA");
                 l_Form = App.Window<AddInDataBase>();

@@ -119,7 +119,10 @@ namespace Tools
                     {
                         if (x_appPath == "" || x_appPath == null)
                         {
-                            Process.Start(x_strPath);
+                            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                                Process.Start("xdg-open", "\"" + x_strPath + "\""); // Mono hands no document to the desktop
+                            else
+                                Process.Start(x_strPath);
                         }
                         else
                         {
