@@ -151,6 +151,8 @@ namespace EPDB.Tests
                 Global.ResetUserAccess(l_Main.DVPELEC);
                 string l_strFolder = "V:\\EnCours\\JALVEVIK0008_01";
                 Directory.CreateDirectory(Path.Combine(App.RunDir, l_strFolder));
+                if (Directory.Exists(Path.Combine(App.RunDir, "V:\\Archives\\JALVEVIK0008_01")))
+                    Directory.Delete(Path.Combine(App.RunDir, "V:\\Archives\\JALVEVIK0008_01"), true);
                 File.Delete(Path.Combine(App.RunDir, "cmd.log"));
                 NewPCBA("JALVEVIK0008_01_01A", l_strFolder);
                 Db.Exec("UPDATE `PCBAssembly` SET `Archived`=1 WHERE `PCB`='JALVEVIK0008_01_01A'");
@@ -172,6 +174,26 @@ namespace EPDB.Tests
                 Assert.Contains("cmd.exe /c tmp/dramedor_protect_folder.bat", l_strCmd);
                 Assert.Contains("sudo chmod -R a-w /projects/EnCours/JALVEVIK0008_01", l_strCmd);
                 Assert.Equal("False", Db.Scalar("SELECT `Protected` FROM `PCBAssembly` WHERE `PCB`='JALVEVIK0008_01_01A'"));
+
+                // archiving moves the folder to V:\Archives and the paths of the record follow
+                Db.Exec("UPDATE `PCBAssembly` SET `Archived`=0 WHERE `PCB`='JALVEVIK0008_01_01A'");
+                App.Click(l_Tab, "Refresh");
+                App.Select(l_Tab, "PCB", "JALVEVIK0008_01_01A");
+                Ui.Click("Toggle archive", "Yes");
+                Ui.Click("Archive", "OK");
+                Ui.Click("Archive", "No");      // no clean up
+                Ui.Click("Archive", "OK");
+                try
+                {
+                    App.Click(l_Tab, "Archive PCBA");
+                }
+                catch (System.ArgumentException)
+                {
+                    // the protection that follows reads the server's log back, as above
+                }
+                Assert.True(Directory.Exists(Path.Combine(App.RunDir, "V:\\Archives\\JALVEVIK0008_01")));
+                Assert.Equal("True", Db.Scalar("SELECT `Archived` FROM `PCBAssembly` WHERE `PCB`='JALVEVIK0008_01_01A'"));
+                Assert.Equal("V:\\Archives\\JALVEVIK0008_01", Db.Scalar("SELECT `Path` FROM `PCBAssembly` WHERE `PCB`='JALVEVIK0008_01_01A'"));
                 Db.Exec("UPDATE `Users` SET `WindowsName`=NULL WHERE `Username`='admin'");
                 Db.Exec("UPDATE `PCBAssembly` SET `Archived`=0 WHERE `PCB`='JALVEVIK0008_01_01A'");
             });
