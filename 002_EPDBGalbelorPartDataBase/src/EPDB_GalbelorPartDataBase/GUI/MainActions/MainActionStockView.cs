@@ -43,7 +43,7 @@ namespace EPDB_GalbelorPartDataBase
                             x_a.SetValue("Stock", "Cabinet/Shelf", "PT", false);
                             x_a.SetValue("Stock", "Drawer", resCoord[0], false);
                             x_a.SetValue("Stock", "Box", resCoord[1], false);
-                            x_a.SetValue("Stock", "Conditioning", "bulk");
+                            x_a.SetValue("Stock", "Conditioning", "bulk", true);
                             x_a.DataChanged = true;
                         }
                     });
@@ -68,7 +68,7 @@ namespace EPDB_GalbelorPartDataBase
                             x_a.SetValue("Stock", "Drawer", resCoord[0], false);
                             x_a.SetValue("Stock", "Box", resCoord[1], false);
                             x_a.SetValue("Stock", "Reserved", "1", false);
-                            x_a.SetValue("Stock", "Conditioning", "bulk");
+                            x_a.SetValue("Stock", "Conditioning", "bulk", true);
                             x_a.DataChanged = true;
                         }
                     });

@@ -1,0 +1,67 @@
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using EPDB_GalbelorPartDataBase;
+using Tools;
+using Xunit;
+
+namespace EPDB.Tests
+{
+    /// <summary>
+    /// Stock locations, the Pater Noster index and the SM902 drive
+    /// </summary>
+    public class StockTests
+    {
+        /// <summary>Open the stock window of a PN from the PN tab, as "Show stock" does</summary>
+        internal static PNStockView ShowStock(string x_strPN)
+        {
+            TabPage l_Tab = App.Tab("PN");
+            App.Filter(l_Tab, "Part Number", x_strPN);
+            App.Select(l_Tab, "Part Number", x_strPN);
+            App.Click(l_Tab, "Show stock");
+            return App.Window<PNStockView>();
+        }
+
+        /// <summary>Add a stock location through the window's insert form</summary>
+        internal static void AddStock(PNStockView x_View, string x_strQty, string x_strCabinet, string x_strDrawer, string x_strBox)
+        {
+            App.Click(x_View, "Add stock location");
+            AddInDataBase l_Form = App.Window<AddInDataBase>();
+            l_Form.SetValue("Stock", "Stock", x_strQty);
+            l_Form.SetValue("Stock", "Cabinet/Shelf", x_strCabinet);
+            l_Form.SetValue("Stock", "Drawer", x_strDrawer);
+            l_Form.SetValue("Stock", "Box", x_strBox);
+            l_Form.SetValue("Conditioning", "Conditioning", "reel");
+            Ui.Click("New", "OK");
+            App.Click(l_Form, "Add");
+        }
+
+        [Fact]
+        public void AddEditAndDeleteStockLocations()
+        {
+            Ui.Run(() =>
+            {
+                MainForm l_Main = App.Main;
+                PNTests.AddPN("PN-STK-1");
+                PNStockView l_View = ShowStock("PN-STK-1");
+                AddStock(l_View, "25", "A1", "3", "2");
+                Assert.Equal("25", Db.Scalar("SELECT `Stock` FROM `Stock` WHERE `Part Number`='PN-STK-1' AND `Cabinet/Shelf`='A1'"));
+                Assert.Equal("2", Db.Scalar("SELECT `Conditioning` FROM `Stock` WHERE `Part Number`='PN-STK-1'"));
+                Assert.Equal("reel", App.Rows(l_View, "Cabinet/Shelf").Rows[0]["Conditioning"]);
+
+                App.Select(l_View, "Cabinet/Shelf", "A1");
+                App.Click(l_View, "Edit stock");
+                AddInDataBase l_Form = App.Window<AddInDataBase>();
+                l_Form.SetValue("Stock", "Stock", "20");
+                Ui.Click("Modify", "OK");
+                App.Click(l_Form, "Update");
+                Assert.Equal("20", Db.Scalar("SELECT `Stock` FROM `Stock` WHERE `Part Number`='PN-STK-1' AND `Cabinet/Shelf`='A1'"));
+
+                App.Select(l_View, "Cabinet/Shelf", "A1");
+                Ui.Click("Delete", "Yes");
+                App.Click(l_View, "Delete stock location");
+                Assert.Equal("0", Db.Scalar("SELECT COUNT(*) FROM `Stock` WHERE `Part Number`='PN-STK-1'"));
+            });
+        }
+    }
+}
