@@ -63,5 +63,57 @@ namespace EPDB.Tests
                 Assert.Equal("0", Db.Scalar("SELECT COUNT(*) FROM `Stock` WHERE `Part Number`='PN-STK-1'"));
             });
         }
+
+        [Fact]
+        public void PaterNosterPlacesAreCheckedAndExported()
+        {
+            Ui.Run(() =>
+            {
+                MainForm l_Main = App.Main;
+                Db.Exec("DELETE FROM `Stock` WHERE `Cabinet/Shelf`='PT'");
+                PNTests.AddPN("PN-PT-1");
+                PNTests.AddPN("PN-PT-2");
+                PNStockView l_View = ShowStock("PN-PT-1");
+                App.Click(l_View, "Add stock location");
+                AddInDataBase l_Form = App.Window<AddInDataBase>();
+                l_Form.SetValue("Stock", "Stock", "100");
+                Ui.Click("Get 1st Empty PT drawer/box", "OK");      // the first empty place: PT/1/1, in bulk
+                App.Click(l_Form, "Get 1st empty PT...");
+                Assert.Equal("bulk", l_Form.GetValue("Conditioning", "Conditioning"));
+                Ui.Click("New", "OK");
+                App.Click(l_Form, "Add");
+                Assert.Equal("1/1", Db.Scalar("SELECT CONCAT(`Drawer`, '/', `Box`) FROM `Stock` WHERE `Part Number`='PN-PT-1' AND `Cabinet/Shelf`='PT'"));
+
+                // the place is taken, and a drawer out of the Pater Noster is refused
+                App.CloseWindows();
+                l_View = ShowStock("PN-PT-2");
+                App.Click(l_View, "Add stock location");
+                l_Form = App.Window<AddInDataBase>();
+                l_Form.SetValue("Stock", "Stock", "5");
+                l_Form.SetValue("Stock", "Cabinet/Shelf", "PT");
+                l_Form.SetValue("Stock", "Drawer", "1");
+                l_Form.SetValue("Stock", "Box", "1");
+                Ui.Click("Add/Modify stock", "OK");
+                App.Click(l_Form, "Add");
+                l_Form.SetValue("Stock", "Drawer", "43");
+                Ui.Click("Add/Modify stock", "OK");
+                App.Click(l_Form, "Add");
+                Assert.Equal("0", Db.Scalar("SELECT COUNT(*) FROM `Stock` WHERE `Part Number`='PN-PT-2'"));
+                l_Form.SetValue("Stock", "Drawer", "2");
+                Ui.Click("New", "OK");
+                App.Click(l_Form, "Add");
+                Assert.Equal("2/1", Db.Scalar("SELECT CONCAT(`Drawer`, '/', `Box`) FROM `Stock` WHERE `Part Number`='PN-PT-2'"));
+
+                // the index of the Pater Noster
+                string l_strIndex = App.RunDir + "\\Export\\PaterNoster.sdx";    // the working directory joined with backslashes
+                System.IO.File.Delete(l_strIndex);
+                Ui.Click("PaterNoster Export", "OK");
+                App.Click(l_View, "Export Pater Noster Idx");
+                string[] l_astrLines = System.IO.File.ReadAllLines(l_strIndex);
+                Assert.Equal("@ VERSION 8.2.0", l_astrLines[0]);
+                Assert.Equal("2", l_astrLines[2]);
+                Assert.Contains("\"PN-PT-2\",\"10k\",\"R0603\",20201,F,1,1,10,0,0,\"\"", l_astrLines);
+            });
+        }
     }
 }
