@@ -1,0 +1,78 @@
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using EPDB_GalbelorPartDataBase;
+using Tools;
+using Xunit;
+
+namespace EPDB.Tests
+{
+    /// <summary>
+    /// Manufacturing orders, delivery notes, preparation and returns
+    /// </summary>
+    public class MfgOrderTests
+    {
+        /// <summary>A board with a BOM of two references of a PN that has 50 in stock, and its order window opened from the PCBA tab</summary>
+        internal static ManufacturingOrder OpenOrders(string x_strPCB, string x_strPN)
+        {
+            PCBATests.NewPCBA(x_strPCB);
+            PNTests.AddPN(x_strPN);
+            PCBATests.NewBOM(x_strPCB, x_strPN, "R1", "R2");
+            Db.Exec($"INSERT INTO `Stock` (`Part Number`, `Stock`, `Cabinet/Shelf`, `Drawer`, `Box`) VALUES ('{x_strPN}', 50, 'A1', '1', '1')");
+            TabPage l_Tab = PCBATests.SelectPCBA(x_strPCB);
+            App.Click(l_Tab, "Manufacturing order");
+            return App.Window<ManufacturingOrder>();
+        }
+
+        /// <summary>"New Order" for that many boards, made by the seeded manufacturer</summary>
+        internal static string NewOrder(ManufacturingOrder x_Window, string x_strPCB, string x_strQty)
+        {
+            App.Click(x_Window, "New Order");
+            AddInDataBase l_Form = App.Window<AddInDataBase>();
+            l_Form.SetValue("MFGorder", "Boards Qty", x_strQty);
+            l_Form.SetValue("Manufacturer", "MFG Name", "Assembly House");
+            Ui.Click("New", "OK");
+            App.Click(l_Form, "Add");
+            return Db.Scalar($"SELECT MAX(`MFG Order`) FROM `MFGorder` WHERE `PCBA`='{x_strPCB}'");
+        }
+
+        [Fact]
+        public void OrdersAndDeliveryNotes()
+        {
+            Ui.Run(() =>
+            {
+                MainForm l_Main = App.Main;
+                ManufacturingOrder l_Window = OpenOrders("JALVEVIK0030_01_01A", "PN-ORD-1");
+                string l_strOrder = NewOrder(l_Window, "JALVEVIK0030_01_01A", "3");
+                Assert.Equal("3", Db.Scalar($"SELECT `Boards Qty` FROM `MFGorder` WHERE `MFG Order`={l_strOrder}"));
+                Assert.Equal("1", Db.Scalar($"SELECT `MFG ID` FROM `MFGorder` WHERE `MFG Order`={l_strOrder}"));
+
+                Ui.Click("New DN", "OK");
+                Ui.Click("Add DN", "No");      // not a Pater Noster preparation
+                App.Click(l_Window, "Add DN");
+                string l_strDN = Db.Scalar($"SELECT MAX(`DN N°`) FROM `BL` WHERE `MFG Order`={l_strOrder}");
+                Assert.Equal("False", Db.Scalar($"SELECT `ToPT` FROM `BL` WHERE `DN N°`={l_strDN}"));
+                Assert.Equal(l_strDN, l_Window.SelectedDN);
+                Assert.Equal("6", App.Rows(l_Window, "Required Qty").Rows[0]["Required Qty"].ToString());     // 3 boards × 2 references
+
+                Ui.Input("Add DN", "first batch");
+                App.Click(l_Window, "Edit DN");
+                Assert.Equal("first batch", Db.Scalar($"SELECT `Remark` FROM `BL` WHERE `DN N°`={l_strDN}"));
+
+                // an order with a delivery note isn't deleted; a DN with nothing prepared isn't sent
+                Ui.Click("Delete order", "OK");
+                App.Click(l_Window, "Delete Order");
+                Ui.Click("Error Send Delivery Note", "OK");
+                App.Click(l_Window, "Send DN");
+                Assert.Equal("False", Db.Scalar($"SELECT `Sent` FROM `BL` WHERE `DN N°`={l_strDN}"));
+
+                Ui.Click("Delete", "OK");
+                App.Click(l_Window, "Delete DN");
+                Assert.Equal("0", Db.Scalar($"SELECT COUNT(*) FROM `BL` WHERE `MFG Order`={l_strOrder}"));
+                Ui.Click("Delete order", "OK");
+                App.Click(l_Window, "Delete Order");
+                Assert.Equal("0", Db.Scalar($"SELECT COUNT(*) FROM `MFGorder` WHERE `MFG Order`={l_strOrder}"));
+            });
+        }
+    }
+}
