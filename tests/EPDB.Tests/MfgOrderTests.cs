@@ -74,5 +74,48 @@ namespace EPDB.Tests
                 Assert.Equal("0", Db.Scalar($"SELECT COUNT(*) FROM `MFGorder` WHERE `MFG Order`={l_strOrder}"));
             });
         }
+
+        [Fact]
+        public void PreparedPNsLeaveTheStockAndTheDeliveryNoteIsSent()
+        {
+            Ui.Run(() =>
+            {
+                MainForm l_Main = App.Main;
+                ManufacturingOrder l_Window = OpenOrders("JALVEVIK0031_01_01A", "PN-ORD-2");
+                string l_strOrder = NewOrder(l_Window, "JALVEVIK0031_01_01A", "3");
+                Ui.Click("New DN", "OK");
+                Ui.Click("Add DN", "No");
+                App.Click(l_Window, "Add DN");
+                string l_strDN = l_Window.SelectedDN;
+
+                // the preparation takes just the required quantity out of the stock
+                App.Select(l_Window, "Part Number", "PN-ORD-2");
+                App.Click(l_Window, "Check prepared PNs");
+                PNCheckBox l_Check = App.Window<PNCheckBox>();
+                App.Click(l_Check, "Get just");
+                App.Click(l_Check, "OK");
+                Assert.Equal("6", Db.Scalar($"SELECT `Delivered Qty` FROM `BOMorder` WHERE `DN N°`={l_strDN} AND `PN`='PN-ORD-2'"));
+                Assert.Equal("44", Db.Scalar("SELECT `Stock` FROM `Stock` WHERE `Part Number`='PN-ORD-2'"));
+
+                // sent: the delivery note workbook with its placeholders filled, then the DN marked sent
+                string l_strBook = System.IO.Path.Combine(App.RunDir, "dn.xlsx");
+                System.IO.File.Delete(l_strBook);
+                Ui.FileDialog(l_strBook);
+                Ui.Click("Error", "OK");        // no PDF copy: the replacement of Excel has no PDF engine
+                App.Click(l_Window, "Send DN");
+                Assert.Equal("True", Db.Scalar($"SELECT `Sent` FROM `BL` WHERE `DN N°`={l_strDN}"));
+                Assert.NotEqual("", Db.Scalar($"SELECT `Emission Date` FROM `BL` WHERE `DN N°`={l_strDN}"));
+                var l_Book = new ClosedXML.Excel.XLWorkbook(l_strBook);
+                string l_strCells = string.Join("|", l_Book.Worksheet(1).CellsUsed().Select(c => c.GetString()));
+                Assert.Contains("JALVEVIK0031_01_01A", l_strCells);
+                Assert.Contains(l_strOrder + "|DN|" + l_strDN, l_strCells);
+                Assert.Contains("PN-ORD-2|6|Resistor 10k PN-ORD-2", l_strCells);
+
+                // and set back to not sent
+                Ui.Click("Reset DN", "OK");
+                App.Click(l_Window, "UnSend DN");
+                Assert.Equal("False", Db.Scalar($"SELECT `Sent` FROM `BL` WHERE `DN N°`={l_strDN}"));
+            });
+        }
     }
 }

@@ -138,7 +138,9 @@ namespace EPDB.Tests
 
         public static string Describe(Form x_Form)
         {
-            return x_Form.Text + ": " + string.Join(" ", All(x_Form).Where(c => c is Label || c is TextBox).Select(c => c.Text));
+            // Mono's MessageBox draws its text, kept in a field
+            object l_Text = x_Form.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(x_Form);
+            return x_Form.Text + ": " + l_Text + string.Join(" ", All(x_Form).Where(c => c is Label || c is TextBox).Select(c => c.Text));
         }
 
         public static IEnumerable<Control> All(Control x_Parent)
