@@ -1,0 +1,72 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using EPDB_GalbelorPartDataBase;
+using Tools;
+using Xunit;
+
+namespace EPDB.Tests
+{
+    /// <summary>
+    /// Admin tab, change of user
+    /// </summary>
+    public class AdminTests
+    {
+        /// <summary>Double-click the "Log as : user" label of the PN tab, as a user changes of user</summary>
+        private static void DoubleClickUserLabel()
+        {
+            Label l_Label = Ui.All(App.Tab("PN")).OfType<Label>().First(l => l.Name == "m_lbUserName");
+            typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(l_Label, new object[] { EventArgs.Empty });
+        }
+
+        [Fact]
+        public void NewUserWithItsRightsLogsInWithoutTheAdminTab()
+        {
+            Ui.Run(() =>
+            {
+                MainForm l_Main = App.Main;
+                Db.Exec("DELETE FROM `Users` WHERE `Username`='operator'");
+                TabPage l_Admin = App.Tab("Admin");
+                Ui.Expect(f => f is Register, f =>
+                {
+                    Ui.Find<TextBox>(f, "m_TBUsername").Text = "operator";
+                    Ui.Find<TextBox>(f, "m_TBPassword").Text = "pw";
+                    Ui.Find<TextBox>(f, "m_TBPasswordConfirm").Text = "pw";
+                    Ui.Button(f, "Sign up").PerformClick();
+                });
+                Ui.Click("New User", "Yes");
+                Ui.Expect(f => f.Text == "User permission", f =>
+                {
+                    CheckedListBox l_List = Ui.Find<CheckedListBox>(f, "m_CLBItems");
+                    for (int i = 0; i < l_List.Items.Count; i++)
+                        l_List.SetItemChecked(i, l_List.Items[i].ToString() == "Select" || l_List.Items[i].ToString() == "Insert");
+                    Ui.Button(f, "OK").PerformClick();
+                });
+                Ui.Click("User permission", "OK");
+                App.Click(l_Admin, "Add user");
+                Assert.Equal(LogIn.CryptPassword("pw", "operator"), Db.Scalar("SELECT `Password` FROM `Users` WHERE `Username`='operator'"));
+                Assert.Equal("True|True|False", Db.Scalar("SELECT CONCAT_WS('|', IF(`Insert`, 'True', 'False'), IF(`Select`, 'True', 'False'), IF(`AdminPanel`, 'True', 'False')) FROM `Users` WHERE `Username`='operator'"));
+
+                // log off, a wrong password is asked again, the new user has no Admin tab
+                Ui.Click("Log off", "Yes");
+                App.AnswerLogIn("operator", "wrong");
+                App.AnswerLogIn("operator", "pw");
+                DoubleClickUserLabel();
+                Assert.Equal("operator", Global.UserAccess.Username);
+                Assert.DoesNotContain(l_Main.m_TabPageAdmin, l_Main.m_tabControl.TabPages.Cast<TabPage>());
+                Assert.Equal("Log as : operator", Ui.All(App.Tab("PN")).OfType<Label>().First(l => l.Name == "m_lbUserName").Text);
+
+                // back to the administrator, who deletes the user
+                Ui.Click("Log off", "Yes");
+                App.AnswerLogIn("admin", "admin");
+                DoubleClickUserLabel();
+                Assert.Contains(l_Main.m_TabPageAdmin, l_Main.m_tabControl.TabPages.Cast<TabPage>());
+                l_Main.m_TBUsernameGBUser.Text = "operator";
+                Ui.Click("Delete user", "OK");
+                App.Click(App.Tab("Admin"), "Delete users");
+                Assert.Equal("0", Db.Scalar("SELECT COUNT(*) FROM `Users` WHERE `Username`='operator'"));
+            });
+        }
+    }
+}
