@@ -66,6 +66,7 @@ namespace EPDB.Tests
                 Ui.Click("Delete user", "OK");
                 App.Click(App.Tab("Admin"), "Delete users");
                 Assert.Equal("0", Db.Scalar("SELECT COUNT(*) FROM `Users` WHERE `Username`='operator'"));
+                App.Tab("PN");      // Mono fails to remove a selected tab, as a later log-in of another user does
             });
         }
     }

@@ -42,8 +42,8 @@ namespace EPDB.Tests
             Ui.Run(() =>
             {
                 MainForm l_Main = App.Main;
-                ManufacturingOrder l_Window = OpenOrders("JALVEVIK0030_01_01A", "PN-ORD-1");
-                string l_strOrder = NewOrder(l_Window, "JALVEVIK0030_01_01A", "3");
+                ManufacturingOrder l_Window = OpenOrders("JALVEVIK0003_01_01A", "PN-ORD-1");
+                string l_strOrder = NewOrder(l_Window, "JALVEVIK0003_01_01A", "3");
                 Assert.Equal("3", Db.Scalar($"SELECT `Boards Qty` FROM `MFGorder` WHERE `MFG Order`={l_strOrder}"));
                 Assert.Equal("1", Db.Scalar($"SELECT `MFG ID` FROM `MFGorder` WHERE `MFG Order`={l_strOrder}"));
 
@@ -81,8 +81,8 @@ namespace EPDB.Tests
             Ui.Run(() =>
             {
                 MainForm l_Main = App.Main;
-                ManufacturingOrder l_Window = OpenOrders("JALVEVIK0031_01_01A", "PN-ORD-2");
-                string l_strOrder = NewOrder(l_Window, "JALVEVIK0031_01_01A", "3");
+                ManufacturingOrder l_Window = OpenOrders("JALVEVIK0004_01_01A", "PN-ORD-2");
+                string l_strOrder = NewOrder(l_Window, "JALVEVIK0004_01_01A", "3");
                 Ui.Click("New DN", "OK");
                 Ui.Click("Add DN", "No");
                 App.Click(l_Window, "Add DN");
@@ -107,7 +107,7 @@ namespace EPDB.Tests
                 Assert.NotEqual("", Db.Scalar($"SELECT `Emission Date` FROM `BL` WHERE `DN N°`={l_strDN}"));
                 var l_Book = new ClosedXML.Excel.XLWorkbook(l_strBook);
                 string l_strCells = string.Join("|", l_Book.Worksheet(1).CellsUsed().Select(c => c.GetString()));
-                Assert.Contains("JALVEVIK0031_01_01A", l_strCells);
+                Assert.Contains("JALVEVIK0004_01_01A", l_strCells);
                 Assert.Contains(l_strOrder + "|DN|" + l_strDN, l_strCells);
                 Assert.Contains("PN-ORD-2|6|Resistor 10k PN-ORD-2", l_strCells);
 

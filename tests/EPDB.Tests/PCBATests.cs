@@ -331,7 +331,7 @@ namespace EPDB.Tests
                 PCBADetails l_BOM = App.Window<PCBADetails>();
                 Ui.FileDialog(l_strPlace);
                 Ui.Click("Placement Export", "OK");
-                Ui.Expect(f => true, f => Ui.Button(f, "OK").PerformClick());     // the log is not opened: no desktop opener under Mono
+                App.Desktop();      // the log is then handed to the desktop
                 App.Click(l_BOM, "Export placement");
                 string l_strOut = Path.Combine(App.RunDir, "sm902", "JALVEVIK0023_01\\JALVEVIK0023_01_01A\\JALVEVIK0023_01_01A_SM902Place");
                 Assert.Equal(new[] { "R1! 10.00! 5.00! 90!t! R0603_FP! PN-X", "R2! 20.00! 5.00! 0!b! R0603_FP! PN-X" }, File.ReadAllLines(l_strOut + ".txt"));
