@@ -68,6 +68,9 @@ namespace EPDB.Tests
                 if (s_Main == null || s_Main.IsDisposed)
                     Ui.Run(() => { s_Main = Start(); });
                 CloseWindows();
+                // a main window made by another test took the refresh of the rights: it goes back to the shared one
+                Global.ActionOnUserAccessReset = () => s_Main.InitEvent.EnableGroupBox();
+                Global.ResetUserAccess(s_Main.DVPELEC);
                 return s_Main;
             }
         }

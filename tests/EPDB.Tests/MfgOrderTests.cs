@@ -117,5 +117,41 @@ namespace EPDB.Tests
                 Assert.Equal("False", Db.Scalar($"SELECT `Sent` FROM `BL` WHERE `DN N°`={l_strDN}"));
             });
         }
+
+        [Fact]
+        public void StockViewOfABoardSumsItsStockAndPrintsTheView()
+        {
+            Ui.Run(() =>
+            {
+                MainForm l_Main = App.Main;
+                PCBATests.NewPCBA("JALVEVIK0006_01_01A");
+                PNTests.AddPN("PN-SV-1");
+                PCBATests.NewBOM("JALVEVIK0006_01_01A", "PN-SV-1", "R1", "R2");
+                Db.Exec("INSERT INTO `Stock` (`Part Number`, `Stock`, `Cabinet/Shelf`, `Drawer`, `Box`) VALUES ('PN-SV-1', 5, 'A1', '1', '1'), ('PN-SV-1', 3, 'PT', '40', '12')");
+                TabPage l_Tab = PCBATests.SelectPCBA("JALVEVIK0006_01_01A");
+                App.Click(l_Tab, "Stock view");
+                PCBAStockDetails l_Stock = App.Window<PCBAStockDetails>();
+                DataRow l_Row = App.Rows(l_Stock, "Remaining Stock Qty").Rows[0];
+                Assert.Equal("8|2|6", $"{l_Row["Stock Sum"]}|{l_Row["Required Qty"]}|{l_Row["Remaining Stock Qty"]}");
+
+                // for 5 boards, and on the Pater Noster only
+                Ui.Find<TextBox>(l_Stock, "m_TBPCBAQty").Text = "5";
+                App.Click(l_Stock, "Refresh");
+                l_Row = App.Rows(l_Stock, "Remaining Stock Qty").Rows[0];
+                Assert.Equal("8|10|-2", $"{l_Row["Stock Sum"]}|{l_Row["Required Qty"]}|{l_Row["Remaining Stock Qty"]}");
+                Ui.Find<CheckBox>(l_Stock, "m_CheckBoxPaterNoster").CheckState = CheckState.Checked;
+                Assert.Equal("3", App.Rows(l_Stock, "Remaining Stock Qty").Rows[0]["Stock Sum"].ToString());
+
+                // the view printed as a workbook
+                string l_strBook = System.IO.Path.Combine(App.RunDir, "stock.xlsx");
+                System.IO.File.Delete(l_strBook);
+                Ui.FileDialog(l_strBook);
+                Ui.Click("Error", "OK");        // no PDF copy
+                App.Click(l_Stock, "Print...");
+                string l_strCells = string.Join("|", new ClosedXML.Excel.XLWorkbook(l_strBook).Worksheet(1).CellsUsed().Select(c => c.GetString()));
+                Assert.Contains("Stock sum|JALVEVIK0006_01_01A", l_strCells);
+                Assert.Contains("PN-SV-1", l_strCells);
+            });
+        }
     }
 }
