@@ -153,5 +153,56 @@ namespace EPDB.Tests
                 Assert.Contains("PN-SV-1", l_strCells);
             });
         }
+
+        [Fact]
+        public void PartsSuppliedByTheManufacturerAreSetExportedAndImported()
+        {
+            Ui.Run(() =>
+            {
+                MainForm l_Main = App.Main;
+                ManufacturingOrder l_Window = OpenOrders("JALVEVIK0009_01_01A", "PN-MFR-1");
+                NewOrder(l_Window, "JALVEVIK0009_01_01A", "2");
+                Ui.Click("New DN", "OK");
+                Ui.Click("Add DN", "No");
+                App.Click(l_Window, "Add DN");
+                string l_strDN = l_Window.SelectedDN;
+                App.Select(l_Window, "Part Number", "PN-MFR-1");
+                Ui.Input("PN supplied by MFR", "4");
+                App.Click(l_Window, "Set MFR supply");
+                Assert.Equal("2|4", Db.Scalar($"SELECT CONCAT(`Unitary Qty`, '|', `Delivered Qty`) FROM `BOMorder` WHERE `DN N°`={l_strDN} AND `SuppliedMFR`=1"));
+
+                // exported as PN;Unitary Qty
+                string l_strCsv = System.IO.Path.Combine(App.RunDir, "mfr.csv");
+                System.IO.File.Delete(l_strCsv);
+                Ui.Click("Export MFR supply", "Yes");      // all the DNs of the order
+                Ui.FileDialog(l_strCsv);
+                Ui.Click("Export MFR Supply", "OK");
+                App.Click(l_Window, "Export MFR supply");
+                Assert.Equal(new[] { "PN;Unitary Qty", "PN-MFR-1;2" }, System.IO.File.ReadAllLines(l_strCsv));
+
+                // reset from the "Supplied by MFR" view, then imported back for the boards of the order
+                l_Window.m_CBQtyFilter.Text = "Supplied by MFR";
+                App.Select(l_Window, "Part Number", "PN-MFR-1");
+                Ui.Click("Delete BOMorder", "OK");
+                App.Click(l_Window, "Reset MFR supply");
+                Assert.Equal("0", Db.Scalar($"SELECT COUNT(*) FROM `BOMorder` WHERE `DN N°`={l_strDN}"));
+                l_Window.m_CBQtyFilter.Text = "Synthesis";     // the import checks the PNs against the current view
+                Ui.Click("Export MFR supply", "OK");
+                Ui.FileDialog(l_strCsv);
+                Ui.Click("Import MFR Supply", "OK");
+                Ui.Click("Import MFR Supply.", "OK");     // the report is written, its opening fails: Mono hands no document to the desktop
+                App.Click(l_Window, "Import MFR supply");
+                Assert.Equal("2|4", Db.Scalar($"SELECT CONCAT(`Unitary Qty`, '|', `Delivered Qty`) FROM `BOMorder` WHERE `DN N°`={l_strDN} AND `SuppliedMFR`=1"));
+                Assert.Contains("Header Check OK", System.IO.File.ReadAllText(App.RunDir + "\\mfr_report.txt"));
+
+                // a file with other columns is refused
+                System.IO.File.WriteAllLines(l_strCsv, new[] { "Part Number;Qty", "PN-MFR-1;2" });
+                Ui.Click("Export MFR supply", "OK");
+                Ui.FileDialog(l_strCsv);
+                Ui.Click("Import MFR Supply", "OK");
+                App.Click(l_Window, "Import MFR supply");
+                Assert.Equal("1", Db.Scalar($"SELECT COUNT(*) FROM `BOMorder` WHERE `DN N°`={l_strDN}"));
+            });
+        }
     }
 }
