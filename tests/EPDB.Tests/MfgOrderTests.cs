@@ -204,5 +204,47 @@ namespace EPDB.Tests
                 Assert.Equal("1", Db.Scalar($"SELECT COUNT(*) FROM `BOMorder` WHERE `DN N°`={l_strDN}"));
             });
         }
+
+        /// <summary>A DN of the order with all the stock of the PN prepared, then sent</summary>
+        internal static string SendAllTheStock(ManufacturingOrder x_Window, string x_strPN)
+        {
+            Ui.Click("New DN", "OK");
+            Ui.Click("Add DN", "No");
+            App.Click(x_Window, "Add DN");
+            App.Select(x_Window, "Part Number", x_strPN);
+            App.Click(x_Window, "Check prepared PNs");
+            PNCheckBox l_Check = App.Window<PNCheckBox>();
+            App.Click(l_Check, "Get all");
+            App.Click(l_Check, "OK");
+            System.IO.File.Delete(System.IO.Path.Combine(App.RunDir, "dn_" + x_strPN + ".xlsx"));
+            Ui.FileDialog(System.IO.Path.Combine(App.RunDir, "dn_" + x_strPN + ".xlsx"));
+            Ui.Click("Error", "OK");        // no PDF copy
+            App.Click(x_Window, "Send DN");
+            return x_Window.SelectedDN;
+        }
+
+        [Fact]
+        public void PartsNotMountedComeBackToTheStock()
+        {
+            Ui.Run(() =>
+            {
+                MainForm l_Main = App.Main;
+                ManufacturingOrder l_Window = OpenOrders("JALVEVIK0010_01_01A", "PN-RET-1");
+                NewOrder(l_Window, "JALVEVIK0010_01_01A", "3");
+                string l_strDN = SendAllTheStock(l_Window, "PN-RET-1");
+                Assert.Equal("0", Db.Scalar("SELECT `Stock` FROM `Stock` WHERE `Part Number`='PN-RET-1'"));
+
+                // 50 sent for 6 required: 44 to return, put back where they came from
+                l_Window.m_CBQtyFilter.Text = "To return";
+                Assert.Equal("44", App.Rows(l_Window, "Potential returned Qty").Rows[0]["Potential returned Qty"].ToString());
+                App.Click(l_Window, "PNs return");
+                PNreturnBox l_Return = App.Window<PNreturnBox>();
+                App.Click(l_Return, "OK");
+                Assert.Equal("44", Db.Scalar("SELECT `Stock` FROM `Stock` WHERE `Part Number`='PN-RET-1'"));
+                Assert.Equal("True", Db.Scalar($"SELECT `Returned` FROM `BOMorder` WHERE `DN N°`={l_strDN} AND `PN`='PN-RET-1'"));
+                l_Window.m_CBQtyFilter.Text = "To return";
+                Assert.Equal(0, App.Rows(l_Window, "Potential returned Qty").Rows.Count);
+            });
+        }
     }
 }
