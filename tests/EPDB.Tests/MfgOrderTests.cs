@@ -246,5 +246,29 @@ namespace EPDB.Tests
                 Assert.Equal(0, App.Rows(l_Window, "Potential returned Qty").Rows.Count);
             });
         }
+
+        [Fact]
+        public void ToolsShowThePotentialReturnsAndSetThemReturned()
+        {
+            Ui.Run(() =>
+            {
+                MainForm l_Main = App.Main;
+                ManufacturingOrder l_Window = OpenOrders("JALVEVIK0011_01_01A", "PN-TLS-1");
+                NewOrder(l_Window, "JALVEVIK0011_01_01A", "3");
+                string l_strDN = SendAllTheStock(l_Window, "PN-TLS-1");
+                App.Click(l_Window, "Tools");
+                MfgOrderTools l_Tools = App.Window<MfgOrderTools>();
+                App.Click(l_Tools, "All In Prep / Pot. Return");
+                GUI.RecordViewer l_Viewer = App.Window<GUI.RecordViewer>();
+                DataRow l_Row = App.Rows(l_Viewer, "Pot. Return Qty").AsEnumerable().Single(r => r["PN"].ToString() == "PN-TLS-1");
+                Assert.Equal("50|6|44", $"{l_Row["Delivered Qty"]}|{l_Row["Requested Qty"]}|{l_Row["Pot. Return Qty"]}");
+                l_Viewer.Close();
+
+                Ui.Click("Set all Returned", "OK");
+                Ui.Click("Set all Returned", "OK");
+                App.Click(l_Tools, "Set All Returned");
+                Assert.Equal("True", Db.Scalar($"SELECT `Returned` FROM `BOMorder` WHERE `DN N°`={l_strDN}"));
+            });
+        }
     }
 }
