@@ -270,5 +270,30 @@ namespace EPDB.Tests
                 Assert.Equal("True", Db.Scalar($"SELECT `Returned` FROM `BOMorder` WHERE `DN N°`={l_strDN}"));
             });
         }
+
+        [Fact]
+        public void OrderViewsArePrintedAsWorkbooks()
+        {
+            Ui.Run(() =>
+            {
+                MainForm l_Main = App.Main;
+                ManufacturingOrder l_Window = OpenOrders("JALVEVIK0012_01_01A", "PN-PRT-1");
+                string l_strOrder = NewOrder(l_Window, "JALVEVIK0012_01_01A", "3");
+                string l_strDN = SendAllTheStock(l_Window, "PN-PRT-1");
+                foreach (string l_strView in new[] { "Synthesis", "Sent only" })
+                {
+                    l_Window.m_CBQtyFilter.Text = l_strView;
+                    string l_strBook = System.IO.Path.Combine(App.RunDir, "print.xlsx");
+                    System.IO.File.Delete(l_strBook);
+                    Ui.FileDialog(l_strBook);
+                    Ui.Click("Error", "OK");        // no PDF copy
+                    App.Click(l_Window, "Print...");
+                    string l_strCells = string.Join("|", new ClosedXML.Excel.XLWorkbook(l_strBook).Worksheet(1).CellsUsed().Select(c => c.GetString()));
+                    Assert.Contains(l_strView == "Synthesis" ? "Synthesis|JALVEVIK0012_01_01A" : "Prepared PN for the DN N°" + l_strDN, l_strCells);
+                    Assert.Contains("Order|" + l_strOrder + "|DN|" + l_strDN + "|Manufacturer|Assembly House|Type|PCBA", l_strCells);
+                    Assert.Contains("PN-PRT-1", l_strCells);
+                }
+            });
+        }
     }
 }
