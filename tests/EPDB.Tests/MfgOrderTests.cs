@@ -295,5 +295,46 @@ namespace EPDB.Tests
                 }
             });
         }
+
+        [Fact]
+        public void PartsPreparedForThePaterNosterMoveThere()
+        {
+            Ui.Run(() =>
+            {
+                MainForm l_Main = App.Main;
+                ManufacturingOrder l_Window = OpenOrders("JALVEVIK0013_01_01A", "PN-PTM-1");
+                Db.Exec("INSERT INTO `Stock` (`Part Number`, `Stock`, `Cabinet/Shelf`, `Drawer`, `Box`) VALUES ('PN-PTM-1', 0, 'PT', '41', '11')");
+                string l_strPT = Db.Scalar("SELECT `ID` FROM `Stock` WHERE `Part Number`='PN-PTM-1' AND `Cabinet/Shelf`='PT'");
+                NewOrder(l_Window, "JALVEVIK0013_01_01A", "3");
+                Ui.Click("New DN", "OK");
+                Ui.Click("Add DN", "Yes");     // a Pater Noster preparation
+                App.Click(l_Window, "Add DN");
+                string l_strDN = l_Window.SelectedDN;
+                Assert.Equal("True", Db.Scalar($"SELECT `ToPT` FROM `BL` WHERE `DN N°`={l_strDN}"));
+
+                // taken from A1, moved to the PT place chosen in PNChooseStockBox
+                App.Select(l_Window, "Part Number", "PN-PTM-1");
+                App.Click(l_Window, "Check PNs to PT");
+                PNCheckBox l_Check = App.Window<PNCheckBox>();
+                App.Select(l_Check, "Cabinet/Shelf", "A1");
+                App.Click(l_Check, "Get just");
+                Ui.Expect(f => f is PNChooseStockBox, f =>
+                {
+                    App.Select(f, "Cabinet/Shelf", "PT");
+                    Ui.Button(f, "OK").PerformClick();
+                });
+                App.Click(l_Check, "OK");
+                Assert.Equal("6|" + l_strPT, Db.Scalar($"SELECT CONCAT(`Delivered Qty`, '|', `MovedToPTStockID`) FROM `BOMorderPT` WHERE `DN N°`={l_strDN}"));
+                Assert.Equal("44", Db.Scalar("SELECT `Stock` FROM `Stock` WHERE `Part Number`='PN-PTM-1' AND `Cabinet/Shelf`='A1'"));
+                Assert.Equal(l_strPT, Db.Scalar($"SELECT `Stock ID` FROM `BOMorder` WHERE `DN N°`={l_strDN}"));
+
+                // the preparation deleted, with its move
+                l_Window.m_CBQtyFilter.Text = "In prep. only";
+                App.Select(l_Window, "Part Number", "PN-PTM-1");
+                Ui.Click("Delete BOMorder", "OK");
+                App.Click(l_Window, "Delete Prepared PN");
+                Assert.Equal("0|0", Db.Scalar($"SELECT CONCAT((SELECT COUNT(*) FROM `BOMorder` WHERE `DN N°`={l_strDN}), '|', (SELECT COUNT(*) FROM `BOMorderPT` WHERE `DN N°`={l_strDN}))"));
+            });
+        }
     }
 }
