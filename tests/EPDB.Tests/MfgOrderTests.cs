@@ -142,6 +142,13 @@ namespace EPDB.Tests
                 Ui.Find<CheckBox>(l_Stock, "m_CheckBoxPaterNoster").CheckState = CheckState.Checked;
                 Assert.Equal("3", App.Rows(l_Stock, "Remaining Stock Qty").Rows[0]["Stock Sum"].ToString());
 
+                // the stock of the selected PN and the orders of the board
+                App.Select(l_Stock, "Part Number", "PN-SV-1");
+                App.Click(l_Stock, "Stock (C+DClic)");
+                Assert.Equal("PN-SV-1", App.Window<PNStockView>().m_strPartNumberSelected);
+                App.Click(l_Stock, "Manufacturing order...");
+                Assert.Equal("JALVEVIK0006_01_01A", App.Window<ManufacturingOrder>().PCBASelected);
+
                 // the view printed as a workbook
                 string l_strBook = System.IO.Path.Combine(App.RunDir, "stock.xlsx");
                 System.IO.File.Delete(l_strBook);
