@@ -47,6 +47,21 @@ namespace EPDB.Tests
                 Assert.Equal("3", Db.Scalar($"SELECT `Boards Qty` FROM `MFGorder` WHERE `MFG Order`={l_strOrder}"));
                 Assert.Equal("1", Db.Scalar($"SELECT `MFG ID` FROM `MFGorder` WHERE `MFG Order`={l_strOrder}"));
 
+                // modified with its offer, which the desktop opens
+                string l_strOffer = System.IO.Path.Combine(App.RunDir, "offer.pdf");
+                System.IO.File.WriteAllText(l_strOffer, "%PDF-1.4");
+                App.Click(l_Window, "Modify Order");
+                AddInDataBase l_Form = App.Window<AddInDataBase>();
+                l_Form.SetValue("MFGorder", "Offer link", l_strOffer);
+                Ui.Click("Modify", "OK");
+                App.Click(l_Form, "Update");
+                Assert.Equal(l_strOffer, Db.Scalar($"SELECT `Offer link` FROM `MFGorder` WHERE `MFG Order`={l_strOrder}"));
+                App.Desktop();
+                App.Click(l_Window, "View Offer");
+                for (int i = 0; i < 30 && !App.Desktop().Contains(l_strOffer); i++)
+                    System.Threading.Thread.Sleep(100);
+                Assert.Contains(l_strOffer, App.Desktop());
+
                 Ui.Click("New DN", "OK");
                 Ui.Click("Add DN", "No");      // not a Pater Noster preparation
                 App.Click(l_Window, "Add DN");
