@@ -115,5 +115,43 @@ namespace EPDB.Tests
                 Assert.Contains("\"PN-PT-2\",\"10k\",\"R0603\",20201,F,1,1,10,0,0,\"\"", l_astrLines);
             });
         }
+
+        [Fact]
+        public void OnOrderStockTakesThePresetsOfStockIni()
+        {
+            Ui.Run(() =>
+            {
+                MainForm l_Main = App.Main;
+                PNTests.AddPN("PN-OO-1");
+                PNStockView l_View = ShowStock("PN-OO-1");
+                App.Click(l_View, "Add stock location");
+                AddInDataBase l_Form = App.Window<AddInDataBase>();
+                System.IO.File.Delete(System.IO.Path.Combine(App.RunDir, "notepad.log"));
+                App.Click(l_Form, "Edit 'On Order' Preset");
+                Assert.EndsWith("StockIni.json", MPNCaseTests.Log("notepad.log").Trim());     // Mono's parsing of the arguments drops the joining backslash
+
+                // StockIni.json: distributor Farnell, user admin, in reels
+                l_Form.SetValue("Stock", "On Order", "1");
+                Assert.Equal("Farnell|admin|reel", l_Form.GetValue("Stock", "Drawer") + "|" + l_Form.GetValue("Stock", "Box") + "|" + l_Form.GetValue("Conditioning", "Conditioning"));
+                l_Form.SetValue("Stock", "Stock", "1000");
+                Ui.Click("New", "OK");
+                App.Click(l_Form, "Add");
+                Assert.Equal("True|Farnell|2", Db.Scalar("SELECT CONCAT_WS('|', IF(`On Order`, 'True', 'False'), `Drawer`, `Conditioning`) FROM `Stock` WHERE `Part Number`='PN-OO-1'"));
+            });
+        }
+
+        [Fact]
+        public void PaterNosterDoublesAreReported()
+        {
+            Ui.Run(() =>
+            {
+                MainForm l_Main = App.Main;
+                Db.Exec("INSERT INTO `Stock` (`Part Number`, `Stock`, `Cabinet/Shelf`, `Drawer`, `Box`) VALUES ('PN-DBL-1', 1, 'PT', '39', '9'), ('PN-DBL-2', 1, 'PT', '39', '9')");
+                Ui.Expect(f => f.Text.StartsWith("Error checking PT stock") && Ui.Describe(f).Contains("PN [PN-DBL-2] at PT/39/9 same than PN [PN-DBL-1]"), f => Ui.Button(f, "OK").PerformClick());
+                App.Click(App.Tab("Admin"), "Check Pater Noster Doubles");
+                App.Tab("PN");
+                Db.Exec("DELETE FROM `Stock` WHERE `Part Number` LIKE 'PN-DBL-%'");
+            });
+        }
     }
 }
