@@ -13,4 +13,4 @@ mkdir -p "$2"
 cd "$2"
 cp "$HERE/Parameters.JSON" .
 mkdir -p library/images library/datasheets library/capture library/cases projects sm902 tmp \
-    "docs/PCB tools" "docs/User guide" "docs/Bug report" docs/Versions
+    "docs/PCB tools" "docs/User guide" "docs/Bug report"

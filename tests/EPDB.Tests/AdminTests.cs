@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using GUI;
 using EPDB_GalbelorPartDataBase;
 using Tools;
 using Xunit;
@@ -67,6 +68,52 @@ namespace EPDB.Tests
                 App.Click(App.Tab("Admin"), "Delete users");
                 Assert.Equal("0", Db.Scalar("SELECT COUNT(*) FROM `Users` WHERE `Username`='operator'"));
                 App.Tab("PN");      // Mono fails to remove a selected tab, as a later log-in of another user does
+            });
+        }
+
+        [Fact]
+        public void BulkUpdatesLogAndLatestVersion()
+        {
+            Ui.Run(() =>
+            {
+                MainForm l_Main = App.Main;
+                PNTests.AddPN("PN-BULK-1", "R0603", "library/capture/r.olb\\R");
+                PNTests.Attach("PN-BULK-1", PNTests.NewMPN("BULK-MPN-1", "1"));
+                Db.Exec("UPDATE `PartNumber` SET `ECAD Status`=2, `Multi-Source Status`=0 WHERE `Part Number`='PN-BULK-1'");
+                TabPage l_Admin = App.Tab("Admin");
+                Ui.Click("Admin", "OK");
+                App.Click(l_Admin, "Update All PN ECAD status");
+                Ui.Click("Admin", "OK");
+                App.Click(l_Admin, "Update All PN Multi-source status");
+                Assert.Equal("1|1", Db.Scalar("SELECT CONCAT(`ECAD Status`, '|', `Multi-Source Status`) FROM `PartNumber` WHERE `Part Number`='PN-BULK-1'"));
+
+                Db.Exec("UPDATE `DBProperties` SET `LatestVersion`='0.9' WHERE `ID`=0");
+                Ui.Click("Update", "OK");
+                App.Click(l_Admin, "Set Latest Version");
+                Assert.Equal("1.0.0.0", Db.Scalar("SELECT `LatestVersion` FROM `DBProperties` WHERE `ID`=0"));
+
+                // the log of the requests, as a table
+                App.Click(l_Admin, "Log");
+                Assert.NotEqual(0, App.Rows(App.Window<TableViewer>()).Rows.Count);
+                App.CloseWindows();
+                App.Tab("PN");
+            });
+        }
+
+        [Fact]
+        public void ToolButtonsHandTheirDocumentsToTheDesktop()
+        {
+            Ui.Run(() =>
+            {
+                MainForm l_Main = App.Main;
+                App.Desktop();
+                TabPage l_Tab = App.Tab("PN");
+                foreach (string l_strButton in new[] { "PCB Tools", "User Guide", "Versions...", "Bug Report..." })
+                    App.Click(l_Tab, l_strButton);
+                string l_strLog = App.Desktop();
+                for (int i = 0; i < 30 && !l_strLog.Contains("Bug report"); i++) { System.Threading.Thread.Sleep(100); l_strLog = App.Desktop(); }
+                foreach (string l_strPath in new[] { "docs/PCB tools", "docs/User guide", "net48/EPDB.exe", "docs/Bug report" })
+                    Assert.Contains(l_strPath, l_strLog);
             });
         }
     }
