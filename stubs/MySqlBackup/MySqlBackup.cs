@@ -37,8 +37,9 @@ namespace MySql.Data.MySqlClient
 
         public MySqlBackup(MySqlCommand cmd)
         {
-            // MySql.Data hides the password of a connection once opened: a never opened clone still shows it
-            m_strConnection = ((MySqlConnection)((ICloneable)cmd.Connection).Clone()).ConnectionString;
+            // MySql.Data hides the password of a connection once opened: its settings still hold it
+            var l_Settings = (MySqlConnectionStringBuilder)typeof(MySqlConnection).GetProperty("Settings", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(cmd.Connection);
+            m_strConnection = l_Settings.GetConnectionString(true);
         }
 
         private void Run(Action<MySqlConnector.MySqlBackup> x_Work, string x_strDatabase = "")

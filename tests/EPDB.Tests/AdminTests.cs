@@ -116,5 +116,39 @@ namespace EPDB.Tests
                     Assert.Contains(l_strPath, l_strLog);
             });
         }
+
+        [Fact]
+        public void TableExportedToSqlAndImportedBack()
+        {
+            Ui.Run(() =>
+            {
+                MainForm l_Main = App.Main;
+                string l_strFolder = System.IO.Path.Combine(App.RunDir, "backup");
+                System.IO.Directory.CreateDirectory(l_strFolder);
+                string l_strFile = l_strFolder + "\\DVPELEC.sql";     // the folder joined with a backslash: one file name here
+                System.IO.File.Delete(l_strFile);
+                TabPage l_Admin = App.Tab("Admin");
+                Ui.Expect(f => f.Text == "Tables", f =>
+                {
+                    CheckedListBox l_List = Ui.Find<CheckedListBox>(f, "m_CLBItems");
+                    l_List.SetItemChecked(l_List.Items.IndexOf("Manufacturer"), true);
+                    Ui.Button(f, "OK").PerformClick();
+                });
+                Ui.FolderDialog(l_strFolder);
+                Ui.Click("Export database", "OK");
+                App.Click(l_Admin, "Export tables");
+                string l_strSql = System.IO.File.ReadAllText(l_strFile);
+                Assert.Contains("Assembly House", l_strSql);
+                Assert.DoesNotContain("INSERT INTO `PartNumber`", l_strSql);
+
+                Db.Exec("UPDATE `Manufacturer` SET `MFG Name`='Changed' WHERE `ID`=1");
+                Ui.FileDialog(l_strFile);
+                Ui.Click("Import file", "Yes");
+                Ui.Click("Import database", "OK");
+                App.Click(l_Admin, "Import table");
+                Assert.Equal("Assembly House", Db.Scalar("SELECT `MFG Name` FROM `Manufacturer` WHERE `ID`=1"));
+                App.Tab("PN");
+            });
+        }
     }
 }

@@ -69,6 +69,8 @@ namespace EPDB.Tests
                     Ui.Run(() => { s_Main = Start(); });
                 CloseWindows();
                 // a main window made by another test took the refresh of the rights: it goes back to the shared one
+                // (after the test's own connection, which resets the rights when it is first made)
+                ManageDataBase l_Db = Db.Admin;
                 Global.ActionOnUserAccessReset = () => s_Main.InitEvent.EnableGroupBox();
                 Global.ResetUserAccess(s_Main.DVPELEC);
                 return s_Main;

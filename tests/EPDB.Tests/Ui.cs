@@ -175,6 +175,18 @@ namespace EPDB.Tests
             });
         }
 
+        /// <summary>Answer the next folder dialog with that folder (Mono's dialog form reaches its FolderBrowserDialog through its tree)</summary>
+        public static void FolderDialog(string x_strPath)
+        {
+            Expect(f => All(f).Any(c => c.GetType().Name == "FolderBrowserTreeView"), f =>
+            {
+                Control l_Tree = All(f).First(c => c.GetType().Name == "FolderBrowserTreeView");
+                var l_Dialog = (FolderBrowserDialog)l_Tree.GetType().GetField("parentDialog", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(l_Tree);
+                l_Dialog.SelectedPath = x_strPath;
+                All(f).OfType<Button>().First(b => b.Text == "OK").PerformClick();
+            });
+        }
+
         /// <summary>Answer an InputMessage with a value</summary>
         public static void Input(string x_strTitle, string x_strValue)
         {
