@@ -131,7 +131,8 @@ namespace EPDB.Tests
                 Ui.Expect(f => f.Text == "Tables", f =>
                 {
                     CheckedListBox l_List = Ui.Find<CheckedListBox>(f, "m_CLBItems");
-                    l_List.SetItemChecked(l_List.Items.IndexOf("Manufacturer"), true);
+                    for (int i = 0; i < l_List.Items.Count; i++)       // all are checked at first
+                        l_List.SetItemChecked(i, l_List.Items[i].ToString() == "Manufacturer");
                     Ui.Button(f, "OK").PerformClick();
                 });
                 Ui.FolderDialog(l_strFolder);

@@ -71,6 +71,7 @@ namespace EPDB.Tests
                 Ui.Click("Add PCB", "No");      // the folder of the new revision is not created
                 App.Click(l_Form, "Add");
                 Assert.Equal("Robot controller|Robot|02B", Db.Scalar("SELECT CONCAT(`Description`, '|', `Project`, '|', `Revision`) FROM `PCBAssembly` WHERE `PCB`='" + l_strBoard + "_01_02B'"));
+                Db.Exec("DELETE FROM `PCBAssembly` WHERE `PCB`='" + l_strBoard + "_01_02B'");     // the next number stays free for the boards of other tests
             });
         }
 
@@ -113,6 +114,7 @@ namespace EPDB.Tests
                 Ui.Click("Add PCB", "OK");
                 App.Click(l_Form, "Add");
                 Assert.Equal("Board JALVEVIK0005_01_01A", Db.Scalar($"SELECT `Description` FROM `PCBAssembly` WHERE `PCB`='{l_strCopy}'"));
+                Db.Exec($"DELETE FROM `PCBAssembly` WHERE `PCB`='{l_strCopy}'");     // the next number stays free for the boards of other tests
             });
         }
 
