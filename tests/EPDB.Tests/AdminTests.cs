@@ -151,5 +151,65 @@ namespace EPDB.Tests
                 App.Tab("PN");
             });
         }
+
+        /// <summary>Answer the next list message with that item</summary>
+        private static void Choose(string x_strTitle, string x_strItem)
+        {
+            Ui.Expect(f => f.Text == x_strTitle, f =>
+            {
+                Ui.Find<ListBox>(f, "m_LBItems").SelectedItem = x_strItem;
+                Ui.Button(f, "OK").PerformClick();
+            });
+        }
+
+        [Fact]
+        public void TableToolsAddAFieldedTableViewAndDeleteIt()
+        {
+            Ui.Run(() =>
+            {
+                MainForm l_Main = App.Main;
+                Db.Exec("DROP TABLE IF EXISTS `Scratch`");
+                TabPage l_Admin = App.Tab("Admin");
+                Ui.Input("Add Table", "Scratch");
+                Choose("MySqlType", "VARCHAR");
+                Ui.Input("Create a new field", "20");
+                Ui.Input("Create a new field", "Note");
+                Ui.Input("Create a new field", "none");
+                Ui.Click("New field", "Yes");      // NULL allowed
+                Ui.Click("new Field", "Yes");
+                Ui.Click("Add table", "OK");
+                App.Click(l_Admin, "Add table");
+                Assert.Equal("Scratch", l_Main.m_TBTableGBTable.Text);
+                Assert.Equal("varchar(20)|YES|none", Db.Scalar("SELECT CONCAT_WS('|', COLUMN_TYPE, IS_NULLABLE, COLUMN_DEFAULT) FROM information_schema.COLUMNS WHERE TABLE_SCHEMA='DVPELEC' AND TABLE_NAME='Scratch' AND COLUMN_NAME='Note'").Replace("'", ""));
+
+                Choose("MySqlType", "INT");
+                Ui.Input("Create a new field", "Count");
+                Ui.Input("Create a new field", "0");
+                Ui.Click("New field", "No");
+                Ui.Click("new Field", "Yes");
+                Ui.Click("Add field", "OK");
+                App.Click(l_Admin, "New field");
+                Assert.Equal("int(11)|NO", Db.Scalar("SELECT CONCAT_WS('|', COLUMN_TYPE, IS_NULLABLE) FROM information_schema.COLUMNS WHERE TABLE_SCHEMA='DVPELEC' AND TABLE_NAME='Scratch' AND COLUMN_NAME='Count'"));
+
+                Db.Exec("INSERT INTO `Scratch` (`Note`, `Count`) VALUES ('first', 1)");
+                App.Click(l_Admin, "Table View");
+                Assert.Equal("first", App.Rows(App.Window<TableViewer>()).Rows[0]["Note"]);
+                App.CloseWindows();
+
+                Ui.Click("Delete table", "Yes");
+                Ui.Click("Delete Table", "OK");
+                App.Click(l_Admin, "Delete table");
+                Assert.Equal("0", Db.Scalar("SELECT COUNT(*) FROM information_schema.TABLES WHERE TABLE_SCHEMA='DVPELEC' AND TABLE_NAME='Scratch'"));
+
+                // phpMyAdmin is handed to the desktop, its log-in shown in the program's own box
+                App.Desktop();
+                Ui.Click("LogIn", "OK");
+                App.Click(l_Admin, "PhpMyAdmin");
+                App.Tab("PN");
+                for (int i = 0; i < 30 && !App.Desktop().Contains("phpMyAdmin"); i++)
+                    System.Threading.Thread.Sleep(100);
+                Assert.Contains("/phpMyAdmin/index.php", App.Desktop());
+            });
+        }
     }
 }
