@@ -58,12 +58,21 @@ namespace EPDB.Tests
                 Assert.DoesNotContain(l_Main.m_TabPageAdmin, l_Main.m_tabControl.TabPages.Cast<TabPage>());
                 Assert.Equal("Log as : operator", Ui.All(App.Tab("PN")).OfType<Label>().First(l => l.Name == "m_lbUserName").Text);
 
-                // back to the administrator, who deletes the user
+                // back to the administrator, who gives the user a Windows name and deletes it
                 Ui.Click("Log off", "Yes");
                 App.AnswerLogIn("admin", "admin");
                 DoubleClickUserLabel();
                 Assert.Contains(l_Main.m_TabPageAdmin, l_Main.m_tabControl.TabPages.Cast<TabPage>());
                 l_Main.m_TBUsernameGBUser.Text = "operator";
+                App.Click(App.Tab("Admin"), "Modify user");
+                AddInDataBase l_Form = App.Window<AddInDataBase>();
+                l_Form.SetValue("Users", "WindowsName", "op");
+                Ui.Click("Modify", "OK");
+                App.Click(l_Form, "Update");
+                Assert.Equal("op", Db.Scalar("SELECT `WindowsName` FROM `Users` WHERE `Username`='operator'"));
+                l_Main.m_TBUsernameGBCrypt.Text = "operator";
+                l_Main.m_TBPasswordGBCrypt.Text = "pw";
+                Assert.Equal(Db.Scalar("SELECT `Password` FROM `Users` WHERE `Username`='operator'"), l_Main.m_TBPasswordCryptedGBCrypt.Text);
                 Ui.Click("Delete user", "OK");
                 App.Click(App.Tab("Admin"), "Delete users");
                 Assert.Equal("0", Db.Scalar("SELECT COUNT(*) FROM `Users` WHERE `Username`='operator'"));
@@ -95,6 +104,18 @@ namespace EPDB.Tests
                 // the log of the requests, as a table
                 App.Click(l_Admin, "Log");
                 Assert.NotEqual(0, App.Rows(App.Window<TableViewer>()).Rows.Count);
+                App.CloseWindows();
+
+                // in debug mode every request is shown in its own details box
+                Ui.Click("Admin info", "OK");
+                App.Click(l_Admin, "Debug Mode : [False]");
+                App.Click(l_Admin, "Log stock");
+                Form l_Debug = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Debug mode");
+                Ui.Click("Admin info", "OK");
+                App.Click(l_Admin, "Debug Mode : [True]");
+                Assert.False(Global.DebugMode);
+                Assert.NotNull(l_Debug);
+                Assert.Contains("LogStock", Ui.Describe(l_Debug) + string.Join(" ", Ui.All(l_Debug).OfType<ListBox>().SelectMany(l => l.Items.Cast<object>())));
                 App.CloseWindows();
                 App.Tab("PN");
             });
