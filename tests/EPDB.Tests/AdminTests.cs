@@ -89,7 +89,12 @@ namespace EPDB.Tests
                 PNTests.AddPN("PN-BULK-1", "R0603", "library/capture/r.olb\\R");
                 PNTests.Attach("PN-BULK-1", PNTests.NewMPN("BULK-MPN-1", "1"));
                 Db.Exec("UPDATE `PartNumber` SET `ECAD Status`=2, `Multi-Source Status`=0 WHERE `Part Number`='PN-BULK-1'");
+                Db.Exec("UPDATE `MfrPartNumber` SET `Purchasing Status`=1, `Quality Status (1st Level)`=3, `Purchasing & Quality Status`=1 WHERE `Mfr Item No`='BULK-MPN-1'");
                 TabPage l_Admin = App.Tab("Admin");
+                Ui.Click("Admin", "OK");
+                App.Click(l_Admin, "Update All MPN purch. && qual. status");
+                Assert.Equal("4", Db.Scalar("SELECT `Purchasing & Quality Status` FROM `MfrPartNumber` WHERE `Mfr Item No`='BULK-MPN-1'"));
+                Db.Exec("UPDATE `MfrPartNumber` SET `Quality Status (1st Level)`=1, `Purchasing & Quality Status`=1 WHERE `Mfr Item No`='BULK-MPN-1'");
                 Ui.Click("Admin", "OK");
                 App.Click(l_Admin, "Update All PN ECAD status");
                 Ui.Click("Admin", "OK");
