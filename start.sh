@@ -10,6 +10,7 @@ EXE="$ROOT/002_EPDBGalbelorPartDataBase/bin/Debug/net48/EPDB.exe"
 bash 002_EPDBGalbelorPartDataBase/settings/install.sh "$EXE" .run/work
 cd .run/work
 export PATH="$ROOT/stubs/bin:$PATH"   # stand-ins of the Windows programs the code starts by name
+mkdir -p "$HOME/Desktop"   # Mono's file dialogs with no folder of their own open there
 if [ -n "$DISPLAY" ]; then
     exec mono "$EXE"
 else

@@ -5,6 +5,7 @@ set -e
 cd "$(dirname "$0")"
 bash 002_EPDBGalbelorPartDataBase/database/db.sh reset
 export PATH="$PWD/stubs/bin:$PATH"   # stand-ins of the Windows programs the code starts by name
+mkdir -p "$HOME/Desktop"   # Mono's file dialogs with no folder of their own open there
 dotnet build EPDB.slnx -v q -nologo
 if [ -n "$DISPLAY" ]; then
     dotnet test EPDB.slnx --no-build -nologo "$@"
