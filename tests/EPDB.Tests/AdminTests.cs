@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -217,7 +218,17 @@ namespace EPDB.Tests
                 App.Click(l_Admin, "New field");
                 Assert.Equal("int(11)|NO", Db.Scalar("SELECT CONCAT_WS('|', COLUMN_TYPE, IS_NULLABLE) FROM information_schema.COLUMNS WHERE TABLE_SCHEMA='DVPELEC' AND TABLE_NAME='Scratch' AND COLUMN_NAME='Count'"));
 
-                Db.Exec("INSERT INTO `Scratch` (`Note`, `Count`) VALUES ('first', 1)");
+                App.Click(l_Admin, "Get columns info");
+                Assert.Equal(new[] { "Note", "Count" }, App.Rows(App.Window<TableViewer>()).AsEnumerable().Select(r => r["Field"].ToString()));
+                App.CloseWindows();
+
+                App.Click(l_Admin, "Add in table");
+                AddInDataBase l_Form = App.Window<AddInDataBase>();
+                l_Form.SetValue("Scratch", "Note", "first");
+                l_Form.SetValue("Scratch", "Count", "1");
+                Ui.Click("New", "OK");
+                App.Click(l_Form, "Add");
+                Assert.Equal("1", Db.Scalar("SELECT `Count` FROM `Scratch` WHERE `Note`='first'"));
                 App.Click(l_Admin, "Table View");
                 Assert.Equal("first", App.Rows(App.Window<TableViewer>()).Rows[0]["Note"]);
                 App.CloseWindows();
