@@ -11,6 +11,8 @@ bash 002_EPDBGalbelorPartDataBase/settings/install.sh "$EXE" .run/work
 cd .run/work
 export PATH="$ROOT/stubs/bin:$PATH"   # stand-ins of the Windows programs the code starts by name
 mkdir -p "$HOME/Desktop"   # Mono's file dialogs with no folder of their own open there
+mkdir -p "$ROOT/.run" && gcc -shared -fPIC -o "$ROOT/.run/ptysignals.so" "$ROOT/stubs/sm902/ptysignals.c" -ldl
+export LD_PRELOAD="$ROOT/.run/ptysignals.so"   # lets Mono open the SM902 stand-in's pseudo-terminal (stubs/sm902)
 if [ -n "$DISPLAY" ]; then
     exec mono "$EXE"
 else

@@ -65,7 +65,7 @@ namespace EPDB.Tests
         }
 
         [Fact]
-        public void PaterNosterPlacesAreCheckedAndExported()
+        public void PaterNosterPlacesAreCheckedDrivenAndExported()
         {
             Ui.Run(() =>
             {
@@ -103,6 +103,24 @@ namespace EPDB.Tests
                 Ui.Click("New", "OK");
                 App.Click(l_Form, "Add");
                 Assert.Equal("2/1", Db.Scalar("SELECT CONCAT(`Drawer`, '/', `Box`) FROM `Stock` WHERE `Part Number`='PN-PT-2'"));
+
+                // the SM902 drive: the Pater Noster gets its box then its drawer on the port of EPDB_ini.json
+                using (var l_Pty = new Pty("/tmp/epdb-ttyPT"))
+                {
+                    App.Select(l_View, "Cabinet/Shelf", "PT");
+                    App.Click(l_View, "SM902 Drive");
+                    Assert.Equal("2L1\u00032A2\u0003", l_Pty.Read(8));
+                }
+                // a carousel gets its drawer in hexadecimal and the frame's CRC-8 (Maxim), on its own port
+                Db.Exec("INSERT INTO `Stock` (`Part Number`, `Stock`, `Cabinet/Shelf`, `Drawer`, `Box`) VALUES ('PN-PT-2', 4, 'CA_418_01', '5', '1')");
+                App.CloseWindows();
+                l_View = ShowStock("PN-PT-2");
+                using (var l_Pty = new Pty("/tmp/epdb-ttyCA"))
+                {
+                    App.Select(l_View, "Cabinet/Shelf", "CA_418_01");
+                    App.Click(l_View, "SM902 Drive");
+                    Assert.Equal("A0536\u0003", l_Pty.Read(6));
+                }
 
                 // the index of the Pater Noster
                 string l_strIndex = App.RunDir + "\\Export\\PaterNoster.sdx";    // the working directory joined with backslashes
@@ -152,6 +170,36 @@ namespace EPDB.Tests
                 App.Tab("PN");
                 Db.Exec("DELETE FROM `Stock` WHERE `Part Number` LIKE 'PN-DBL-%'");
             });
+        }
+
+        /// <summary>A pseudo-terminal pair made by socat, standing for the serial line of a storage machine: the program opens one end, the test reads the other</summary>
+        internal class Pty : System.IDisposable
+        {
+            private readonly System.Diagnostics.Process m_Socat;
+            private readonly string m_strEnd;
+
+            public Pty(string x_strPort)
+            {
+                m_strEnd = x_strPort + ".end";
+                m_Socat = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("socat", $"pty,raw,echo=0,link={x_strPort} pty,raw,echo=0,link={m_strEnd}") { UseShellExecute = false });
+                for (int i = 0; i < 50 && !(System.IO.File.Exists(x_strPort) && System.IO.File.Exists(m_strEnd)); i++)
+                    System.Threading.Thread.Sleep(100);
+            }
+
+            /// <summary>The bytes that came to the other end</summary>
+            public string Read(int x_iCount)
+            {
+                var l_Read = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("timeout", $"2 head -c {x_iCount} {m_strEnd}") { UseShellExecute = false, RedirectStandardOutput = true });
+                string l_strRead = l_Read.StandardOutput.ReadToEnd();
+                l_Read.WaitForExit();
+                return l_strRead;
+            }
+
+            public void Dispose()
+            {
+                m_Socat.Kill();
+                m_Socat.WaitForExit();
+            }
         }
     }
 }
