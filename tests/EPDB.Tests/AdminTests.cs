@@ -102,6 +102,13 @@ namespace EPDB.Tests
                 App.Click(l_Admin, "Update All PN Multi-source status");
                 Assert.Equal("1|1", Db.Scalar("SELECT CONCAT(`ECAD Status`, '|', `Multi-Source Status`) FROM `PartNumber` WHERE `Part Number`='PN-BULK-1'"));
 
+                // the designer's archived boards left unprotected
+                Db.Exec("INSERT INTO `PCBAssembly` (`PCB`, `Designer`, `Archived`, `Protected`) VALUES ('JALVEVIK0014_01_01A', 'admin', 1, 0)");
+                Ui.Expect(f => f.Text == "Notification PCBA" && Ui.Describe(f).Contains("don't forget to re-protect"), f => Ui.Button(f, "OK").PerformClick());
+                Ui.Click("Admin", "OK");
+                App.Click(l_Admin, "Show Arch. and unprot. PCBA");
+                Db.Exec("DELETE FROM `PCBAssembly` WHERE `PCB`='JALVEVIK0014_01_01A'");
+
                 Db.Exec("UPDATE `DBProperties` SET `LatestVersion`='0.9' WHERE `ID`=0");
                 Ui.Click("Update", "OK");
                 App.Click(l_Admin, "Set Latest Version");
@@ -218,6 +225,10 @@ namespace EPDB.Tests
                 App.Click(l_Admin, "New field");
                 Assert.Equal("int(11)|NO", Db.Scalar("SELECT CONCAT_WS('|', COLUMN_TYPE, IS_NULLABLE) FROM information_schema.COLUMNS WHERE TABLE_SCHEMA='DVPELEC' AND TABLE_NAME='Scratch' AND COLUMN_NAME='Count'"));
 
+                l_Main.m_TBTableGBTable.Text = "Table";
+                Choose("Tables", "Scratch");
+                App.Click(l_Admin, "Get table");
+                Assert.Equal("Scratch", l_Main.m_TBTableGBTable.Text);
                 App.Click(l_Admin, "Get columns info");
                 Assert.Equal(new[] { "Note", "Count" }, App.Rows(App.Window<TableViewer>()).AsEnumerable().Select(r => r["Field"].ToString()));
                 App.CloseWindows();
