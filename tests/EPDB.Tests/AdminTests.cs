@@ -240,6 +240,17 @@ namespace EPDB.Tests
                 Ui.Click("New", "OK");
                 App.Click(l_Form, "Add");
                 Assert.Equal("1", Db.Scalar("SELECT `Count` FROM `Scratch` WHERE `Note`='first'"));
+                // a relation from Count to the conditionings
+                Choose("Fields", "Count");
+                Choose("Tables", "Conditioning");
+                Choose("Fields", "ID");
+                Ui.Click("New relation", "Yes");
+                Ui.Click("New relation", "OK");
+                App.Click(l_Admin, "Create relation");
+                Assert.Equal("Conditioning", Db.Scalar("SELECT REFERENCED_TABLE_NAME FROM information_schema.KEY_COLUMN_USAGE WHERE TABLE_SCHEMA='DVPELEC' AND TABLE_NAME='Scratch' AND COLUMN_NAME='Count' AND REFERENCED_TABLE_NAME IS NOT NULL"));
+                App.Click(l_Admin, "Get columns relations");
+                Assert.NotEqual(0, App.Rows(App.Window<TableViewer>()).Rows.Count);
+                App.CloseWindows();
                 App.Click(l_Admin, "Table View");
                 Assert.Equal("first", App.Rows(App.Window<TableViewer>()).Rows[0]["Note"]);
                 App.CloseWindows();
