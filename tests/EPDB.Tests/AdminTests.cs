@@ -144,8 +144,7 @@ namespace EPDB.Tests
                 TabPage l_Tab = App.Tab("PN");
                 foreach (string l_strButton in new[] { "PCB Tools", "User Guide", "Versions...", "Bug Report..." })
                     App.Click(l_Tab, l_strButton);
-                string l_strLog = App.Desktop();
-                for (int i = 0; i < 30 && !l_strLog.Contains("Bug report"); i++) { System.Threading.Thread.Sleep(100); l_strLog = App.Desktop(); }
+                string l_strLog = App.Desktop("Bug report");
                 foreach (string l_strPath in new[] { "docs/PCB tools", "docs/User guide", "net48/EPDB.exe", "docs/Bug report" })
                     Assert.Contains(l_strPath, l_strLog);
             });
@@ -265,9 +264,7 @@ namespace EPDB.Tests
                 Ui.Click("LogIn", "OK");
                 App.Click(l_Admin, "PhpMyAdmin");
                 App.Tab("PN");
-                for (int i = 0; i < 30 && !App.Desktop().Contains("phpMyAdmin"); i++)
-                    System.Threading.Thread.Sleep(100);
-                Assert.Contains("/phpMyAdmin/index.php", App.Desktop());
+                Assert.Contains("/phpMyAdmin/index.php", App.Desktop("phpMyAdmin"));
             });
         }
     }

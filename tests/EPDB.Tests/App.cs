@@ -121,8 +121,8 @@ namespace EPDB.Tests
         /// <summary>The open window of that type, the last one opened</summary>
         public static T Window<T>() where T : Form => Application.OpenForms.OfType<T>().Last();
 
-        /// <summary>Put a recording xdg-open first in the PATH: returns what the desktop was handed so far</summary>
-        public static string Desktop()
+        /// <summary>Put a recording xdg-open first in the PATH: returns what the desktop was handed so far, once it holds x_strWaitFor (3 s at most)</summary>
+        public static string Desktop(string x_strWaitFor = null)
         {
             string l_strBin = Path.Combine(RunDir, "desktop");
             if (!Environment.GetEnvironmentVariable("PATH").StartsWith(l_strBin))
@@ -132,7 +132,13 @@ namespace EPDB.Tests
                 System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(l_strBin, "xdg-open")).WaitForExit();
                 Environment.SetEnvironmentVariable("PATH", l_strBin + ":" + Environment.GetEnvironmentVariable("PATH"));
             }
-            return MPNCaseTests.Log("desktop.log");
+            string l_strLog = MPNCaseTests.Log("desktop.log");
+            for (int i = 0; i < 30 && x_strWaitFor != null && !l_strLog.Contains(x_strWaitFor); i++)
+            {
+                System.Threading.Thread.Sleep(100);
+                l_strLog = MPNCaseTests.Log("desktop.log");
+            }
+            return l_strLog;
         }
 
         /// <summary>Close every window but the main one</summary>

@@ -265,9 +265,7 @@ namespace EPDB.Tests
                 App.Select(l_Tab, "Case", "SO8DOC");
                 App.Click(l_Tab, "DataSheet");
                 App.Click(l_Tab, "Image");
-                for (int i = 0; i < 30 && !App.Desktop().Contains(l_strImage); i++)
-                    Thread.Sleep(100);
-                Assert.Contains(l_strPDF + "\n", App.Desktop());
+                Assert.Contains(l_strPDF + "\n", App.Desktop(l_strImage));
                 Assert.Contains(l_strImage, App.Desktop());
 
                 // a path that isn't there is refused by the program's own box

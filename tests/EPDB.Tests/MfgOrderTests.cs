@@ -36,6 +36,18 @@ namespace EPDB.Tests
             return Db.Scalar($"SELECT MAX(`MFG Order`) FROM `MFGorder` WHERE `PCBA`='{x_strPCB}'");
         }
 
+        /// <summary>"Add DN" to the selected order, a Pater Noster preparation or not: the new DN is selected</summary>
+        internal static string AddDN(ManufacturingOrder x_Window, bool x_bToPT = false)
+        {
+            Ui.Click("New DN", "OK");
+            Ui.Click("Add DN", x_bToPT ? "Yes" : "No");
+            App.Click(x_Window, "Add DN");
+            return x_Window.SelectedDN;
+        }
+
+        /// <summary>The cells of the first sheet of a workbook, joined by '|'</summary>
+        internal static string Cells(string x_strBook) => string.Join("|", new ClosedXML.Excel.XLWorkbook(x_strBook).Worksheet(1).CellsUsed().Select(c => c.GetString()));
+
         [Fact]
         public void OrdersAndDeliveryNotes()
         {
@@ -58,16 +70,11 @@ namespace EPDB.Tests
                 Assert.Equal(l_strOffer, Db.Scalar($"SELECT `Offer link` FROM `MFGorder` WHERE `MFG Order`={l_strOrder}"));
                 App.Desktop();
                 App.Click(l_Window, "View Offer");
-                for (int i = 0; i < 30 && !App.Desktop().Contains(l_strOffer); i++)
-                    System.Threading.Thread.Sleep(100);
-                Assert.Contains(l_strOffer, App.Desktop());
+                Assert.Contains(l_strOffer, App.Desktop(l_strOffer));
 
-                Ui.Click("New DN", "OK");
-                Ui.Click("Add DN", "No");      // not a Pater Noster preparation
-                App.Click(l_Window, "Add DN");
-                string l_strDN = Db.Scalar($"SELECT MAX(`DN N°`) FROM `BL` WHERE `MFG Order`={l_strOrder}");
+                string l_strDN = AddDN(l_Window);      // not a Pater Noster preparation
+                Assert.Equal(l_strDN, Db.Scalar($"SELECT MAX(`DN N°`) FROM `BL` WHERE `MFG Order`={l_strOrder}"));
                 Assert.Equal("False", Db.Scalar($"SELECT `ToPT` FROM `BL` WHERE `DN N°`={l_strDN}"));
-                Assert.Equal(l_strDN, l_Window.SelectedDN);
                 Assert.Equal("6", App.Rows(l_Window, "Required Qty").Rows[0]["Required Qty"].ToString());     // 3 boards × 2 references
 
                 Ui.Input("Add DN", "first batch");
@@ -98,10 +105,7 @@ namespace EPDB.Tests
                 MainForm l_Main = App.Main;
                 ManufacturingOrder l_Window = OpenOrders("JALVEVIK0004_01_01A", "PN-ORD-2");
                 string l_strOrder = NewOrder(l_Window, "JALVEVIK0004_01_01A", "3");
-                Ui.Click("New DN", "OK");
-                Ui.Click("Add DN", "No");
-                App.Click(l_Window, "Add DN");
-                string l_strDN = l_Window.SelectedDN;
+                string l_strDN = AddDN(l_Window);
 
                 // the preparation takes just the required quantity out of the stock
                 App.Select(l_Window, "Part Number", "PN-ORD-2");
@@ -120,8 +124,7 @@ namespace EPDB.Tests
                 App.Click(l_Window, "Send DN");
                 Assert.Equal("True", Db.Scalar($"SELECT `Sent` FROM `BL` WHERE `DN N°`={l_strDN}"));
                 Assert.NotEqual("", Db.Scalar($"SELECT `Emission Date` FROM `BL` WHERE `DN N°`={l_strDN}"));
-                var l_Book = new ClosedXML.Excel.XLWorkbook(l_strBook);
-                string l_strCells = string.Join("|", l_Book.Worksheet(1).CellsUsed().Select(c => c.GetString()));
+                string l_strCells = Cells(l_strBook);
                 Assert.Contains("JALVEVIK0004_01_01A", l_strCells);
                 Assert.Contains(l_strOrder + "|DN|" + l_strDN, l_strCells);
                 Assert.Contains("PN-ORD-2|6|Resistor 10k PN-ORD-2", l_strCells);
@@ -170,7 +173,7 @@ namespace EPDB.Tests
                 Ui.FileDialog(l_strBook);
                 Ui.Click("Error", "OK");        // no PDF copy
                 App.Click(l_Stock, "Print...");
-                string l_strCells = string.Join("|", new ClosedXML.Excel.XLWorkbook(l_strBook).Worksheet(1).CellsUsed().Select(c => c.GetString()));
+                string l_strCells = Cells(l_strBook);
                 Assert.Contains("Stock sum|JALVEVIK0006_01_01A", l_strCells);
                 Assert.Contains("PN-SV-1", l_strCells);
             });
@@ -184,10 +187,7 @@ namespace EPDB.Tests
                 MainForm l_Main = App.Main;
                 ManufacturingOrder l_Window = OpenOrders("JALVEVIK0009_01_01A", "PN-MFR-1");
                 NewOrder(l_Window, "JALVEVIK0009_01_01A", "2");
-                Ui.Click("New DN", "OK");
-                Ui.Click("Add DN", "No");
-                App.Click(l_Window, "Add DN");
-                string l_strDN = l_Window.SelectedDN;
+                string l_strDN = AddDN(l_Window);
                 App.Select(l_Window, "Part Number", "PN-MFR-1");
                 Ui.Input("PN supplied by MFR", "4");
                 App.Click(l_Window, "Set MFR supply");
@@ -230,9 +230,7 @@ namespace EPDB.Tests
         /// <summary>A DN of the order with all the stock of the PN prepared, then sent</summary>
         internal static string SendAllTheStock(ManufacturingOrder x_Window, string x_strPN)
         {
-            Ui.Click("New DN", "OK");
-            Ui.Click("Add DN", "No");
-            App.Click(x_Window, "Add DN");
+            AddDN(x_Window);
             App.Select(x_Window, "Part Number", x_strPN);
             App.Click(x_Window, "Check prepared PNs");
             PNCheckBox l_Check = App.Window<PNCheckBox>();
@@ -310,7 +308,7 @@ namespace EPDB.Tests
                     Ui.FileDialog(l_strBook);
                     Ui.Click("Error", "OK");        // no PDF copy
                     App.Click(l_Window, "Print...");
-                    string l_strCells = string.Join("|", new ClosedXML.Excel.XLWorkbook(l_strBook).Worksheet(1).CellsUsed().Select(c => c.GetString()));
+                    string l_strCells = Cells(l_strBook);
                     Assert.Contains(l_strView == "Synthesis" ? "Synthesis|JALVEVIK0012_01_01A" : "Prepared PN for the DN N°" + l_strDN, l_strCells);
                     Assert.Contains("Order|" + l_strOrder + "|DN|" + l_strDN + "|Manufacturer|Assembly House|Type|PCBA", l_strCells);
                     Assert.Contains("PN-PRT-1", l_strCells);
@@ -328,10 +326,7 @@ namespace EPDB.Tests
                 Db.Exec("INSERT INTO `Stock` (`Part Number`, `Stock`, `Cabinet/Shelf`, `Drawer`, `Box`) VALUES ('PN-PTM-1', 0, 'PT', '41', '11')");
                 string l_strPT = Db.Scalar("SELECT `ID` FROM `Stock` WHERE `Part Number`='PN-PTM-1' AND `Cabinet/Shelf`='PT'");
                 NewOrder(l_Window, "JALVEVIK0013_01_01A", "3");
-                Ui.Click("New DN", "OK");
-                Ui.Click("Add DN", "Yes");     // a Pater Noster preparation
-                App.Click(l_Window, "Add DN");
-                string l_strDN = l_Window.SelectedDN;
+                string l_strDN = AddDN(l_Window, true);     // a Pater Noster preparation
                 Assert.Equal("True", Db.Scalar($"SELECT `ToPT` FROM `BL` WHERE `DN N°`={l_strDN}"));
 
                 // taken from A1, moved to the PT place chosen in PNChooseStockBox

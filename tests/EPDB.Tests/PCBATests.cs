@@ -1,7 +1,6 @@
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using EPDB_GalbelorPartDataBase;
 using Tools;
@@ -100,9 +99,7 @@ namespace EPDB.Tests
                 File.WriteAllText(Path.Combine(App.RunDir, "V:\\EnCours\\JALVEVIK0005_01\\A60\\sch.pdf"), "%PDF-1.4");
                 App.Desktop();
                 App.Click(l_Tab, "Schematic PDF");
-                for (int i = 0; i < 30 && !App.Desktop().Contains("sch.pdf"); i++)
-                    Thread.Sleep(100);
-                Assert.Contains("A60\\sch.pdf", App.Desktop());
+                Assert.Contains("A60\\sch.pdf", App.Desktop("sch.pdf"));
 
                 App.Click(l_Tab, "Copy PCBA");
                 l_Form = App.Window<AddInDataBase>();
