@@ -45,6 +45,10 @@ namespace EPDB.Tests
                 PNTests.AddPN("PN-STK-1");
                 PNStockView l_View = ShowStock("PN-STK-1");
                 AddStock(l_View, "25", "A1", "3", "2");
+                // the list is drawn as wide as its visible columns, or as the window
+                DataGridView l_Grid = Ui.All(l_View).OfType<DataGridView>().First(g => g.Columns.Contains("Cabinet/Shelf"));
+                int l_iColumns = l_Grid.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).Sum(c => c.Width) + l_Grid.RowHeadersWidth;
+                Assert.True(l_Grid.Width >= System.Math.Min(l_iColumns, l_View.Width - 24), $"list {l_Grid.Width} px, columns {l_iColumns} px");
                 Assert.Equal("25", Db.Scalar("SELECT `Stock` FROM `Stock` WHERE `Part Number`='PN-STK-1' AND `Cabinet/Shelf`='A1'"));
                 Assert.Equal("2", Db.Scalar("SELECT `Conditioning` FROM `Stock` WHERE `Part Number`='PN-STK-1'"));
                 Assert.Equal("reel", App.Rows(l_View, "Cabinet/Shelf").Rows[0]["Conditioning"]);

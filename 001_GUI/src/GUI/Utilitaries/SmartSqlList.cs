@@ -71,10 +71,11 @@ namespace GUI
         public void AdjustSize(Size x_Size, int x_addWidth = 0)
         {
             Size x_AdjustedSize = x_Size;
-            if (x_AdjustedSize.Width > m_SqlListView.Columns.GetColumnsWidth(DataGridViewElementStates.Visible)
+            int l_columnsWidth = m_SqlListView.Columns.Cast<DataGridViewColumn>().Where(x_Column => x_Column.Visible).Sum(x_Column => x_Column.Width);
+            if (x_AdjustedSize.Width > l_columnsWidth
                 + m_SqlListView.RowHeadersWidth + x_addWidth)
             {
-                x_AdjustedSize.Width = m_SqlListView.Columns.GetColumnsWidth(DataGridViewElementStates.Visible)
+                x_AdjustedSize.Width = l_columnsWidth
                 + m_SqlListView.RowHeadersWidth + x_addWidth;
             }
             m_SqlListView.Location = new Point(0, m_ParamsSmartList.HeaderHeight);

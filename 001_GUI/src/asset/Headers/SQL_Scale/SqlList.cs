@@ -328,10 +328,11 @@ namespace GUI
         public void AdjustSize(Size x_Size, int x_addWidth = 0, bool x_checkHeight = true)
         {
             Size l_newSize                                       = x_Size;
+            int  l_columnsWidth                                  = m_SqlListView.Columns.Cast<DataGridViewColumn>().Where(x_Column => x_Column.Visible).Sum(x_Column => x_Column.Width);
 
-            if (l_newSize.Width > (m_SqlListView.Columns.GetColumnsWidth(DataGridViewElementStates.Visible) + m_SqlListView.RowHeadersWidth + x_addWidth))
+            if (l_newSize.Width > (l_columnsWidth + m_SqlListView.RowHeadersWidth + x_addWidth))
             {
-                l_newSize.Width                                  = m_SqlListView.Columns.GetColumnsWidth(DataGridViewElementStates.Visible) + m_SqlListView.RowHeadersWidth + 2 + x_addWidth;
+                l_newSize.Width                                  = l_columnsWidth + m_SqlListView.RowHeadersWidth + 2 + x_addWidth;
                 if(x_checkHeight && l_newSize.Height > (m_SqlListView.Rows.GetRowsHeight(DataGridViewElementStates.Visible) + m_SqlListView.ColumnHeadersHeight))
                 {
                     l_newSize.Height                             = m_SqlListView.Rows.GetRowsHeight(DataGridViewElementStates.Visible) + m_SqlListView.ColumnHeadersHeight + 20;
