@@ -212,7 +212,7 @@ namespace EPDB.Tests
                 Ui.Click("Export MFR supply", "OK");
                 Ui.FileDialog(l_strCsv);
                 Ui.Click("Import MFR Supply", "OK");
-                Ui.Click("Import MFR Supply.", "OK");     // the report is written, its opening fails: Mono hands no document to the desktop
+                App.Desktop();     // the report is handed to the desktop
                 App.Click(l_Window, "Import MFR supply");
                 Assert.Equal("2|4", Db.Scalar($"SELECT CONCAT(`Unitary Qty`, '|', `Delivered Qty`) FROM `BOMorder` WHERE `DN N°`={l_strDN} AND `SuppliedMFR`=1"));
                 Assert.Contains("Header Check OK", System.IO.File.ReadAllText(App.RunDir + "\\mfr_report.txt"));

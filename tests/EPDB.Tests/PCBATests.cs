@@ -100,6 +100,9 @@ namespace EPDB.Tests
                 App.Desktop();
                 App.Click(l_Tab, "Schematic PDF");
                 Assert.Contains("A60\\sch.pdf", App.Desktop("sch.pdf"));
+                Directory.CreateDirectory(Path.Combine(App.RunDir, "V:\\EnCours\\JALVEVIK0005_01\\A60\\"));
+                App.Click(l_Tab, "Folder...");     // a stored folder path ends with a backslash
+                Assert.Contains("V:\\EnCours\\JALVEVIK0005_01\\A60\\\n", App.Desktop("A60\\\n"));
 
                 App.Click(l_Tab, "Copy PCBA");
                 l_Form = App.Window<AddInDataBase>();
@@ -302,11 +305,13 @@ namespace EPDB.Tests
                 // the BOM imported again: the modification is taken back
                 Db.Exec("UPDATE `BOM` SET `Modified`=0, `Value`='10k', `Comment`=NULL WHERE `PCB`='JALVEVIK0022_01_01A'");
                 Ui.FileDialog(l_strCsv);
-                for (int i = 0; i < 3; i++)     // NC against 10k: accepted; the result; the report not opened (no desktop opener under Mono)
+                App.Desktop();
+                for (int i = 0; i < 2; i++)     // NC against 10k: accepted; the result
                     Ui.Expect(f => f.Text.Contains("Import") || f.Text.Contains("Value") || f.Text.Contains("Warning"), f => Ui.Button(f, Ui.All(f).OfType<Button>().Any(b => b.Text == "Yes") ? "Yes" : "OK").PerformClick());
                 App.Click(l_BOM, "Import modified Ref.");
                 Assert.Equal("NC|not fitted|1", Db.Scalar("SELECT CONCAT(`Value`, '|', `Comment`, '|', `Modified`) FROM `BOM` WHERE `PCB`='JALVEVIK0022_01_01A' AND `Part Reference`='R1'"));
                 Assert.Contains("IMPORTED", File.ReadAllText(App.RunDir + "\\modref_report.txt"));
+                Assert.Contains("modref_report.txt", App.Desktop("modref_report.txt"));
                 App.CloseWindows();
             });
         }

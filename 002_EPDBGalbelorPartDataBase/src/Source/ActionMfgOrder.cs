@@ -681,7 +681,7 @@ namespace EPDB_GalbelorPartDataBase
             try
             {
                 File.WriteAllText(strreportFile, builderReport.ToString());
-                Process.Start(strreportFile);
+                Utils.OpenFile(strreportFile);
             }
             catch (FileNotFoundException)
             {

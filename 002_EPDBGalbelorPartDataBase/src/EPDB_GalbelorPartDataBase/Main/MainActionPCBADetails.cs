@@ -397,7 +397,7 @@ namespace EPDB_GalbelorPartDataBase
             try
             {
                 File.WriteAllText(strReportPath, sbReport.ToString());
-                System.Diagnostics.Process.Start(strReportPath);
+                Utils.OpenFile(strReportPath);
             }
             catch (FileNotFoundException)
             {

@@ -398,7 +398,7 @@ namespace Tools
                 {
                     try
                     {
-                        Process.Start(strFilename);
+                        Utils.OpenFile(strFilename);
                     }
                     catch (System.IO.FileNotFoundException)
                     {
@@ -702,7 +702,7 @@ namespace Tools
                 {
                     try
                     {
-                        Process.Start(strFilename);
+                        Utils.OpenFile(strFilename);
                     }
                     catch (System.IO.FileNotFoundException)
                     {
@@ -908,7 +908,7 @@ namespace Tools
                 {
                     try
                     {
-                        Process.Start(strFilename);
+                        Utils.OpenFile(strFilename);
                     }
                     catch (System.IO.FileNotFoundException)
                     {
