@@ -175,6 +175,7 @@ namespace EPDB.Tests
                 App.Click(l_Stock, "Print...");
                 string l_strCells = Cells(l_strBook);
                 Assert.Contains("Stock sum|JALVEVIK0006_01_01A", l_strCells);
+                Assert.DoesNotContain("$", l_strCells);     // every placeholder of the layout filled by the window
                 Assert.Contains("PN-SV-1", l_strCells);
             });
         }
@@ -313,6 +314,31 @@ namespace EPDB.Tests
                     Assert.Contains("Order|" + l_strOrder + "|DN|" + l_strDN + "|Manufacturer|Assembly House|Type|PCBA", l_strCells);
                     Assert.Contains("PN-PRT-1", l_strCells);
                 }
+            });
+        }
+
+        [Fact]
+        public void EveryOrderViewFiltersOnTheStockBoxesWithNoError()
+        {
+            Ui.Run(() =>
+            {
+                MainForm l_Main = App.Main;
+                ManufacturingOrder l_Window = OpenOrders("JALVEVIK0015_01_01A", "PN-VIEW-1");
+                Db.Exec("INSERT INTO `Stock` (`Part Number`, `Stock`, `Cabinet/Shelf`, `Drawer`, `Box`, `On Order`) VALUES ('PN-VIEW-1', 7, 'A2', '1', '1', 1)");
+                NewOrder(l_Window, "JALVEVIK0015_01_01A", "3");
+                AddDN(l_Window);
+                CheckBox l_OnOrder = Ui.Find<CheckBox>(l_Window, "m_CheckBoxOnOrder");
+                CheckBox l_Reserved = Ui.Find<CheckBox>(l_Window, "m_CheckBoxReserved");
+                foreach (string l_strView in l_Window.m_CBQtyFilter.Items)
+                    foreach (CheckState l_State in new[] { CheckState.Checked, CheckState.Unchecked, CheckState.Indeterminate })
+                    {
+                        l_Window.m_CBQtyFilter.Text = l_strView;
+                        l_OnOrder.CheckState = l_State;
+                        l_Reserved.CheckState = CheckState.Unchecked;
+                        Application.DoEvents();
+                        if (l_strView == "Stock only" && l_State != CheckState.Indeterminate)     // the stock on order alone, or the stock at hand alone
+                            Assert.Equal(l_State == CheckState.Checked ? "A2" : "A1", string.Join(",", App.Rows(l_Window, "Cabinet/Shelf").Rows.Cast<DataRow>().Select(r => r["Cabinet/Shelf"])));
+                    }
             });
         }
 
