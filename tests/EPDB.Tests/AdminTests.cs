@@ -102,6 +102,12 @@ namespace EPDB.Tests
                 App.Click(l_Admin, "Update All PN Multi-source status");
                 Assert.Equal("1|1", Db.Scalar("SELECT CONCAT(`ECAD Status`, '|', `Multi-Source Status`) FROM `PartNumber` WHERE `Part Number`='PN-BULK-1'"));
 
+                // the footprint and alternative symbols of each PN taken from its case, with no case form open
+                Db.Exec("UPDATE `PartNumber` SET `PCB_Footprint`='old_fp', `ALT_SYMBOLS`='old' WHERE `Part Number`='PN-BULK-1'");
+                Ui.Click("Admin", "OK");
+                App.Click(l_Admin, "Update All PN PCB_FootPrint");
+                Assert.Equal("r0603_fp|", Db.Scalar("SELECT CONCAT(`PCB_Footprint`, '|', IFNULL(`ALT_SYMBOLS`, '')) FROM `PartNumber` WHERE `Part Number`='PN-BULK-1'"));
+
                 // the designer's archived boards left unprotected
                 Db.Exec("INSERT INTO `PCBAssembly` (`PCB`, `Designer`, `Archived`, `Protected`) VALUES ('JALVEVIK0014_01_01A', 'admin', 1, 0)");
                 Ui.Expect(f => f.Text == "Notification PCBA" && Ui.Describe(f).Contains("don't forget to re-protect"), f => Ui.Button(f, "OK").PerformClick());

@@ -239,7 +239,7 @@ namespace EPDB_GalbelorPartDataBase
 		/// <summary> This functions update all the data in other form to renew the modification of the Case</summary>
 		public void ActionOnRefreshCase()
 		{
-			if(Global.UserAccess.Update || Global.UserAccess.Insert)
+			if((Global.UserAccess.Update || Global.UserAccess.Insert) && m_Main.FormAdd != null)
 			{
 				string l_strCase = m_Main.FormAdd.GetValue("Case", "Case");
 				List<string> l_field_values = new List<string>();
