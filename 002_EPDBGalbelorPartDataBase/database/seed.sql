@@ -31,7 +31,16 @@ INSERT INTO `Manufacturer` (`ID`, `MFG Name`) VALUES (1, 'Assembly House');
 
 INSERT INTO `MfrName` (`ID`, `Manufacturer Name`, `Distributor`) VALUES (1, 'Vishay', 0), (2, 'Texas Instruments', 0), (3, 'Farnell', 1);
 
-INSERT INTO `Projects` (`Project`) VALUES ('EPDB');
+INSERT INTO `Projects` (`Project`) VALUES ('EPDB'), ('');
+
+-- the empty entry of the insert forms' lists (a PN with no case or type, a board with no project, ...): the row whose
+-- name is empty, as the lists look it up
+INSERT INTO `Case` (`Case`) VALUES ('');
+INSERT INTO `PartType` (`Part Type`) VALUES ('');
+INSERT INTO `MfrName` (`ID`, `Manufacturer Name`) VALUES (4, NULL);
+INSERT INTO `Manufacturer` (`ID`, `MFG Name`) VALUES (2, NULL);
+INSERT INTO `Conditioning` (`ID`, `Conditioning`) VALUES (5, NULL);
+INSERT INTO `TypeMFGOrder` (`ID`, `Type`) VALUES (3, NULL);
 
 INSERT INTO `PCBAssembly` (`PCB`, `Revision`, `Description`, `Project`, `Designer`, `Path`, `Date Creation`)
 VALUES ('JALVEVIK0001_01_01A', '01A', 'First PCBA', 'EPDB', 'admin', 'V:\\EnCours\\JALVEVIK0001_01\\A60\\', '2024-01-01 00:00:00');

@@ -46,7 +46,7 @@ namespace EPDB.Tests
                 l_Filter.SetDataTextBox("*", 0);
                 l_Filter.SetDataTextBox("", 1);
                 l_Filter.BuildConditionAndRefresh();
-                Assert.Equal(l_iAll, Names().Length);
+                Assert.Equal(int.Parse(Db.Scalar("SELECT COUNT(`Manufacturer Name`) FROM `MfrName`")), Names().Length);     // every name
             });
         }
 

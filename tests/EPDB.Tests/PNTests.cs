@@ -43,6 +43,12 @@ namespace EPDB.Tests
                 App.Tab("PN");
                 App.Select(l_Main.MTabPN.GetList(), "Part Number", "PN-ADD-1");
                 Assert.Equal("PN-ADD-1", l_Main.MTabPN.GetSelectedValue("Part Number"));
+
+                // a PN with no case: the empty entry of the list
+                AddPN("PN-ADD-2", "");
+                Assert.Equal("", Db.Scalar("SELECT IFNULL(`Case`, '') FROM `PartNumber` WHERE `Part Number`='PN-ADD-2'"));
+                App.Filter(App.Tab("PN"), "Part Number", "PN-ADD-2");
+                Assert.Equal("", App.Rows(App.Tab("PN")).Rows[0]["Case"].ToString());
             });
         }
 

@@ -26,9 +26,9 @@ namespace EPDB.Tests
             Assert.Equal(new[] { "Diode", "IC" }, PartTypes("Diode|IC"));
             Assert.Equal(new[] { "Capacitor" }, PartTypes("C*&*tor&!Con*"));
             Assert.Equal(new[] { "Transistor" }, PartTypes(">S"));
-            Assert.Equal(new[] { "Capacitor" }, PartTypes("<Co"));
-            Assert.Empty(PartTypes("VOID"));
-            Assert.Equal(7, PartTypes("!VOID").Length);
+            Assert.Equal(new[] { "", "Capacitor" }, PartTypes("<Co"));     // with the empty entry of the lists
+            Assert.Equal(new[] { "" }, PartTypes("VOID"));
+            Assert.Equal(8, PartTypes("!VOID").Length);     // the seven types, and the empty entry as the rule reads it
         }
 
         [Fact]
