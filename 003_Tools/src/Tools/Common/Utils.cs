@@ -120,7 +120,7 @@ namespace Tools
                         if (x_appPath == "" || x_appPath == null)
                         {
                             if (Environment.OSVersion.Platform == PlatformID.Unix)
-                                Process.Start("xdg-open", "\"" + x_strPath.Replace("\\", "\\\\") + "\""); // Mono hands no document to the desktop
+                                Process.Start("xdg-open", "\"" + x_strPath.Replace("\\", "\\\\") + "\""); // Mono hands no document to the desktop; its argument parser halves backslashes
                             else
                                 Process.Start(x_strPath);
                         }
