@@ -328,13 +328,12 @@ namespace EPDB.Tests
                 NewOrder(l_Window, "JALVEVIK0015_01_01A", "3");
                 AddDN(l_Window);
                 CheckBox l_OnOrder = Ui.Find<CheckBox>(l_Window, "m_CheckBoxOnOrder");
-                CheckBox l_Reserved = Ui.Find<CheckBox>(l_Window, "m_CheckBoxReserved");
+                Ui.Find<CheckBox>(l_Window, "m_CheckBoxReserved").CheckState = CheckState.Unchecked;
                 foreach (string l_strView in l_Window.m_CBQtyFilter.Items)
                     foreach (CheckState l_State in new[] { CheckState.Checked, CheckState.Unchecked, CheckState.Indeterminate })
                     {
                         l_Window.m_CBQtyFilter.Text = l_strView;
                         l_OnOrder.CheckState = l_State;
-                        l_Reserved.CheckState = CheckState.Unchecked;
                         Application.DoEvents();
                         if (l_strView == "Stock only" && l_State != CheckState.Indeterminate)     // the stock on order alone, or the stock at hand alone
                             Assert.Equal(l_State == CheckState.Checked ? "A2" : "A1", string.Join(",", App.Rows(l_Window, "Cabinet/Shelf").Rows.Cast<DataRow>().Select(r => r["Cabinet/Shelf"])));
