@@ -1,8 +1,9 @@
 // Stand-in for Microsoft.Office.Interop.Excel (the Excel primary interop assembly).
 // Excel, a host program, can't run here: this assembly holds only the types and members that
 // Tools.ManageExcel calls, and reads and writes real .xlsx files through ClosedXML.
-// ExportAsFixedFormat (PDF) has no engine here and throws.
+// ExportAsFixedFormat (PDF) hands the workbook to LibreOffice (Debian's libreoffice-calc-nogui) and throws where it fails.
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using ClosedXML.Excel;
@@ -61,14 +62,32 @@ namespace Microsoft.Office.Interop.Excel
         public void SaveAs(object Filename, object FileFormat, object Password, object WriteResPassword, object ReadOnlyRecommended, object CreateBackup,
                            XlSaveAsAccessMode AccessMode, object ConflictResolution, object AddToMru, object TextCodepage, object TextVisualLayout, object Local)
         {
-            using (FileStream l_Stream = File.Create(Filename.ToString()))
-                m_Book.SaveAs(l_Stream);
+            // a stream kept open: ClosedXML reads a new workbook's next save from the stream of its first one
+            MemoryStream l_Stream = new MemoryStream();
+            m_Book.SaveAs(l_Stream);
+            File.WriteAllBytes(Filename.ToString(), l_Stream.ToArray());
         }
 
+        /// <summary>PDF of the workbook as it stands (page setup included), converted by LibreOffice one at a time</summary>
         public void ExportAsFixedFormat(XlFixedFormatType Type, object Filename, object Quality, object IncludeDocProperties, object IgnorePrintAreas,
                                         object From, object To, object OpenAfterPublish)
         {
-            throw new NotSupportedException("No PDF engine: Excel is not installed");
+            string l_strDir = Path.Combine(Path.GetTempPath(), "epdb-pdf-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(l_strDir);
+            try
+            {
+                using (FileStream l_Stream = File.Create(Path.Combine(l_strDir, "book.xlsx")))
+                    m_Book.SaveAs(l_Stream);
+                using (Process l_Process = Process.Start(new ProcessStartInfo("soffice", "--headless --convert-to pdf --outdir " + l_strDir + " " + Path.Combine(l_strDir, "book.xlsx")) { UseShellExecute = false }))
+                    l_Process.WaitForExit();
+                File.Copy(Path.Combine(l_strDir, "book.pdf"), Filename.ToString(), true);   // no PDF written: throws
+            }
+            finally
+            {
+                Directory.Delete(l_strDir, true);
+            }
+            if (OpenAfterPublish is bool l_bOpen && l_bOpen)
+                Process.Start("xdg-open", "\"" + Filename.ToString().Replace("\\", "\\\\") + "\"");  // Mono's argument parser halves backslashes
         }
     }
 

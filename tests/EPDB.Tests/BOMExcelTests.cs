@@ -110,8 +110,6 @@ namespace EPDB.Tests
                 string l_strOut = Path.Combine(App.RunDir, "JALVEVIK0033_01_01A_C70");
                 Ui.Click("BOM Export", "Yes");          // dash condensed
                 Ui.FileDialog(l_strOut + ".xls");
-                for (int i = 0; i < 2; i++)             // no PDF engine here
-                    Ui.Click("Error", "OK");
                 Ui.Expect(f => f.Text.Contains("BOM Export") || f.Text.Contains("Export"), f => Ui.Button(f, Ui.All(f).OfType<Button>().Any(b => b.Text == "No") ? "No" : "OK").PerformClick());
                 App.Click(l_Tab, "Export BOM PN/MPN");
 

@@ -120,8 +120,8 @@ namespace EPDB.Tests
                 string l_strBook = System.IO.Path.Combine(App.RunDir, "dn.xlsx");
                 System.IO.File.Delete(l_strBook);
                 Ui.FileDialog(l_strBook);
-                Ui.Click("Error", "OK");        // no PDF copy: the replacement of Excel has no PDF engine
                 App.Click(l_Window, "Send DN");
+                Assert.StartsWith("%PDF", System.IO.File.ReadAllText(System.IO.Path.ChangeExtension(l_strBook, ".pdf")));   // its PDF copy beside it
                 Assert.Equal("True", Db.Scalar($"SELECT `Sent` FROM `BL` WHERE `DN N°`={l_strDN}"));
                 Assert.NotEqual("", Db.Scalar($"SELECT `Emission Date` FROM `BL` WHERE `DN N°`={l_strDN}"));
                 string l_strCells = Cells(l_strBook);
@@ -171,7 +171,6 @@ namespace EPDB.Tests
                 string l_strBook = System.IO.Path.Combine(App.RunDir, "stock.xlsx");
                 System.IO.File.Delete(l_strBook);
                 Ui.FileDialog(l_strBook);
-                Ui.Click("Error", "OK");        // no PDF copy
                 App.Click(l_Stock, "Print...");
                 string l_strCells = Cells(l_strBook);
                 Assert.Contains("Stock sum|JALVEVIK0006_01_01A", l_strCells);
@@ -239,7 +238,6 @@ namespace EPDB.Tests
             App.Click(l_Check, "OK");
             System.IO.File.Delete(System.IO.Path.Combine(App.RunDir, "dn_" + x_strPN + ".xlsx"));
             Ui.FileDialog(System.IO.Path.Combine(App.RunDir, "dn_" + x_strPN + ".xlsx"));
-            Ui.Click("Error", "OK");        // no PDF copy
             App.Click(x_Window, "Send DN");
             return x_Window.SelectedDN;
         }
@@ -307,8 +305,7 @@ namespace EPDB.Tests
                     string l_strBook = System.IO.Path.Combine(App.RunDir, "print.xlsx");
                     System.IO.File.Delete(l_strBook);
                     Ui.FileDialog(l_strBook);
-                    Ui.Click("Error", "OK");        // no PDF copy
-                    App.Click(l_Window, "Print...");
+                        App.Click(l_Window, "Print...");
                     string l_strCells = Cells(l_strBook);
                     Assert.Contains(l_strView == "Synthesis" ? "Synthesis|JALVEVIK0012_01_01A" : "Prepared PN for the DN N°" + l_strDN, l_strCells);
                     Assert.Contains("Order|" + l_strOrder + "|DN|" + l_strDN + "|Manufacturer|Assembly House|Type|PCBA", l_strCells);
