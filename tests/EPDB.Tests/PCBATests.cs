@@ -163,15 +163,10 @@ namespace EPDB.Tests
                 Assert.True(Ui.Button(l_Tab, "Protect Folder").Enabled);
                 Assert.Equal("Unarchive PCBA", Ui.Button(l_Tab, "Unarchive PCBA").Text);
 
+                // the file server's answer doesn't come here: the program's own error, the state unchanged
                 Ui.Click("Toggle protect", "Yes");
-                try
-                {
-                    App.Click(l_Tab, "Protect Folder");
-                }
-                catch (System.ArgumentException)
-                {
-                    // the log of the server is read back under its Windows name (V:\Encours\Protect\...): not a path here
-                }
+                SSHError("protecting");
+                App.Click(l_Tab, "Protect Folder");
                 string l_strCmd = MPNCaseTests.Log("cmd.log");
                 Assert.Contains("cmd.exe /c tmp/dramedor_protect_folder.bat", l_strCmd);
                 Assert.Contains("sudo chmod -R a-w /projects/EnCours/JALVEVIK0008_01", l_strCmd);
@@ -185,20 +180,30 @@ namespace EPDB.Tests
                 Ui.Click("Archive", "OK");
                 Ui.Click("Archive", "No");      // no clean up
                 Ui.Click("Archive", "OK");
-                try
-                {
-                    App.Click(l_Tab, "Archive PCBA");
-                }
-                catch (System.ArgumentException)
-                {
-                    // the protection that follows reads the server's log back, as above
-                }
+                SSHError("protecting");         // the protection that follows, as above
+                App.Click(l_Tab, "Archive PCBA");
                 Assert.True(Directory.Exists(Path.Combine(App.RunDir, "V:\\Archives\\JALVEVIK0008_01")));
                 Assert.Equal("True", Db.Scalar("SELECT `Archived` FROM `PCBAssembly` WHERE `PCB`='JALVEVIK0008_01_01A'"));
                 Assert.Equal("V:\\Archives\\JALVEVIK0008_01", Db.Scalar("SELECT `Path` FROM `PCBAssembly` WHERE `PCB`='JALVEVIK0008_01_01A'"));
+
+                // a protected board is unprotected first: with no answer the unarchiving stops there
+                Db.Exec("UPDATE `PCBAssembly` SET `Protected`=1 WHERE `PCB`='JALVEVIK0008_01_01A'");
+                App.Click(l_Tab, "Refresh");
+                App.Select(l_Tab, "PCB", "JALVEVIK0008_01_01A");
+                Ui.Click("Toggle archive", "Yes");
+                Ui.Click("Archive", "OK");
+                SSHError("unprotecting");
+                App.Click(l_Tab, "Unarchive PCBA");
+                Assert.True(Directory.Exists(Path.Combine(App.RunDir, "V:\\Archives\\JALVEVIK0008_01")));
+                Assert.Equal("True", Db.Scalar("SELECT `Archived` FROM `PCBAssembly` WHERE `PCB`='JALVEVIK0008_01_01A'"));
                 Db.Exec("UPDATE `Users` SET `WindowsName`=NULL WHERE `Username`='admin'");
-                Db.Exec("UPDATE `PCBAssembly` SET `Archived`=0 WHERE `PCB`='JALVEVIK0008_01_01A'");
+                Db.Exec("UPDATE `PCBAssembly` SET `Archived`=0, `Protected`=0 WHERE `PCB`='JALVEVIK0008_01_01A'");
             });
+        }
+
+        private static void SSHError(string x_strAction)
+        {
+            Ui.Expect(f => Ui.Describe(f).Contains("SSH Error while " + x_strAction + " project"), f => Ui.Button(f, "OK").PerformClick());
         }
 
         [Fact]

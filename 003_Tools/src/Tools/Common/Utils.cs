@@ -323,7 +323,7 @@ namespace Tools
                 int l_iNbLoop = 0;
                 do {
                     System.Threading.Thread.Sleep(x_delayReadFile);
-                    DirectoryInfo l_di = new DirectoryInfo(Path.GetDirectoryName(l_logWindows));
+                    DirectoryInfo l_di = new DirectoryInfo(Path.GetDirectoryName(Path.GetFullPath(l_logWindows)));
                     l_di.Refresh();
                     l_iNbLoop++;
                 } while (!File.Exists(l_logWindows) && l_iNbLoop <= 4);
