@@ -62,10 +62,15 @@ namespace Microsoft.Office.Interop.Excel
         public void SaveAs(object Filename, object FileFormat, object Password, object WriteResPassword, object ReadOnlyRecommended, object CreateBackup,
                            XlSaveAsAccessMode AccessMode, object ConflictResolution, object AddToMru, object TextCodepage, object TextVisualLayout, object Local)
         {
+            Save(Filename.ToString());
+        }
+
+        private void Save(string x_strPath)
+        {
             // a stream kept open: ClosedXML reads a new workbook's next save from the stream of its first one
             MemoryStream l_Stream = new MemoryStream();
             m_Book.SaveAs(l_Stream);
-            File.WriteAllBytes(Filename.ToString(), l_Stream.ToArray());
+            File.WriteAllBytes(x_strPath, l_Stream.ToArray());
         }
 
         /// <summary>PDF of the workbook as it stands (page setup included), converted by LibreOffice one at a time</summary>
@@ -73,12 +78,12 @@ namespace Microsoft.Office.Interop.Excel
                                         object From, object To, object OpenAfterPublish)
         {
             string l_strDir = Path.Combine(Path.GetTempPath(), "epdb-pdf-" + Guid.NewGuid().ToString("N"));
+            string l_strBook = Path.Combine(l_strDir, "book.xlsx");
             Directory.CreateDirectory(l_strDir);
             try
             {
-                using (FileStream l_Stream = File.Create(Path.Combine(l_strDir, "book.xlsx")))
-                    m_Book.SaveAs(l_Stream);
-                using (Process l_Process = Process.Start(new ProcessStartInfo("soffice", "--headless --convert-to pdf --outdir " + l_strDir + " " + Path.Combine(l_strDir, "book.xlsx")) { UseShellExecute = false }))
+                Save(l_strBook);
+                using (Process l_Process = Process.Start(new ProcessStartInfo("soffice", "--headless --convert-to pdf --outdir " + l_strDir + " " + l_strBook) { UseShellExecute = false }))
                     l_Process.WaitForExit();
                 File.Copy(Path.Combine(l_strDir, "book.pdf"), Filename.ToString(), true);   // no PDF written: throws
             }
