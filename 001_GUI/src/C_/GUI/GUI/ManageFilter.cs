@@ -333,6 +333,8 @@ namespace GUI
                         break;
                 }
             }
+            if (this.TextBoxAssociation[x_iIndexTextBoxAssociation].Type != x_TType)
+                return l_iIndexReturn;
             switch (this.TextBoxAssociation[x_iIndexTextBoxAssociation].Type)
             {
                 case ParamsTextBox.InputType.SmartTextBox:
@@ -883,7 +885,7 @@ namespace GUI
             int l_iiWidthLB = 0;
 
 
-            for (int i = 0; i < x_iIndex; i++)
+            for (int i = 0; i <= x_iIndex; i++)
             {
                 switch (this.TextBoxAssociation[i].Type)
                 {
