@@ -109,7 +109,8 @@ namespace GUI
             {
                 if (x_KeyPressed.KeyCode == Keys.Return)
                 {
-                    m_CheckBox.CheckState = m_CheckBox.CheckState != CheckState.Indeterminate ? ++m_CheckBox.CheckState : CheckState.Unchecked;
+                    if (!m_CheckBox.ThreeState) m_CheckBox.Checked = !m_CheckBox.Checked;
+                    else m_CheckBox.CheckState = m_CheckBox.CheckState != CheckState.Indeterminate ? ++m_CheckBox.CheckState : CheckState.Unchecked;
                 }
             };
             m_CheckBox.Validated += delegate (Object sender, EventArgs e)
