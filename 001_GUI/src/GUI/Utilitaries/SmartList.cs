@@ -12,7 +12,7 @@ namespace GUI
         //Attributs
         private ManageDataBase m_ConnectedDatabase;
         private TextBox m_TBReadOnly;
-        private bool m_value;
+        private bool m_value = true;
 
         /// <summary>
         /// Return the Height size for SmarList for aligning componnents in SmartInsertWindows function
