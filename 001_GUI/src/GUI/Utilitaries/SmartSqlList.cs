@@ -113,7 +113,7 @@ namespace GUI
             if (x_AdjustedSize.Width > m_SqlListView.Columns.GetColumnsWidth(DataGridViewElementStates.Visible)
                 + m_SqlListView.RowHeadersWidth)
             {
-                m_SqlListView.Columns[m_SqlListView.Columns.Count - 1].Width = x_Size.Width - m_SqlListView.Columns.GetColumnsWidth(DataGridViewElementStates.Visible);
+                m_SqlListView.Columns[m_SqlListView.Columns.Count - 1].Width += x_Size.Width - m_SqlListView.Columns.GetColumnsWidth(DataGridViewElementStates.Visible) - m_SqlListView.RowHeadersWidth;
             }
             m_SqlListView.Location = new Point(0, m_ParamsSmartList.HeaderHeight);
             Size = x_AdjustedSize;
