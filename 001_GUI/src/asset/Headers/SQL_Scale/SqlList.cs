@@ -86,7 +86,10 @@ namespace GUI
                     l_dtbOrderedDataSource.Columns[OrderedColumn[l_Counter]].SetOrdinal(l_Counter);
                 }
 
-                l_dtbOrderedDataSource.DefaultView.Sort          = m_SqlListView.SortedColumn.Name + (m_SqlListView.SortOrder == SortOrder.Descending ?  " DESC" : " ASC");
+                if (m_SqlListView.SortedColumn != null)
+                {
+                    l_dtbOrderedDataSource.DefaultView.Sort      = m_SqlListView.SortedColumn.Name + (m_SqlListView.SortOrder == SortOrder.Descending ?  " DESC" : " ASC");
+                }
 
                 return l_dtbOrderedDataSource.DefaultView.ToTable();
             }
@@ -429,7 +432,7 @@ namespace GUI
         {
             string l_strCellData                                 = "/!\\ Wrong Column";
 
-            if( x_iCol < m_SqlListView.Columns.Count && x_iCol >= 0)
+            if( x_iCol < m_SqlListView.Columns.Count && x_iCol >= 0 && m_SqlListView.CurrentCell != null)
             {
                 l_strCellData                                    = m_SqlListView[x_iCol, m_SqlListView.CurrentCell.RowIndex].Value.ToString();
             }
