@@ -249,9 +249,9 @@ namespace EPDB_GalbelorPartDataBase
         private bool CopyPNCondition()
         {
             string strPN = "";
-            bool bOverwriteChecked = true;
+            bool bOverwriteChecked = CheckPNandPartType();
 
-            if (CheckPNandPartType())
+            if (bOverwriteChecked)
             {
                 strPN = m_Main.FormAdd.GetValue("PartNumber", "Part Number");
 
@@ -392,7 +392,7 @@ namespace EPDB_GalbelorPartDataBase
                         ManageWorkflow.LogAppend(ManageWorkflow.Type.MPN, l_strInsertedMPNID, 1,
                             $"MFR Item = [{m_Main.RequestSimplifier.DataMfrPartNumber(l_strInsertedMPNID, "Mfr Item No")}]");
 
-                        m_Main.m_ActPNDetails.AttachMPNPN(x_PNdest, l_strInsertedMPNID, l_PnQuantities[ii], false);
+                        m_Main.m_ActPNDetails.AttachMPNPN(x_PNdest, l_strInsertedMPNID, l_PnQuantities[Array.IndexOf(strIDMfrString.Split('|'), dt.Rows[ii]["ID"].ToString())], false);
                     }
 
                     MessageBox.Show($"{dt.Rows.Count} MPN(s) from PN '{x_PNsource}' copied to PN '{x_PNdest}'",
