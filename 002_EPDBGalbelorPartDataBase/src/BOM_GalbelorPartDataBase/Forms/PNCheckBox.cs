@@ -557,6 +557,10 @@ namespace EPDB_GalbelorPartDataBase
                                 PNreturnBox.SetReturned(m_ConnectedDataBase, m_SqlListStock.GetData("MFG Order"), m_strCurrentPartNumber);
                             }
                             bUpdateClosede = true;
+
+                            // Preparation record points to the PT location, as on insert
+                            if (strSelectedStockID != "-1")
+                                annexRequest[1] = "Stock ID=" + strLocationPTID;
                         }
                         else bReduceStock = true;   // Update quantities
 
