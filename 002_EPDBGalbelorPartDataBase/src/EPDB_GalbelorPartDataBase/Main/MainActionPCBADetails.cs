@@ -78,11 +78,11 @@ namespace EPDB_GalbelorPartDataBase
 
             foreach (DataRow row in dt.Rows) // add quotes to export
             {
-                row["Value"] = "\"" + row["Value"]?.ToString() + "\"";
-                row["Short Description"] = "\"" + row["Short Description"]?.ToString() + "\"";
-                row["PCB Footprint"] = "\"" + row["PCB Footprint"]?.ToString() + "\"";
-                row["ALT_SYMBOLS"] = "\"" + row["ALT_SYMBOLS"]?.ToString() + "\"";
-                row["Comment"] = "\"" + row["Comment"]?.ToString() + "\"";
+                row["Value"] = "\"" + row["Value"]?.ToString().Replace("\"", "\"\"") + "\"";
+                row["Short Description"] = "\"" + row["Short Description"]?.ToString().Replace("\"", "\"\"") + "\"";
+                row["PCB Footprint"] = "\"" + row["PCB Footprint"]?.ToString().Replace("\"", "\"\"") + "\"";
+                row["ALT_SYMBOLS"] = "\"" + row["ALT_SYMBOLS"]?.ToString().Replace("\"", "\"\"") + "\"";
+                row["Comment"] = "\"" + row["Comment"]?.ToString().Replace("\"", "\"\"") + "\"";
             }
 
             EnumerableRowCollection<string> data = dt.AsEnumerable().Select(row => string.Join(m_csvSeparator, row.ItemArray));
