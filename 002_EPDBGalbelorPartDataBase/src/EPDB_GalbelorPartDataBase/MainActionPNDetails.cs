@@ -309,7 +309,7 @@ namespace EPDB_GalbelorPartDataBase
                         {
                             l_DataSheetToUpdate[i] = l_DataSheetMPN[i].Split('(')[0].Trim().Replace("PDF1", "PDF")
                                             + "="
-                                            + l_DataSheetMPN[i].Split('(')[1].TrimEnd(')').Trim();
+                                            + l_DataSheetMPN[i].Substring(l_DataSheetMPN[i].IndexOf('(') + 1, l_DataSheetMPN[i].LastIndexOf(')') - l_DataSheetMPN[i].IndexOf('(') - 1).Trim();
                         }
 
                         //Updating db
@@ -429,6 +429,11 @@ namespace EPDB_GalbelorPartDataBase
                 {
                     string l_strSchematicPart = m_Main.RequestSimplifier.DataPartNumber(m_Main.FormPNDetails.PNSelected, "Schematic part");
                     int l_iPosSlash = l_strSchematicPart.LastIndexOf("\\");
+                    if (l_iPosSlash < 0)
+                    {
+                        MessageBox.Show("Schematic part not found", "Capture", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        return;
+                    }
                     Utils.OpenCaptureSymbol(l_strSchematicPart.Remove(l_iPosSlash) + ".olb", l_strSchematicPart.Substring(l_iPosSlash + 1), m_Main.Params.Applications.CadenceInstallDir + m_Main.Params.Applications.Capture, m_Main.Params.Applications.TempPath);
                 },
                 m_bEnable = true,
