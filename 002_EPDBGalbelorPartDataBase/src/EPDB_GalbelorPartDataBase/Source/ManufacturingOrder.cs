@@ -855,7 +855,7 @@ namespace EPDB_GalbelorPartDataBase
                     if (m_CBFilter.Text.Contains("Stock Level KO %"))
                     {
                         l_FilterCond = "(`Required Qty`-`In prep/Sent Qty`)" +
-                            $">{(100.0f - l_fStockPercent) / 100}*`Stock Qty`";
+                            $">{((100.0f - l_fStockPercent) / 100).ToString(System.Globalization.CultureInfo.InvariantCulture)}*`Stock Qty`";
                         l_LogicFilter = "Stock Level KO > " + m_txtStockLevel.Text + "%";
                         break;
                     }
@@ -956,7 +956,7 @@ namespace EPDB_GalbelorPartDataBase
             string l_strNewCondition = "in(";
             string[] l_astrListColumn = m_SqlListMfr.GetColumn("MFG Order");
             l_strNewCondition += (l_astrListColumn == null) ? "'[Error no MFG Order Selected]'" : "";
-            for (int i = 0; i < l_astrListColumn.Length; i++)
+            for (int i = 0; l_astrListColumn != null && i < l_astrListColumn.Length; i++)
             {
                 l_strNewCondition += "'" + l_astrListColumn[i] + "'";
                 if (i != l_astrListColumn.Length - 1)
