@@ -238,7 +238,7 @@ namespace EPDB_GalbelorPartDataBase
         private void EnableButtons()
         {
             if (m_SqlListStock.TotalRow > 0)
-                m_BtnAreaBottom.EnableAllButton();
+                m_BtnAreaBottom.EnableButton(new bool[] { true, true, true, m_Main.IniParameters.Hardware.SM902driveEnable, true, true }); //New PT | New Location | Edit loc | SM902 | OK | Cancel
             else
                 m_BtnAreaBottom.EnableButton(new bool[] { true, true, false, false, true }); //New PT | New Location | Edit loc | SM902 | OK
         }
