@@ -506,7 +506,7 @@ namespace EPDB_GalbelorPartDataBase
                 string l_strPath = Directory.GetParent(m_Main.RequestSimplifier.DataPCBA(x_strPCB, "Path").TrimEnd('\\')).FullName.TrimEnd('\\');
                 PCBRevision.PCBStruct l_PCBStruct = new PCBRevision.PCBStruct(x_strPCB);
                 l_strPath += "\\allegro";
-                string[] l_strDirPath = Directory.GetDirectories(l_strPath, l_PCBStruct.PCBFullName + "*");
+                string[] l_strDirPath = Directory.Exists(l_strPath) ? Directory.GetDirectories(l_strPath, l_PCBStruct.PCBFullName + "*") : new string[0];
                 if (l_strDirPath.Length != 0)
                 {
                     string l_strDirToSearch = "";
@@ -524,7 +524,7 @@ namespace EPDB_GalbelorPartDataBase
                     }
                     else
                         l_strDirToSearch = l_strDirPath[0];
-                    string[] l_strPDFPaths = Directory.GetFiles(l_strDirToSearch + "\\PDF", l_PCBStruct.PCBFullName + "*.pdf");
+                    string[] l_strPDFPaths = Directory.Exists(l_strDirToSearch + "\\PDF") ? Directory.GetFiles(l_strDirToSearch + "\\PDF", l_PCBStruct.PCBFullName + "*.pdf") : new string[0];
                     if (l_strPDFPaths.Length == 0)
                     {
                         MessageBox.Show("No layout PDF found in " + l_strDirToSearch + "\\PDF", "Get layout PDF", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -559,7 +559,7 @@ namespace EPDB_GalbelorPartDataBase
                 string l_strPath = Directory.GetParent(m_Main.RequestSimplifier.DataPCBA(x_strPCB, "Path").TrimEnd('\\')).FullName.TrimEnd('\\');
                 PCBRevision.PCBStruct l_PCBStruct = new PCBRevision.PCBStruct(x_strPCB);
                 l_strPath += "\\allegro";
-                string[] l_strDirPath = Directory.GetDirectories(l_strPath, l_PCBStruct.PCBFullName + "*");
+                string[] l_strDirPath = Directory.Exists(l_strPath) ? Directory.GetDirectories(l_strPath, l_PCBStruct.PCBFullName + "*") : new string[0];
                 if (l_strDirPath.Length != 0)
                 {
                     string l_strDirToSearch = "";
@@ -731,7 +731,7 @@ namespace EPDB_GalbelorPartDataBase
 
                     // Removing the C60_X.X
                     while (l_strPath.Length > 1 && !l_strPath.Split('\\')[(l_strPath.Split('\\').Length) - 1].Contains("JALVEVIK"))
-                        l_strPath = Directory.GetParent(l_strPath).FullName;
+                        l_strPath = Directory.GetParent(l_strPath)?.FullName ?? "";
 
                     l_bProtected = !l_bProtected;
                     if (Directory.Exists(l_strPath) && l_strPath.Split('\\').Length > 1)
@@ -800,7 +800,7 @@ namespace EPDB_GalbelorPartDataBase
                     string l_strPath = l_dtDataTable.Rows[0]["Path"].ToString();
                     // Removing the C60_X.X
                     while (l_strPath.Length > 1 && !l_strPath.Split('\\')[(l_strPath.Split('\\').Length) - 1].Contains("JALVEVIK"))
-                        l_strPath = Directory.GetParent(l_strPath).FullName;
+                        l_strPath = Directory.GetParent(l_strPath)?.FullName ?? "";
                     if (Directory.Exists(l_strPath) && l_strPath.Split('\\').Length > 1)
                     {
                         if (MessageBox.Show("Do you want to set GRELEC rights for the path : " + l_strPath + "?", "Change Rights", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No) return false;
@@ -855,7 +855,7 @@ namespace EPDB_GalbelorPartDataBase
 
                     // Removing the C60_X.X
                     while (l_strPath.Length > 1 && !l_strPath.Split('\\')[(l_strPath.Split('\\').Length) - 1].Contains("JALVEVIK"))
-                        l_strPath = Directory.GetParent(l_strPath).FullName;
+                        l_strPath = Directory.GetParent(l_strPath)?.FullName ?? "";
 
                     l_bArchived = !l_bArchived;
                     l_strNewPath = l_bArchived ? Regex.Replace(l_strPath, "EnCours", "Archives", RegexOptions.IgnoreCase) :
@@ -889,7 +889,7 @@ namespace EPDB_GalbelorPartDataBase
                         }
                         else
                         {
-                            if (!ToggleProtect(x_strPCB, false))
+                            if (l_dtDataTable.Rows[0]["Protected"].ToString().ToUpper() == true.ToString().ToUpper() && !ToggleProtect(x_strPCB, false))
                                 return false; // Error while unprotecting the board
                         }
                         string l_strResult;
