@@ -235,7 +235,7 @@ namespace EPDB_GalbelorPartDataBase
             if (IniParameters.Path.AllegroViewer != "")
                 m_ManageParams.AllegroViewer = IniParameters.Path.AllegroViewer;
 
-            bErrorParams = bErrorParams & GetParams();
+            bErrorParams = bErrorParams | !GetParams();
 
             InitializeComponent();
 
