@@ -81,6 +81,7 @@ namespace EPDB_GalbelorPartDataBase
         void GoNextPrevious(bool x_refresh, bool x_next, SmartSqlList x_SmartSqlList)
         {
             m_Main.FormPNReturnBox.Close();
+            if (m_Main.FormManufacturingOrder == null) return;
             if (m_Main.FormManufacturingOrder.m_CBQtyFilter.Text != "To return") m_Main.FormManufacturingOrder.m_CBQtyFilter.Text = "To return";
             string l_s = x_next ? m_Main.FormManufacturingOrder.NextPN : m_Main.FormManufacturingOrder.PreviousPN;
             m_Main.m_ActMfrOrder.ReturnPNs(l_s, m_Main.FormManufacturingOrder.PCBASelected, m_Main.FormManufacturingOrder.PotentialReturned,
