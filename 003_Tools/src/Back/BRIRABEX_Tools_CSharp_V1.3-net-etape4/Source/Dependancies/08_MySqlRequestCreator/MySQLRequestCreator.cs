@@ -323,7 +323,8 @@ namespace Tools
                         }
                     }
                     x_strField = x_strField.Replace("(DEFAULT)", ""); // Dans le cas d'un 0 par defaut
-                    x_strField = x_strField.TrimEnd(x_strDefault.ToCharArray());
+                    if (x_strDefault != "" && x_strField.EndsWith(x_strDefault, System.StringComparison.Ordinal))
+                        x_strField = x_strField.Substring(0, x_strField.Length - x_strDefault.Length);
                 }
 
                 if (x_strField.Contains("(COUNT)"))
@@ -392,7 +393,7 @@ namespace Tools
                 }
                 else if (x_strResult.Contains("IFNULL"))
                 {
-                    x_strResult += "`" + (x_strField.Contains('.') ? "" : (x_strTable + ".")) + x_strField.Replace("(DEFAULT)", "").TrimEnd(x_strDefault.ToCharArray());
+                    x_strResult += "`" + (x_strField.Contains('.') ? "" : (x_strTable + ".")) + x_strField.Replace("(DEFAULT)", "");
                 }
                 else if (x_strResult.Contains("SUM"))
                 {
@@ -621,7 +622,12 @@ namespace Tools
             {
                 l_bIsField = true;
             }
-            return l_bIsField ? "`" + x_strCondition.Replace(".", "`.`") + "`" : "'" + x_strCondition + "'";
+            return l_bIsField ? "`" + x_strCondition.Replace(".", "`.`") + "`" : "'" + EscapeValue(x_strCondition) + "'";
+        }
+
+        private static string EscapeValue(string x_strValue)
+        {
+            return x_strValue.Replace("'", "''");
         }
 
         /// <summary>
@@ -717,7 +723,7 @@ namespace Tools
                 }
             }
             else
-                l_strInstance = x_strRequestLine + "='" + x_strCond + "'";
+                l_strInstance = x_strRequestLine + "='" + EscapeValue(x_strCond) + "'";
             // Farewell ;)
             return l_strInstance;
         }
@@ -799,7 +805,7 @@ namespace Tools
             if (x_conditions != null)
                 foreach (var x in x_conditions)
                 {
-                    l_Str += " HAVING " + CreateCondition(x).Substring(1) + " ";
+                    l_Str += (l_Str == "" ? " HAVING " : " AND ") + CreateCondition(x).Substring(1) + " ";
                 }
             return l_Str;
         }
@@ -919,7 +925,7 @@ namespace Tools
                 if (strValue == "NULL")
                     l_strRequest += "`" + strField + "`=" + strValue + ",";
                 else
-                    l_strRequest += "`" + strField + "`='" + strValue + "',";
+                    l_strRequest += "`" + strField + "`='" + EscapeValue(strValue) + "',";
                 if (i == x_FieldValueKeys.Length - 1)
                     l_strRequest = l_strRequest.TrimEnd(',');
             }
@@ -930,12 +936,12 @@ namespace Tools
         public static string UpdateTable(string x_strTable, string x_strField, string x_oldValue, string x_newValue)
         {
             string l_str = "";
-            l_str = "UPDATE `" + x_strTable + "` SET `" + x_strField + "`= " + ((x_newValue == "NULL") ? "NULL" : "'" + x_newValue + "'");
+            l_str = "UPDATE `" + x_strTable + "` SET `" + x_strField + "`= " + ((x_newValue == "NULL") ? "NULL" : "'" + EscapeValue(x_newValue) + "'");
             l_str += " WHERE `" + x_strField + "`";
             if (x_oldValue == "NULL")
                 l_str += "IS NULL;";
             else
-                l_str += "='" + x_oldValue + "'; ";
+                l_str += "='" + EscapeValue(x_oldValue) + "'; ";
             return l_str;
         }
 
@@ -1048,7 +1054,13 @@ namespace Tools
                 l_strRequest += "(";
                 for (int col = 0; col < x_DataToInsert.Columns.Count; col++)
                 {
-                    l_strRequest += "'" + x_DataToInsert.Rows[row][col].ToString() + "'";
+                    object l_oCell = x_DataToInsert.Rows[row][col];
+                    if (l_oCell == null || l_oCell == System.DBNull.Value)
+                        l_strRequest += "NULL";
+                    else if (l_oCell is System.DateTime)
+                        l_strRequest += "'" + ((System.DateTime)l_oCell).ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) + "'";
+                    else
+                        l_strRequest += "'" + EscapeValue(System.Convert.ToString(l_oCell, System.Globalization.CultureInfo.InvariantCulture)) + "'";
                     if (col != x_DataToInsert.Columns.Count - 1)
                         l_strRequest += ",";
                 }
@@ -1089,7 +1101,7 @@ namespace Tools
                 if (strValue == "NULL")
                     l_strRequest += strValue;
                 else
-                    l_strRequest += "'" + strValue + "'";
+                    l_strRequest += "'" + EscapeValue(strValue) + "'";
                 if (i < x_ValueFieldKeys.Length - 1)
                     l_strRequest += ",";
             }
@@ -1206,7 +1218,7 @@ namespace Tools
 
         public static string NewTable(string x_strTableName, string x_strFieldName, string x_strType, bool l_bAllowNull, string x_strDefault)
         {
-            return "CREATE TABLE `" + x_strTableName + "`(" + NewField("Not important", x_strFieldName, x_strType, l_bAllowNull, x_strDefault).Split(new string[] { "ADD" }, System.StringSplitOptions.None)[1].Trim().TrimEnd(';') + ")ENGINE=INNODB;";
+            return "CREATE TABLE `" + x_strTableName + "`(" + NewField("Not important", x_strFieldName, x_strType, l_bAllowNull, x_strDefault).Split(new string[] { "ADD" }, 2, System.StringSplitOptions.None)[1].Trim().TrimEnd(';') + ")ENGINE=INNODB;";
         }
 
         public static string SetAutoIncrement(string x_strTable, string x_strField)
