@@ -90,7 +90,7 @@ namespace Tools
                 ManageDataBase.Access.ForceRead
             );
 
-            for (int i = 0; i < r_data.Columns.Count; i++)
+            for (int i = 0; r_data.Rows.Count > 0 && i < r_data.Columns.Count; i++)
             {
                 r_paths.Add(r_data.Rows[0][i].ToString());
             }
@@ -181,7 +181,7 @@ namespace Tools
 
             for (int i = 0; i < r_value.Length; i++)
             {
-                r_value[i] = r_data.Rows[0][x_strField[i]].ToString();
+                r_value[i] = r_data.Rows.Count > 0 ? r_data.Rows[0][x_strField[i]].ToString() : "";
             }
 
             return r_value;
@@ -258,7 +258,7 @@ namespace Tools
         {
             string r_pathPcba = DataPCBA(x_strPCB, "Path");
             string[] r_OPJfile;
-            if (r_pathPcba == null || r_pathPcba == "") return null;
+            if (r_pathPcba == null || r_pathPcba == "" || !Directory.Exists(r_pathPcba)) return null;
 
             r_OPJfile = Directory.GetFiles(r_pathPcba, "*.opj");
             if (r_OPJfile.Length == 0 || r_OPJfile[0] == null || !File.Exists(r_OPJfile[0])) return null;
@@ -278,7 +278,7 @@ namespace Tools
                 r_pathBrd = Directory.GetParent(r_pathBrd).FullName;
                 r_pathBrd = r_pathBrd.TrimEnd('\\')+ "\\allegro";
 
-                r_brdFile = Directory.GetFiles(r_pathBrd, "*.brd");
+                r_brdFile = Directory.Exists(r_pathBrd) ? Directory.GetFiles(r_pathBrd, "*.brd") : new string[0];
 
                 if (r_brdFile.Length > 0)
                 {
@@ -386,7 +386,7 @@ namespace Tools
                 ManageDataBase.Access.Read
             );
 
-            return r_data.Rows.Count > 0 ? r_data.Rows[0][0].ToString() : "";
+            return r_data.Rows.Count > 0 ? r_data.Rows[0][1].ToString() : "";
         }
 
         public string[] GetMfrPartNumberName(string[] x_strMfrPNID)
@@ -1192,7 +1192,7 @@ namespace Tools
 
             for (int i = 0; i < r_data.Columns.Count; i++)
             {
-                r_paths[i] = r_data.Rows[0][i].ToString();
+                r_paths[i] = r_data.Rows.Count > 0 ? r_data.Rows[0][i].ToString() : "";
             }
             return r_paths;
         }
@@ -1214,7 +1214,7 @@ namespace Tools
 
             for (int i = 0; i < r_data.Columns.Count; i++)
             {
-                if (File.Exists(r_data.Rows[0][i].ToString()))
+                if (r_data.Rows.Count > 0 && File.Exists(r_data.Rows[0][i].ToString()))
                 {
                     r_paths[i] = Directory.GetParent((r_data.Rows[0][i].ToString()).TrimEnd('\\')).FullName;
                 }
