@@ -52,6 +52,14 @@ namespace Tools
             {
                 MessageBox.Show(x_SER_Exception.Message, x_SER_Exception.Source, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
+            catch (IOException x_IO_Exception)
+            {
+                MessageBox.Show(x_IO_Exception.Message, x_IO_Exception.Source, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+            catch (System.UnauthorizedAccessException x_UA_Exception)
+            {
+                MessageBox.Show(x_UA_Exception.Message, x_UA_Exception.Source, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
             return val;
         }
 
