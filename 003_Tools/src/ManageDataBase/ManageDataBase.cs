@@ -200,8 +200,9 @@ namespace Tools
                 if (l_RequestType != RequestType.Insert)
                     ManageLog.InitLog(this, x_strRequest); //get the log before the request request type/main table
 
-                Open();
-
+                if (!Open())
+                    l_bSuccess = false;
+                else
                 switch (x_TAccess)
                 {
                     case Access.Read:
