@@ -72,7 +72,7 @@ namespace Tools
                     if (dtToCondense.Rows[0][CondensingParams[i]].ToString() == "")
                         strCondensingParams += string.Format("(`{0}` = '{1}' OR `{2}` IS NULL)", CondensingParams[i], dtToCondense.Rows[0][CondensingParams[i]], CondensingParams[i]);
                     else
-                        strCondensingParams += string.Format("`{0}` = '{1}'", CondensingParams[i], dtToCondense.Rows[0][CondensingParams[i]]);
+                        strCondensingParams += string.Format("`{0}` = '{1}'", CondensingParams[i], dtToCondense.Rows[0][CondensingParams[i]].ToString().Replace("'", "''"));
 
                     if (i != CondensingParams.Length - 1) strCondensingParams += " AND ";
 
