@@ -128,7 +128,7 @@ namespace Tools
                         {
                             System.Diagnostics.Process l_proc = new System.Diagnostics.Process();
                             l_proc.StartInfo.FileName = x_appPath;
-                            l_proc.StartInfo.Arguments = x_strPath;
+                            l_proc.StartInfo.Arguments = "\"" + x_strPath + "\"";
                             l_proc.Start();
                         }
                         l_bOpened = true;
@@ -1000,7 +1000,7 @@ namespace Tools
             string l_strMgfType = l_RS.MfgType(l_strMFGOrder);
             string l_strPCBADescription = l_RS.DataPCBA(l_strPCBA, "Description");
 
-            ExportExcel l_Params = x_Params;
+            ExportExcel l_Params = (ExportExcel)x_Params.Clone();
             for (int i = 0; i < l_Params.TitleText.GetLength(0); i++)
             {
                 for (int j = 0; j < l_Params.TitleText.GetLength(1); j++)
