@@ -276,12 +276,12 @@ namespace Tools
                         else
                         {
                             strValue = strValue[1].Split('\'');
-                            if (strValue.Length > 1)
+                            if (strValue.Length > 1 && strValue[0].Trim() == "")
                                 strGetValue = strValue[1];
                             else
                             {
                                 strValue = strValue[0].Split(new string[] { "WHERE" }, StringSplitOptions.None);
-                                strGetValue = strValue[0];
+                                strGetValue = strValue[0].Split(',')[0].Trim().Split(' ')[0];
                             }
                         }
                     }
