@@ -84,11 +84,11 @@ namespace Tools
             int iTotCol = m_iTotCol; 
             int iTotRow = m_iTotRow;
             object[,] values = new object[iTotRow, iTotCol];
-            string strRange = ((char)(65 + (iTotCol - 1))).ToString() + iTotRow.ToString();
+            string strRange = ColumnLetter(iTotCol) + iTotRow.ToString();
             values = m_WorkSheet.get_Range("A1", strRange).Value2;
             for (int i = 1; i <= iTotCol; i++)
             {
-                dataTable.Columns.Add(values[1, i].ToString());
+                dataTable.Columns.Add(Convert.ToString(values[1, i]));
             }
             for (int j = 2; j <= iTotRow; j++)
             {
@@ -105,6 +105,18 @@ namespace Tools
             return dataTable;
         }
 
+        private static string ColumnLetter(int x_iCol)
+        {
+            string strLetter = "";
+            while (x_iCol > 0)
+            {
+                x_iCol--;
+                strLetter = ((char)(65 + (x_iCol % 26))).ToString() + strLetter;
+                x_iCol /= 26;
+            }
+            return strLetter;
+        }
+
 
         #region WRITE
         public void WriteDataTable(DataTable[] x_DataToWrite, string x_strPath, float[] x_fColumnWidth, string[,] x_strTitle, ExcelHeaderStyle[] x_StyleTitle, string[] x_strHeader, ExcelStyle x_StyleHeader,
@@ -118,17 +130,17 @@ namespace Tools
 
                 ChangeColumnWidth(x_fColumnWidth);
 
-                cell.ChangeCell("A1", ((char)(65 + (x_strTitle.GetLength(1) - 1))).ToString() + (x_strTitle.GetLength(0) + m_iTotRow).ToString());
+                cell.ChangeCell("A1", ColumnLetter(x_strTitle.GetLength(1)) + (x_strTitle.GetLength(0) + m_iTotRow).ToString());
                 m_WorkSheet.get_Range(cell.Column, cell.Row).Value2 = x_strTitle;
                 if (x_StyleTitle != null)
                 {
                     for (int i = 0; i < x_StyleTitle.Length; i++)
                     {
-                        ChangeStyle(((char)(65 + x_StyleTitle[i].ColumnIndex)).ToString() + "1", ((char)(65 + x_StyleTitle[i].ColumnIndex)).ToString() + x_strTitle.GetLength(0).ToString(), x_StyleTitle[i].Style);
+                        ChangeStyle(ColumnLetter(x_StyleTitle[i].ColumnIndex + 1) + "1", ColumnLetter(x_StyleTitle[i].ColumnIndex + 1) + x_strTitle.GetLength(0).ToString(), x_StyleTitle[i].Style);
                     }
                 }
 
-                cell.ChangeCell("A" + m_iTotRow, ((char)(65 + (x_strHeader.Length - 1))).ToString() + m_iTotRow.ToString());
+                cell.ChangeCell("A" + m_iTotRow, ColumnLetter(x_strHeader.Length) + m_iTotRow.ToString());
                 m_WorkSheet.get_Range(cell.Column, cell.Row).Value2 = x_strHeader;
                 if (x_StyleHeader != null)
                 {
@@ -152,15 +164,15 @@ namespace Tools
                         }
                     }
 
-                    cell.ChangeCell("A" + (m_iTotRow + 1), ((char)(65 + (m_iTotCol - 1))).ToString() + (m_iTotRow + 1));
-                    m_WorkSheet.get_Range("A" + (m_iTotRow + 1).ToString(), ((char)(65 + (x_DataToWrite[i].Columns.Count - 1))).ToString() + (m_iTotRow + x_DataToWrite[i].Rows.Count).ToString()).Value2 = data;
+                    cell.ChangeCell("A" + (m_iTotRow + 1), ColumnLetter(m_iTotCol) + (m_iTotRow + 1));
+                    m_WorkSheet.get_Range("A" + (m_iTotRow + 1).ToString(), ColumnLetter(x_DataToWrite[i].Columns.Count) + (m_iTotRow + x_DataToWrite[i].Rows.Count).ToString()).Value2 = data;
                     if (x_StyleHeaderTable != null)
                     {
                         ChangeStyle(cell.Column, cell.Row, x_StyleHeaderTable);
                     }
                 }
 
-                cell.ChangeCell("A" + (x_strTitle.GetLength(0) + 1), ((char)(65 + (m_iTotCol - 1))).ToString() + m_iTotRow.ToString());
+                cell.ChangeCell("A" + (x_strTitle.GetLength(0) + 1), ColumnLetter(m_iTotCol) + m_iTotRow.ToString());
                 SetBorder(cell.Column, cell.Row);
 
                 m_WorkBook.SaveAs(x_strPath, XlFileFormat.xlOpenXMLWorkbook, Missing.Value, Missing.Value, false, false, XlSaveAsAccessMode.xlNoChange, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value);
@@ -222,12 +234,12 @@ namespace Tools
             {
                 m_WorkSheet.Range[x_strCell1, x_strCell2].Font.Bold = x_Style.Bold;
                 m_WorkSheet.Range[x_strCell1, x_strCell2].Font.Italic = x_Style.Italic;
-            }
 
-            m_WorkSheet.Range[x_strCell1, x_strCell2].Font.Color = ColorTranslator.ToOle(x_Style.TextColor);
-            if (x_Style.UnderlineTextColor != Color.Transparent)
-            {
-                m_WorkSheet.Range[x_strCell1, x_strCell2].Interior.Color = ColorTranslator.ToOle(x_Style.UnderlineTextColor);
+                m_WorkSheet.Range[x_strCell1, x_strCell2].Font.Color = ColorTranslator.ToOle(x_Style.TextColor);
+                if (x_Style.UnderlineTextColor != Color.Transparent)
+                {
+                    m_WorkSheet.Range[x_strCell1, x_strCell2].Interior.Color = ColorTranslator.ToOle(x_Style.UnderlineTextColor);
+                }
             }
         }
         #endregion
