@@ -450,7 +450,8 @@ namespace Tools
                     }
                 });
             if (l_strExtraCondition != "")
-                l_strCommand = l_strCommand.Insert(l_strCommand.IndexOf("GROUP"), l_strExtraCondition);
+                l_strCommand = l_strCommand.Insert(l_strCommand.IndexOf("GROUP"), l_strExtraCondition.Replace(" OR ",
+                    " OR " + MySQLRequestCreator.CreateCondition("Stock", new string[] { "Part Number=" + l_strPartNumbersID }) + " AND "));
 
             l_dt = m_ConnectedDataBase.SendRequest(l_strCommand, ManageDataBase.Access.Read);
             return l_dt;
@@ -558,6 +559,7 @@ namespace Tools
                             x_Params.RightFooterPDF,
                             x_Params.LeftFooterPDF);
                         l_ManageExcel.Close();
+                        l_bRet = true;
                     }
                     catch
                     {
