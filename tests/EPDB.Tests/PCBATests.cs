@@ -196,6 +196,15 @@ namespace EPDB.Tests
                 App.Click(l_Tab, "Unarchive PCBA");
                 Assert.True(Directory.Exists(Path.Combine(App.RunDir, "V:\\Archives\\JALVEVIK0008_01")));
                 Assert.Equal("True", Db.Scalar("SELECT `Archived` FROM `PCBAssembly` WHERE `PCB`='JALVEVIK0008_01_01A'"));
+
+                // an unprotected board goes straight back to V:\EnCours, left unprotected
+                Db.Exec("UPDATE `PCBAssembly` SET `Protected`=0 WHERE `PCB`='JALVEVIK0008_01_01A'");
+                App.Click(l_Tab, "Refresh");
+                App.Select(l_Tab, "PCB", "JALVEVIK0008_01_01A");
+                Ui.Click("Toggle archive", "Yes");
+                Ui.Click("Archive", "OK");
+                App.Click(l_Tab, "Unarchive PCBA");
+                Assert.Equal("V:\\EnCours\\JALVEVIK0008_01", Db.Scalar("SELECT `Path` FROM `PCBAssembly` WHERE `PCB`='JALVEVIK0008_01_01A' AND NOT `Archived` AND NOT `Protected`"));
                 Db.Exec("UPDATE `Users` SET `WindowsName`=NULL WHERE `Username`='admin'");
                 Db.Exec("UPDATE `PCBAssembly` SET `Archived`=0, `Protected`=0 WHERE `PCB`='JALVEVIK0008_01_01A'");
             });

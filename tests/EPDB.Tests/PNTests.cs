@@ -134,6 +134,14 @@ namespace EPDB.Tests
                 Assert.Equal("Modified description", l_Form.GetValue("PartNumber", "Short Description"));
                 App.Click(l_Form, "Close");
                 Assert.True(l_Form.IsDisposed);
+
+                // a quote in a value is stored as typed
+                App.Click(l_Tab, "Modify PN (C+DClic)");
+                l_Form = App.Window<AddInDataBase>();
+                l_Form.SetValue("PartNumber", "Short Description", "Resistor 10k, Vishay's thin film");
+                Ui.Click("Modify", "OK");
+                App.Click(l_Form, "Update");
+                Assert.Equal("Resistor 10k, Vishay's thin film", Db.Scalar("SELECT `Short Description` FROM `PartNumber` WHERE `Part Number`='PN-MOD-1'"));
             });
         }
 
@@ -207,6 +215,11 @@ namespace EPDB.Tests
                 App.Select(l_Tab, "Part Number", "PNC-0001");
                 App.Click(l_Tab, "Copy PN");
                 l_Form = App.Window<AddInDataBase>();
+                l_Form.SetValue("PartType", "Part Type", "");
+                Ui.Click("Add PN", "OK");        // Part Type must be filled: nothing stored
+                App.Click(l_Form, "Add");
+                Assert.Equal("0", Db.Scalar("SELECT COUNT(*) FROM `PartNumber` WHERE `Part Number`='PNC-0004'"));
+                l_Form.SetValue("PartType", "Part Type", "Resistor");
                 Ui.Click("New", "OK");
                 App.Click(l_Form, "Add");
                 Assert.Equal("PNC-0004", Db.Scalar("SELECT MAX(`Part Number`) FROM `PartNumber` WHERE `Part Number` LIKE 'PNC-%'"));
