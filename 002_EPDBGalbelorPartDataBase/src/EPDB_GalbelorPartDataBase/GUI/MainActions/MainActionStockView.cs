@@ -122,7 +122,7 @@ namespace EPDB_GalbelorPartDataBase
 
                     bool l_bOnOrder = m_onOrderChk.InputCheckBox == "1";
 
-                    if (l_bOnOrder && m_1stOnOrderChecked) // issue 264
+                    if (l_bOnOrder && m_1stOnOrderChecked)
                     {
                         Tools.IniFile.GetStockIniParams(ref l_stockIni);
 
@@ -131,7 +131,7 @@ namespace EPDB_GalbelorPartDataBase
                     }
 
                     SmartList l_condCoating = l_fields.SmartList.Find((x_s) => x_s.Params.Field == "Conditioning");
-                    if (l_condCoating != null && m_1stOnOrderChecked) // issue 264
+                    if (l_condCoating != null && m_1stOnOrderChecked)
                         l_condCoating.InputList = l_bOnOrder ? l_stockIni.Conditioning : "";
 
                     SmartTextBox l_cabinet = l_fields.InputTextBox.Find((x_s) => x_s.Params.Field == "Cabinet/Shelf");
@@ -142,19 +142,19 @@ namespace EPDB_GalbelorPartDataBase
                     if (l_drawer != null)
                     {
                         l_drawer.SearchText = l_bOnOrder ? "Distributor :" : "Drawer :";
-                        if (m_1stOnOrderChecked) l_drawer.InputTextBox = l_bOnOrder ? l_stockIni.Distributor : ""; // issue 264
+                        if (m_1stOnOrderChecked) l_drawer.InputTextBox = l_bOnOrder ? l_stockIni.Distributor : "";
                     }
                     SmartTextBox l_box = l_fields.InputTextBox.Find((x_s) => x_s.Params.Field == "Box");
                     if (l_box != null)
                     {
                         l_box.SearchText = l_bOnOrder ? "User :" : "Box :";
-                        if (m_1stOnOrderChecked) l_box.InputTextBox = l_bOnOrder ? l_stockIni.User : ""; // issue 264
+                        if (m_1stOnOrderChecked) l_box.InputTextBox = l_bOnOrder ? l_stockIni.User : "";
                     }
                     SmartTextBox l_remark = l_fields.InputTextBox.Find((x_s) => x_s.Params.Field == "Remark");
                     if (l_remark != null)
                     {
                         l_remark.SearchText = l_bOnOrder ? "PCBA prod. :" : "Remark :";
-                        if (m_1stOnOrderChecked) l_remark.InputTextBox = l_bOnOrder ? l_stockIni.PCBAprod : ""; // issue 264
+                        if (m_1stOnOrderChecked) l_remark.InputTextBox = l_bOnOrder ? l_stockIni.PCBAprod : "";
                     }
                 };
             }
@@ -165,7 +165,7 @@ namespace EPDB_GalbelorPartDataBase
                 {
                     if (l_reservedChk.InputCheckBox == "1" && m_1stOnOrderChecked)
                     {
-                        if (m_onOrderChk != null) // issue 264
+                        if (m_onOrderChk != null)
                             m_onOrderChk.InputCheckBox = "0";
                     }
                 };
