@@ -451,7 +451,7 @@ namespace Tools
                 });
             if (l_strExtraCondition != "")
                 l_strCommand = l_strCommand.Insert(l_strCommand.IndexOf("GROUP"), l_strExtraCondition.Replace(" OR ",
-                    " OR " + MySQLRequestCreator.CreateCondition("Stock", new string[] { "Part Number=" + l_strPartNumbersID }) + " AND "));
+                    " OR " + MySQLRequestCreator.CreateCondition(l_conditions[0]) + " AND "));
 
             l_dt = m_ConnectedDataBase.SendRequest(l_strCommand, ManageDataBase.Access.Read);
             return l_dt;
