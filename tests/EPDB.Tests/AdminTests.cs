@@ -181,12 +181,15 @@ namespace EPDB.Tests
                 Assert.Contains("Assembly House", l_strSql);
                 Assert.DoesNotContain("INSERT INTO `PartNumber`", l_strSql);
 
+                // as the exporter writes a table too large for one statement: the data in two INSERT
+                System.IO.File.WriteAllText(l_strFile, l_strSql.Replace("),(2,", ");\nINSERT INTO `Manufacturer`(`ID`,`MFG Name`) VALUES(2,"));
                 Db.Exec("UPDATE `Manufacturer` SET `MFG Name`='Changed' WHERE `ID`=1");
                 Ui.FileDialog(l_strFile);
                 Ui.Click("Import file", "Yes");
                 Ui.Click("Import database", "OK");
                 App.Click(l_Admin, "Import table");
                 Assert.Equal("Assembly House", Db.Scalar("SELECT `MFG Name` FROM `Manufacturer` WHERE `ID`=1"));
+                Assert.Equal("1", Db.Scalar("SELECT COUNT(*) FROM `Manufacturer` WHERE `ID`=2"));
                 App.Tab("PN");
             });
         }

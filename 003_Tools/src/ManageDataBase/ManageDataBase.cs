@@ -417,27 +417,31 @@ namespace Tools
                         {
                             l_strHeader = Header[0];
 
-                            l_strTableName = Header[1].Split(new string[] { "/*" }, StringSplitOptions.None)[0];
-
-                            l_strCmd = "INSERT INTO" + l_strTableName.Split(new string[] { ") VALUES" }, StringSplitOptions.None)[0] + ") VALUES";
-                            string[] l_tAllValues = l_strTableName.Split(new string[] { "VALUES" }, StringSplitOptions.None)[1].Split(new string[] { ")," }, StringSplitOptions.None);
-
                             x_Backup.ImportFromString(l_strHeader);
 
-                            l_strHeader = l_strCmd;
-
-                            // Request is too long, send 500 lines by 500 lines
-                            for (int i = 0; i < l_tAllValues.Length; i++)
+                            // The data of a large table stands in several INSERT
+                            for (int k = 1; k < Header.Length; k++)
                             {
-                                l_strHeader += l_tAllValues[i] + "),";
-                                if (i == l_tAllValues.Length - 1)
+                                l_strTableName = Header[k].Split(new string[] { "/*" }, StringSplitOptions.None)[0];
+
+                                l_strCmd = "INSERT INTO" + l_strTableName.Split(new string[] { ") VALUES" }, StringSplitOptions.None)[0] + ") VALUES";
+                                string[] l_tAllValues = l_strTableName.Split(new string[] { "VALUES" }, StringSplitOptions.None)[1].Split(new string[] { ")," }, StringSplitOptions.None);
+
+                                l_strHeader = l_strCmd;
+
+                                // Request is too long, send 500 lines by 500 lines
+                                for (int i = 0; i < l_tAllValues.Length; i++)
                                 {
-                                    x_Backup.ImportFromString(l_strHeader);
-                                }
-                                else if (i % 500 == 0 && i != 0)
-                                {
-                                    x_Backup.ImportFromString(l_strHeader.TrimEnd(',') + ";");
-                                    l_strHeader = l_strCmd;
+                                    l_strHeader += l_tAllValues[i] + "),";
+                                    if (i == l_tAllValues.Length - 1)
+                                    {
+                                        x_Backup.ImportFromString(l_strHeader);
+                                    }
+                                    else if (i % 500 == 0 && i != 0)
+                                    {
+                                        x_Backup.ImportFromString(l_strHeader.TrimEnd(',') + ";");
+                                        l_strHeader = l_strCmd;
+                                    }
                                 }
                             }
                         }
