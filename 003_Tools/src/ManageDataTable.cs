@@ -498,6 +498,7 @@ namespace Tools
                     if (!x_strValue.Contains(x_DataTable.Rows[i][x_strColumn])) dtBuffer.ImportRow(x_DataTable.Rows[i]);
                 }
             }
+            else dtBuffer = x_DataTable.Copy();     // no such column: nothing to remove
             return dtBuffer;
         }
 

@@ -75,6 +75,7 @@ namespace EPDB.Tests
             Assert.Equal(4, l_Row["Quantity"]);
             Assert.Equal(50, l_Result.Item2["Part Reference"]);
             Assert.Equal("R1-R3, R5", ManageDataTable.DashCondensed(l_Condensed, "Part Reference").Select("[Part Number]='PN1'").Single()["Part Reference"]);
+            Assert.Equal(6, ManageDataTable.RemoveRows(l_Bom, "Reference", new[] { "R1" }).Rows.Count);     // no such column: nothing removed
         }
 
         [Fact]
