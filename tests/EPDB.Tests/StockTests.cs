@@ -109,21 +109,21 @@ namespace EPDB.Tests
                 Assert.Equal("2/1", Db.Scalar("SELECT CONCAT(`Drawer`, '/', `Box`) FROM `Stock` WHERE `Part Number`='PN-PT-2'"));
 
                 // the SM902 drive: the Pater Noster gets its box then its drawer on the port of EPDB_ini.json
-                using (var l_Pty = new Pty("/tmp/epdb-ttyPT"))
+                using (var l_Pty = new Pty("/tmp/epdb-ttyPT", 8))
                 {
                     App.Select(l_View, "Cabinet/Shelf", "PT");
                     App.Click(l_View, "SM902 Drive");
-                    Assert.Equal("2L1\u00032A2\u0003", l_Pty.Read(8));
+                    Assert.Equal("2L1\u00032A2\u0003", l_Pty.Read());
                 }
                 // a carousel gets its drawer in hexadecimal and the frame's CRC-8 (Maxim), on its own port
                 Db.Exec("INSERT INTO `Stock` (`Part Number`, `Stock`, `Cabinet/Shelf`, `Drawer`, `Box`) VALUES ('PN-PT-2', 4, 'CA_418_01', '5', '1')");
                 App.CloseWindows();
                 l_View = ShowStock("PN-PT-2");
-                using (var l_Pty = new Pty("/tmp/epdb-ttyCA"))
+                using (var l_Pty = new Pty("/tmp/epdb-ttyCA", 6))
                 {
                     App.Select(l_View, "Cabinet/Shelf", "CA_418_01");
                     App.Click(l_View, "SM902 Drive");
-                    Assert.Equal("A0536\u0003", l_Pty.Read(6));
+                    Assert.Equal("A0536\u0003", l_Pty.Read());
                 }
 
                 // the index of the Pater Noster
@@ -180,22 +180,25 @@ namespace EPDB.Tests
         internal class Pty : System.IDisposable
         {
             private readonly System.Diagnostics.Process m_Socat;
-            private readonly string m_strEnd;
+            private readonly System.Diagnostics.Process m_Read;
 
-            public Pty(string x_strPort)
+            /// <summary>The other end is read from the start: socat ends once the program closes its port</summary>
+            public Pty(string x_strPort, int x_iCount)
             {
-                m_strEnd = x_strPort + ".end";
-                m_Socat = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("socat", $"pty,raw,echo=0,link={x_strPort} pty,raw,echo=0,link={m_strEnd}") { UseShellExecute = false });
-                for (int i = 0; i < 50 && !(System.IO.File.Exists(x_strPort) && System.IO.File.Exists(m_strEnd)); i++)
+                string l_strEnd = x_strPort + ".end";
+                System.IO.File.Delete(x_strPort);       // the links a killed socat left
+                System.IO.File.Delete(l_strEnd);
+                m_Socat = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("socat", $"pty,raw,echo=0,link={x_strPort} pty,raw,echo=0,link={l_strEnd}") { UseShellExecute = false });
+                for (int i = 0; i < 50 && !(System.IO.File.Exists(x_strPort) && System.IO.File.Exists(l_strEnd)); i++)
                     System.Threading.Thread.Sleep(100);
+                m_Read = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("timeout", $"10 head -c {x_iCount} {l_strEnd}") { UseShellExecute = false, RedirectStandardOutput = true });
             }
 
             /// <summary>The bytes that came to the other end</summary>
-            public string Read(int x_iCount)
+            public string Read()
             {
-                var l_Read = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("timeout", $"2 head -c {x_iCount} {m_strEnd}") { UseShellExecute = false, RedirectStandardOutput = true });
-                string l_strRead = l_Read.StandardOutput.ReadToEnd();
-                l_Read.WaitForExit();
+                string l_strRead = m_Read.StandardOutput.ReadToEnd();
+                m_Read.WaitForExit();
                 return l_strRead;
             }
 
