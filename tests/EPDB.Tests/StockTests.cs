@@ -182,7 +182,7 @@ namespace EPDB.Tests
             private readonly System.Diagnostics.Process m_Socat;
             private readonly System.Diagnostics.Process m_Read;
 
-            /// <summary>The other end is read from the start: socat ends once the program closes its port</summary>
+            /// <summary>A socat pair of pseudo-terminals, whose other end is read from before the program writes</summary>
             public Pty(string x_strPort, int x_iCount)
             {
                 string l_strEnd = x_strPort + ".end";
